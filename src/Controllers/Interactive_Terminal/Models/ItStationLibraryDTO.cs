@@ -1,0 +1,7 @@
+namespace Service.Controllers.Interactive_Terminal.Models
+{
+    public class ItStationLibraryDTO
+    {
+        public Guid? OwnerID { get; set; }
+    }
+}

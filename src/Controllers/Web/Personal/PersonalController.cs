@@ -1,0 +1,111 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Microsoft.AspNetCore.Mvc;
+using Service.Core.Permission;
+using Service.Core.Storage;
+using Service.Models;
+using Service.Controllers.Web.Personal.Models;
+using Swashbuckle.AspNetCore.Annotations;
+
+namespace Service.Controllers.Web.Personal
+{
+    [Permission(Role.Any)]
+    [Route("api/Personal")]
+    public class PersonalController : ApiController
+    {
+        public PersonalController(UserService userService) : base(userService) { }
+
+        #region Типы услуг
+
+        [HttpGet, Route("Types")]
+        [SwaggerOperation(Summary = "Получить типы услуг")]
+        public List<AppDbContext.WebKpiServicesTypesGet_Result> Types_Get()
+        {
+            var res = AppDbContext.WebKpiServicesTypesGet();
+            return res.ToList();
+        }
+
+        #endregion
+
+        #region Сотрудники
+
+        [HttpGet]
+        [SwaggerOperation(Summary = "Получить список сотрудников")]
+        public List<AppDbContext.WebKpiEployeesGet_Result> Employees_Get(Guid? libraryID, string searchString)
+        {
+            var res = AppDbContext.WebKpiEployeesGet(libraryID, UserContext.OwnerID, searchString);
+            return res.ToList();
+        }
+
+        [HttpGet, Route("Employee/Dashboard")]
+        [SwaggerOperation(Summary = "Получить дашборд по сотруднику")]
+        public List<AppDbContext.WebKpiServicesCountByEmployeeGet_Result> EmployeeDashboard_Get(int? loginID)
+        {
+            var res = AppDbContext.WebKpiServicesCountByEmployeeGet(loginID);
+            return res.ToList();
+        }
+
+        [HttpGet, Route("Employee/Report")]
+        [SwaggerOperation(Summary = "Получить отчёт по сотруднику для отрисовки графика")]
+        public List<AppDbContext.WebKpiReportByEmployeeGet_Result> EmployeeReport_Get(int? loginID, DateTime? dateStart, DateTime? dateEnd)
+        {
+            var res = AppDbContext.WebKpiReportByEmployeeGet(loginID, dateStart, dateEnd);
+            return res.ToList();
+        }
+
+        #endregion
+
+        #region Услуги
+
+        [HttpGet, Route("Services")]
+        [SwaggerOperation(Summary = "Получить список услуг")]
+        public List<AppDbContext.WebKpiServicesGet_Result> Services_Get(Guid? libraryID, string searchString)
+        {
+            var res = AppDbContext.WebKpiServicesGet(libraryID, searchString, UserContext.OwnerID);
+            return res.ToList();
+        }
+
+        [HttpPost, Route("Service")]
+        [SwaggerOperation(Summary = "Добавить услугу")]
+        public int? Services_Post([FromBody] KpiServiceDTO s)
+        {
+            int? rowscount = -1;
+            AppDbContext.WebKpiServiceModify(s.ID, s.Name, s.TypeID, s.IsAuthRequired, s.IsDeleted, s.LibraryID, ref rowscount);
+            return rowscount;
+        }
+
+        [HttpPut, Route("Service")]
+        [SwaggerOperation(Summary = "Редактировать или удалить услугу", Description = "Чтобы удалить услугу, необходимо передать isDeleted: true")]
+        public int? Services_Put([FromBody] KpiServiceDTO s)
+        {
+            int? rowscount = -1;
+            AppDbContext.WebKpiServiceModify(s.ID, s.Name, s.TypeID, s.IsAuthRequired, s.IsDeleted, s.LibraryID, ref rowscount);
+            return rowscount;
+        }
+
+        [HttpGet, Route("Services/Report")]
+        [SwaggerOperation(Summary = "Получить отчёт по оказанным услугам")]
+        public List<AppDbContext.WebKpiReportServicesGet_Result> ServicesReport_Get(Guid? libraryID, DateTime? dateStart, DateTime? dateEnd, string searchString, int? sortID, int? sortDirection)
+        {
+            var res = AppDbContext.WebKpiReportServicesGet(libraryID, UserContext.OwnerID, dateStart, dateEnd, searchString, sortID, sortDirection);
+            return res.ToList();
+        }
+        [HttpGet, Route("Service/Report")]
+        [SwaggerOperation(Summary = "Получить отчёт по отдельной услуге")]
+        public List<AppDbContext.WebKpiReportByServiceGet_Result> ServiceReport_Get(int? serviceID, DateTime? dateStart, DateTime? dateEnd)
+        {
+            var res = AppDbContext.WebKpiReportByServiceGet(serviceID, dateStart, dateEnd);
+            return res.ToList();
+        }
+
+        [HttpGet, Route("Service/History")]
+        [SwaggerOperation(Summary = "Получить историю по отдельной услуге")]
+        public List<AppDbContext.WebKpiHistoryByServiceGet_Result> ServiceHistory_Get(int? serviceID, DateTime? dateStart, DateTime? dateEnd, int? sortID, int sortDirection, int? rowsOnPage, int? rowsOffset)
+        {
+            var res = AppDbContext.WebKpiHistoryByServiceGet(serviceID, dateStart, dateEnd, sortID, sortDirection, rowsOnPage, rowsOffset);
+            return res.ToList();
+        }
+        #endregion Услуги
+    }
+}

@@ -1,0 +1,18 @@
+namespace Service.CoreCustomization.Logging
+{
+    public interface IHttpCallLogger
+    {
+        Task<Guid> BeginHttpCallAsync(
+            string httpMethod,
+            string requestUrl,
+            string? requestBody,
+            string controllerName,
+            string actionName,
+            CancellationToken ct = default);
+
+        Task EndHttpCallAsync(
+            Guid logId,
+            string? responseBody,
+            CancellationToken ct = default);
+    }
+}

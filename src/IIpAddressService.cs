@@ -1,0 +1,4 @@
+public interface IIpAddressService
+{
+    string GetCurrentIpAddress();
+}
