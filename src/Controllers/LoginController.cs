@@ -9,6 +9,7 @@ using Microsoft.IdentityModel.Tokens;
 using Swashbuckle.AspNetCore.Annotations;
 using WebUserDTO = Service.Controllers.Web.Users.Models.LoginInfoDTO;
 using authRole = Service.Models.AppDbContext.AuthLoginRole;
+using authLogin = Service.Models.AppDbContext.AuthLogin;
 using Service.Utils.StampGenerator;
 using Service.Controllers.Web.Base.Models;
 using Service.Core.Permission;

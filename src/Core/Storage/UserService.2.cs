@@ -1,9 +1,7 @@
-using Service.Frame.DataReader2JsObject;
 using Service.Models.AppDbContext;
 using Service.Utils;
 using AppContextBase = Service.Core.Storage.UserContext;
 using authLogin = Service.Models.AppDbContext.AuthLogin;
-using DBUtils = Service.Utils.DBUtils;
 using static System.Console;
 using Microsoft.AspNetCore.Server.Kestrel.Core;
 using Microsoft.AspNetCore.Builder;
@@ -26,5 +24,22 @@ namespace Service.Core.Storage
         }
         [JsStatic]
         public static readonly HashSet<Role> RolesWithSub = [];
+
+        /// <summary>
+        /// Runs the database functions and seed rows (Models/AppDbContext/Sql/*.sql, in name order)
+        /// on a database that EnsureCreated has just made.
+        /// </summary>
+        void CreateDatabaseStoredProcedures(IConfiguration configuration)
+        {
+            var folder = Path.Combine(AppContext.BaseDirectory, "Models", "AppDbContext", "Sql");
+            using var connection = new NpgsqlConnection(configuration.GetConnectionString(nameof(AppDbContext)));
+            connection.Open();
+            foreach (var file in Directory.GetFiles(folder, "*.sql").Order(StringComparer.Ordinal))
+            {
+                using var command = new NpgsqlCommand(File.ReadAllText(file), connection);
+                command.ExecuteNonQuery();
+                WriteLine($"[{nameof(UserService)}] CreateDatabaseStoredProcedures: {Path.GetFileName(file)} applied");
+            }
+        }
     }  //- Class
 }  //- Namespace

@@ -8,11 +8,11 @@ namespace Service.CoreCustomization.Logging
             string? requestBody,
             string controllerName,
             string actionName,
-            CancellationToken ct = default);
+            CancellationToken cancellationToken = default);
 
         Task EndHttpCallAsync(
             Guid logId,
             string? responseBody,
-            CancellationToken ct = default);
+            CancellationToken cancellationToken = default);
     }
 }

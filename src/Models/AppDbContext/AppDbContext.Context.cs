@@ -126,4 +126,80 @@ namespace Service.Models.AppDbContext
         public string Name { get; set; }
         public string Description { get; set; }
     }
+	public partial class WebLoginAccessGet_Result
+	{
+		public Nullable<int> LoginID { get; set; }
+		public Nullable<bool> IsViewMonitoring { get; set; }
+		public Nullable<bool> IsViewEAS { get; set; }
+		public Nullable<bool> IsViewSafeKeepers { get; set; }
+		public Nullable<bool> IsViewStations { get; set; }
+		public Nullable<bool> IsViewSmartShelves { get; set; }
+		public Nullable<bool> IsViewDesktopReaders { get; set; }
+		public Nullable<bool> IsViewACS { get; set; }
+		public Nullable<bool> IsViewLibrarian { get; set; }
+		public Nullable<bool> IsViewBookKeeping { get; set; }
+		public Nullable<bool> IsViewReports { get; set; }
+		public Nullable<bool> IsViewKPIAnalytic { get; set; }
+		public Nullable<bool> IsViewFaceDetect { get; set; }
+		public Nullable<bool> IsViewUsers { get; set; }
+		public Nullable<bool> IsViewSettings { get; set; }
+	}
+	public partial class WebLoginInfoGet_Result
+	{
+		public Nullable<int> ID { get; set; }
+		public string Login { get; set; }
+		public string FirstName { get; set; }
+		public string SecondName { get; set; }
+		public string LastName { get; set; }
+		public Nullable<int> RoleTypeID { get; set; }
+		public string RoleTypeName { get; set; }
+	}
+	public partial class PropAisGet_Result
+	{
+		public string ServerAddress { get; set; }
+		public Nullable<int> ServerPort { get; set; }
+		public string ServerLogin { get; set; }
+		public string ServerPassword { get; set; }
+		public Nullable<int> DaysToReturnCount { get; set; }
+		public string BooksDB { get; set; }
+		public string LocationCode { get; set; }
+		public string InstitutionID { get; set; }
+		public Nullable<bool> IsAgeControlEnabled { get; set; }
+		public Nullable<bool> IsOnlyOneProlong { get; set; }
+		public Nullable<bool> IsCheckDebts { get; set; }
+		public Nullable<bool> IsAllowTakeIfDebts { get; set; }
+		public Nullable<bool> IsAllowReturnIfDebts { get; set; }
+		public Nullable<bool> IsAuthRequired { get; set; }
+		public Nullable<bool> IsUseFileLog { get; set; }
+		public Nullable<bool> IsUseSIP2 { get; set; }
+	}
+	public partial class PropEmailGet_Result
+	{
+		public Nullable<bool> IsUseEmailSender { get; set; }
+		public string SMTPServerAddress { get; set; }
+		public Nullable<int> SMTPServerPort { get; set; }
+		public string SenderAddress { get; set; }
+		public Nullable<bool> IsUseSSL { get; set; }
+		public string SenderLogin { get; set; }
+		public string SenderPassword { get; set; }
+		public string EmailSubject { get; set; }
+	}
+	public partial class PropFaceDetectGet_Result
+	{
+		public Nullable<int> CameraID { get; set; }
+		public string CameraAddress { get; set; }
+		public string RegistratorAddress { get; set; }
+		public Nullable<int> RegistratorPort { get; set; }
+		public Nullable<int> CameraChannel { get; set; }
+		public string RegistratorLogin { get; set; }
+	}
+	public partial class PropProxyGet_Result
+	{
+		public Nullable<bool> IsUseProxy { get; set; }
+		public string ProxyAddress { get; set; }
+		public Nullable<int> ProxyPort { get; set; }
+		public Nullable<bool> IsAuthRequired { get; set; }
+		public string ProxyLogin { get; set; }
+		public string ProxyPassword { get; set; }
+	}
 }

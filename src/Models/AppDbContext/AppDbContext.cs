@@ -1,13 +1,15 @@
+using System.Reflection;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.Extensions.Logging;
+using Npgsql;
 
 namespace Service.Models.AppDbContext;
 
 public partial class AppDbContext : DbContext
 {
     /// <summary>
-    /// Held for a connection string, but no code shown here sets or reads it; the context's
-    /// connection comes from the options passed to the constructor.
+    /// The connection string given to the string constructor; OnConfiguring connects with it when
+    /// no options configured a provider.
     /// </summary>
     private string ConnStr;
     /// <summary>
@@ -32,6 +34,88 @@ public partial class AppDbContext : DbContext
     public AppDbContext(DbContextOptions<AppDbContext> options)
         : base(options)
     {
+    }
+
+    public AppDbContext(string connectionString)
+    {
+        ConnStr = connectionString;
+    }
+
+    /// <summary>
+    /// DateTime maps to "timestamp without time zone", so both the local and the UTC times that
+    /// the code writes are accepted. Set once, before the first connection.
+    /// </summary>
+    static AppDbContext()
+    {
+        AppContext.SetSwitch("Npgsql.EnableLegacyTimestampBehavior", true);
+    }
+
+    protected override void OnConfiguring(DbContextOptionsBuilder optionsBuilder)
+    {
+        if (optionsBuilder.IsConfigured) return;
+
+        optionsBuilder
+            .UseNpgsql(ConnStr)
+            .UseSnakeCaseNamingConvention()
+            .UseLoggerFactory(DbLogger);
+    }
+
+    protected override void OnModelCreating(ModelBuilder modelBuilder)
+    {
+        modelBuilder.Entity<BkBook>().HasKey(x => x.BookId);
+        modelBuilder.Entity<BkBooksCache>().HasKey(x => new { x.BookCode, x.LibraryId });
+        modelBuilder.Entity<DirDay>().HasKey(x => x.DayValue);
+        modelBuilder.Entity<DirHoursDay>().HasKey(x => x.HourValue);
+        modelBuilder.Entity<FdVisitorsFullCadre>().HasKey(x => x.VisitorPhotoId);
+        modelBuilder.Entity<FdVisitorsValue>().HasKey(x => x.VisitorPhotoId);
+        modelBuilder.Entity<GptVoiceAssistantSetting>().HasKey(x => x.StationId);
+        modelBuilder.Entity<GptVoiceTemplateStation>().HasKey(x => new { x.TemplateId, x.StationId });
+        modelBuilder.Entity<LibBooksCover>().HasKey(x => x.BookId);
+        modelBuilder.Entity<MonStationsBannersTask>().HasKey(x => new { x.BannerId, x.StationId });
+        modelBuilder.Entity<MonStationsConfig>().HasKey(x => x.StationId);
+        modelBuilder.Entity<MonStationsStatesUpdateLog>().HasNoKey();
+        modelBuilder.Entity<MonitorDevice>().HasKey(x => x.DeviceId);
+        modelBuilder.Entity<MonitorInternal>().HasKey(x => x.Guid);
+        modelBuilder.Entity<MonitorInternalsSnapshot>().HasKey(x => new { x.Guid, x.DateCreated });
+        modelBuilder.Entity<SkSafekeepersMastersRfid>().HasKey(x => new { x.MasterRfidId, x.SafeKeeperId });
+        modelBuilder.Entity<UpdVersionDescription>().HasKey(x => x.VersionId);
+        modelBuilder.Entity<MonitorDeviceDatum>().HasKey(x => new { x.IdKey, x.Id });
+        modelBuilder.Entity<MonitorGatesCounter>().HasKey(x => new { x.IdKey, x.Id });
+        modelBuilder.Entity<AuthLoginRolesExt>().HasKey(x => x.LoginId);
+        modelBuilder.Entity<PropAi>().HasKey(x => x.LoginId);
+        modelBuilder.Entity<PropCommon>().HasKey(x => x.LoginId);
+        modelBuilder.Entity<PropEmail>().HasKey(x => x.LoginId);
+        modelBuilder.Entity<PropFaceDetect>().HasKey(x => x.LoginId);
+        modelBuilder.Entity<PropProxyServer>().HasKey(x => x.LoginId);
+
+        // One row per login (or version), keyed by the foreign key itself.
+        modelBuilder.Entity<PropCommon>().HasOne(x => x.Login).WithOne().HasForeignKey<PropCommon>(x => x.LoginId);
+        modelBuilder.Entity<PropEmail>().HasOne(x => x.Login).WithOne().HasForeignKey<PropEmail>(x => x.LoginId);
+        modelBuilder.Entity<PropFaceDetect>().HasOne(x => x.Login).WithOne().HasForeignKey<PropFaceDetect>(x => x.LoginId);
+        modelBuilder.Entity<PropProxyServer>().HasOne(x => x.Login).WithOne().HasForeignKey<PropProxyServer>(x => x.LoginId);
+        modelBuilder.Entity<UpdVersionDescription>().HasOne(x => x.Version).WithOne().HasForeignKey<UpdVersionDescription>(x => x.VersionId);
+
+        // The results of the database functions: read with FromSqlRaw, no table of their own.
+        foreach (var type in typeof(AppDbContext).Assembly.GetTypes()
+                     .Where(t => t.Namespace == typeof(AppDbContext).Namespace && t.Name.EndsWith("_Result")))
+            modelBuilder.Entity(type).HasNoKey().ToTable((string)null);
+    }
+
+    /// <summary>
+    /// The value of a function argument: null, and an empty string, go as a database NULL.
+    /// </summary>
+    public static object SqlNullIfEmpty(object value)
+    {
+        if (value == null || value is string s && s.Length == 0) return DBNull.Value;
+        return value;
+    }
+
+    /// <summary>
+    /// Reads back an InputOutput parameter into the caller's ref argument.
+    /// </summary>
+    public static void SqlRefResult<T>(NpgsqlParameter parameter, ref T value)
+    {
+        value = parameter.Value == null || parameter.Value == DBNull.Value ? default : (T)parameter.Value;
     }
 
     /// <summary>

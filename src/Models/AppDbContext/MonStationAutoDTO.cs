@@ -85,5 +85,40 @@ namespace Service.Models.AppDbContext
                 MonitorPart11 = entity.MonitorPart11
             };
         }
+
+        /// <summary>
+        /// Builds a new, detached MonStation with only scalar columns set. Its navigations keep the
+        /// entity's defaults, and a null DTO yields null.
+        /// </summary>
+        public static implicit operator MonStation(MonStationAutoDTO entity)
+        {
+            if (entity == null)
+                return null;
+
+            return new MonStation()
+            {
+                Id = entity.Id,
+                DateCreated = entity.DateCreated,
+                Name = entity.Name,
+                StationTypeId = entity.StationTypeId,
+                LastUpdate = entity.LastUpdate,
+                Sn = entity.Sn,
+                DeviceCameraId = entity.DeviceCameraId,
+                LibraryId = entity.LibraryId,
+                MonitorPart1 = entity.MonitorPart1,
+                MonitorPart2 = entity.MonitorPart2,
+                MonitorPart3 = entity.MonitorPart3,
+                MonitorPart4 = entity.MonitorPart4,
+                MonitorPart5 = entity.MonitorPart5,
+                MonitorPart6 = entity.MonitorPart6,
+                MonitorPart7 = entity.MonitorPart7,
+                MonitorPart8 = entity.MonitorPart8,
+                MonitorPart9 = entity.MonitorPart9,
+                Coordinates = entity.Coordinates,
+                Ip = entity.Ip,
+                MonitorPart10 = entity.MonitorPart10,
+                MonitorPart11 = entity.MonitorPart11
+            };
+        }
     }
 }

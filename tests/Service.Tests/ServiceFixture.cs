@@ -1,0 +1,105 @@
+using System.Net;
+using System.Net.Http.Headers;
+using System.Net.Http.Json;
+using System.Text.Json;
+using Microsoft.AspNetCore.Hosting;
+using Microsoft.AspNetCore.Mvc.Testing;
+using Microsoft.AspNetCore.Builder;
+using Microsoft.Extensions.Configuration;
+using Microsoft.Extensions.DependencyInjection;
+using Npgsql;
+
+namespace Service.Tests;
+
+/// <summary>
+/// The service on a database of its own (made by the service at start, dropped at the end), with
+/// the login log on and a limit of three failed sign-ins.
+/// </summary>
+public class ServiceFixture : WebApplicationFactory<Program>
+{
+    public string ConnectionString { get; }
+
+    public ServiceFixture()
+    {
+        var configured = new ConfigurationBuilder()
+            .AddJsonFile(Path.Combine(AppContext.BaseDirectory, "appsettings.json"))
+            .AddEnvironmentVariables().Build().GetConnectionString("AppDbContext");
+        ConnectionString = new NpgsqlConnectionStringBuilder(configured) { Database = $"service_test_{Guid.NewGuid():N}" }.ConnectionString;
+    }
+
+    protected override void ConfigureWebHost(IWebHostBuilder builder)
+    {
+        builder.UseSetting("ConnectionStrings:AppDbContext", ConnectionString);
+        builder.UseSetting("AppSettings:LoginLogLevel", "Full");
+        builder.UseSetting("AppSettings:LoginInvalidCredentialsLimit", "3");
+        builder.UseSetting("LoggingSettings:Enabled", "true");
+        // The test server has no remote address; the service reads the caller's.
+        builder.ConfigureServices(services => services.AddSingleton<IStartupFilter, RemoteAddressFilter>());
+    }
+
+    class RemoteAddressFilter : IStartupFilter
+    {
+        public Action<IApplicationBuilder> Configure(Action<IApplicationBuilder> next) => app =>
+        {
+            app.Use((context, nextMiddleware) =>
+            {
+                context.Connection.RemoteIpAddress = IPAddress.Loopback;
+                return nextMiddleware(context);
+            });
+            next(app);
+        };
+    }
+
+    public async Task<T> Scalar<T>(string sql, params object[] values)
+    {
+        await using var connection = new NpgsqlConnection(ConnectionString);
+        await connection.OpenAsync();
+        await using var command = new NpgsqlCommand(sql, connection);
+        foreach (var value in values) command.Parameters.Add(new NpgsqlParameter { Value = value });
+        return (T)await command.ExecuteScalarAsync();
+    }
+
+    public async Task<HttpResponseMessage> SignIn(string login, string pass) =>
+        await CreateClient().PostAsJsonAsync("api/Login", new { login, pass });
+
+    /// <summary>
+    /// A client signed in as the given login.
+    /// </summary>
+    public async Task<HttpClient> Client(string login, string pass)
+    {
+        var response = await SignIn(login, pass);
+        response.EnsureSuccessStatusCode();
+        var client = CreateClient();
+        var token = (await response.Content.ReadFromJsonAsync<JsonElement>()).GetProperty("accessToken").GetString();
+        client.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", token);
+        return client;
+    }
+
+    public const string SaPassword = "sa";
+
+    /// <summary>
+    /// Adds a login of the owner through the API (as sa) and returns its id.
+    /// </summary>
+    public async Task<int> AddLogin(string login, string password, int roleTypeId = 1)
+    {
+        var sa = await Client("sa", SaPassword);
+        var response = await sa.PostAsJsonAsync("api/Login/Info", new { login, password, roleTypeID = roleTypeId });
+        return await response.Content.ReadFromJsonAsync<int>();
+    }
+
+    protected override void Dispose(bool disposing)
+    {
+        base.Dispose(disposing);
+        if (!disposing) return;
+        NpgsqlConnection.ClearAllPools();
+        using var connection = new NpgsqlConnection(new NpgsqlConnectionStringBuilder(ConnectionString) { Database = "postgres" }.ConnectionString);
+        connection.Open();
+        using var command = new NpgsqlCommand($"DROP DATABASE IF EXISTS \"{new NpgsqlConnectionStringBuilder(ConnectionString).Database}\" WITH (FORCE)", connection);
+        command.ExecuteNonQuery();
+    }
+}
+
+[CollectionDefinition("service")]
+public class ServiceCollection : ICollectionFixture<ServiceFixture>
+{
+}
