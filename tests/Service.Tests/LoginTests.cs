@@ -1,18 +1,13 @@
 using System.Net;
 using System.Net.Http.Json;
 using System.Text.Json;
+using static Service.Tests.ServiceFixture;
 
 namespace Service.Tests;
 
 [Collection("service")]
 public class LoginTests(ServiceFixture service)
 {
-    static async Task<JsonElement> Json(HttpResponseMessage response)
-    {
-        Assert.Equal(HttpStatusCode.OK, response.StatusCode);
-        return await response.Content.ReadFromJsonAsync<JsonElement>();
-    }
-
     [Fact]
     public async Task SignIn_Refresh_And_LogOut_End_The_Session()
     {

@@ -78,6 +78,15 @@ public class ServiceFixture : WebApplicationFactory<Program>
     public const string SaPassword = "sa";
 
     /// <summary>
+    /// The JSON body of a response that must be 200 OK.
+    /// </summary>
+    public static async Task<JsonElement> Json(HttpResponseMessage response)
+    {
+        Assert.Equal(HttpStatusCode.OK, response.StatusCode);
+        return await response.Content.ReadFromJsonAsync<JsonElement>();
+    }
+
+    /// <summary>
     /// Adds a login of the owner through the API (as sa) and returns its id.
     /// </summary>
     public async Task<int> AddLogin(string login, string password, int roleTypeId = 1)

@@ -202,4 +202,21 @@ namespace Service.Models.AppDbContext
 		public string ProxyLogin { get; set; }
 		public string ProxyPassword { get; set; }
 	}
+	public partial class WebLoginsGet_Result
+	{
+		public Nullable<int> ID { get; set; }
+		public string Login { get; set; }
+		public string FirstName { get; set; }
+		public string SecondName { get; set; }
+		public string LastName { get; set; }
+		public Nullable<int> RoleTypeID { get; set; }
+		public string RoleTypeName { get; set; }
+		public Nullable<System.DateTime> DateCreated { get; set; }
+		public Nullable<int> RowsCount { get; set; }
+	}
+	public partial class WebRoleTypesGet_Result
+	{
+		public Nullable<int> ID { get; set; }
+		public string Name { get; set; }
+	}
 }

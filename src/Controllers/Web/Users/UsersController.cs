@@ -7,6 +7,8 @@ using Swashbuckle.AspNetCore.Annotations;
 
 namespace Service.Controllers.Web.Users
 {
+    using AppDbContext = Service.Models.AppDbContext;
+
     [Permission(Role.Any)]
     [Route("api/Users")]
     public class UsersController : ApiController
