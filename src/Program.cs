@@ -5,6 +5,7 @@ using Service.Core.Storage;
 using Service.CoreCustomization.Logging;
 using Service.CoreCustomization.Middleware;
 using Service.Utils.Converters;
+using Service.Utils.ExcelDoc;
 
 Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
 
@@ -24,6 +25,7 @@ builder.Services.AddSingleton<UserService>();
 builder.Services.AddSingleton<IIpAddressService, IpAddressService>();
 builder.Services.AddSingleton<ILoggingDbContextFactory, LoggingDbContextFactory>();
 builder.Services.AddSingleton<IHttpCallLogger, HttpCallLogger>();
+builder.Services.AddSingleton<IExcelReportService, ExcelReportService>();
 
 builder.Services.AddControllers().AddJsonOptions(options =>
 {

@@ -123,7 +123,7 @@ public class LoginTests(ServiceFixture service)
         await service.SignIn("logged", "nothing");
         var row = await service.Scalar<string>(
             "SELECT http_method || ' ' || request_url || ' ' || request_body_json || ' ' || (duration_ms IS NOT NULL) FROM log_login WHERE request_body_json LIKE '%logged%'");
-        Assert.Equal("POST http://localhost/api/Login {\"login\":\"logged\",\"pass\":\"nothing\"} true", row);
+        Assert.Equal($"POST {service.CreateClient().BaseAddress}api/Login " + "{\"login\":\"logged\",\"pass\":\"nothing\"} true", row);
     }
 
     [Fact]

@@ -4,9 +4,7 @@ using System.Net.Http.Json;
 using System.Text.Json;
 using Microsoft.AspNetCore.Hosting;
 using Microsoft.AspNetCore.Mvc.Testing;
-using Microsoft.AspNetCore.Builder;
 using Microsoft.Extensions.Configuration;
-using Microsoft.Extensions.DependencyInjection;
 using Npgsql;
 
 namespace Service.Tests;
@@ -25,6 +23,9 @@ public class ServiceFixture : WebApplicationFactory<Program>
             .AddJsonFile(Path.Combine(AppContext.BaseDirectory, "appsettings.json"))
             .AddEnvironmentVariables().Build().GetConnectionString("AppDbContext");
         ConnectionString = new NpgsqlConnectionStringBuilder(configured) { Database = $"service_test_{Guid.NewGuid():N}" }.ConnectionString;
+        // A real server on a free port: the callers have an address, and WebSockets work as they do
+        // for clients.
+        UseKestrel(0);
     }
 
     protected override void ConfigureWebHost(IWebHostBuilder builder)
@@ -33,21 +34,6 @@ public class ServiceFixture : WebApplicationFactory<Program>
         builder.UseSetting("AppSettings:LoginLogLevel", "Full");
         builder.UseSetting("AppSettings:LoginInvalidCredentialsLimit", "3");
         builder.UseSetting("LoggingSettings:Enabled", "true");
-        // The test server has no remote address; the service reads the caller's.
-        builder.ConfigureServices(services => services.AddSingleton<IStartupFilter, RemoteAddressFilter>());
-    }
-
-    class RemoteAddressFilter : IStartupFilter
-    {
-        public Action<IApplicationBuilder> Configure(Action<IApplicationBuilder> next) => app =>
-        {
-            app.Use((context, nextMiddleware) =>
-            {
-                context.Connection.RemoteIpAddress = IPAddress.Loopback;
-                return nextMiddleware(context);
-            });
-            next(app);
-        };
     }
 
     public async Task<T> Scalar<T>(string sql, params object[] values)

@@ -96,7 +96,8 @@ public class HttpCallLogger : IHttpCallLogger
             Id = id,
             HttpMethod = httpMethod,
             RequestUrl = requestUrl.Length > 2000 ? requestUrl[..2000] : requestUrl,
-            RequestBodyJson = string.IsNullOrWhiteSpace(requestBody) ? null : requestBody.Trim(),
+            // PostgreSQL text holds no NUL characters, which a binary body (an uploaded file) has.
+            RequestBodyJson = string.IsNullOrWhiteSpace(requestBody) ? null : requestBody.Replace("\0", "").Trim(),
             ControllerName = controllerName,
             ActionName = actionName,
             StartTime = DateTime.UtcNow,
@@ -151,7 +152,7 @@ public class HttpCallLogger : IHttpCallLogger
         // Measured from the stored start time, not the in-memory one; e.g. start 10:00:00.000, end
         // 10:00:01.250 gives 1250.
         entry.DurationMs = (long)(entry.EndTime.Value - entry.StartTime).TotalMilliseconds;
-        entry.ResponseBodyJson = string.IsNullOrWhiteSpace(responseBody) ? null : responseBody.Trim();
+        entry.ResponseBodyJson = string.IsNullOrWhiteSpace(responseBody) ? null : responseBody.Replace("\0", "").Trim();
 
         await dbContext.SaveChangesAsync(ct);
     }

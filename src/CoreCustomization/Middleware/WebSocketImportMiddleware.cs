@@ -160,7 +160,7 @@ public class WebSocketImportMiddleware
                 {
                     // Update last activity whenever we're still processing
                     _lastActivity[taskId] = DateTime.UtcNow;
-                    var dto = ImportProgressStore.Get(taskId);
+                    var dto = Service.Controllers.Web.Librarian.Models.ImportProgressStore.Get(taskId);
 
                     if (dto != null && dto.Progress != lastProgress)
                     {

@@ -219,4 +219,36 @@ namespace Service.Models.AppDbContext
 		public Nullable<int> ID { get; set; }
 		public string Name { get; set; }
 	}
+	public partial class WebLibReadersGet_Result
+	{
+		public Nullable<int> ID { get; set; }
+		public string Name { get; set; }
+		public string AbisCode { get; set; }
+		public string RfidCode { get; set; }
+		public string SerialNumber { get; set; }
+		public string Email { get; set; }
+		public Nullable<System.DateTime> DateCreated { get; set; }
+		public byte[] Photo { get; set; }
+		public Nullable<int> RowsCount { get; set; }
+	}
+	public partial class WebReadersStatsGet_Result
+	{
+		public Nullable<int> ReadersCount { get; set; }
+		public Nullable<int> WithRfidCount { get; set; }
+		public Nullable<int> WithPhotoCount { get; set; }
+		public Nullable<int> WithEmailCount { get; set; }
+	}
+	public partial class WebLibBooksGet_Result
+	{
+		public Nullable<int> ID { get; set; }
+		public Nullable<System.Guid> LibraryID { get; set; }
+		public string LibraryName { get; set; }
+		public string BookCode { get; set; }
+		public string BookName { get; set; }
+		public string AuthorsName { get; set; }
+		public string BookPlace { get; set; }
+		public Nullable<System.DateTime> DateCreated { get; set; }
+		public Nullable<System.DateTime> DateUpdated { get; set; }
+		public Nullable<int> RowsCount { get; set; }
+	}
 }

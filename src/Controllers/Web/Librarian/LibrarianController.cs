@@ -22,17 +22,18 @@ using Swashbuckle.AspNetCore.Annotations;
 
 namespace Service.Controllers.Web.Librarian;
 
+using AppDbContext = Service.Models.AppDbContext;
+
 [Permission(Role.Any)]
 [Route("api/Patrons")]
 public class LibrarianController : ApiController
 {
     private readonly IExcelReportService _reportService;
-  private readonly ConcurrentDictionary<string, CancellationTokenSource> _cancellationTokens;
+  private static readonly ConcurrentDictionary<string, CancellationTokenSource> _cancellationTokens = new();
 
     public LibrarianController(UserService userService, IExcelReportService reportService) : base(userService)
     {
         _reportService = reportService;
-        _cancellationTokens = new ConcurrentDictionary<string, CancellationTokenSource>();
     }
 
     #region Patrons
