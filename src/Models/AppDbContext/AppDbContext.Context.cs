@@ -251,4 +251,39 @@ namespace Service.Models.AppDbContext
 		public Nullable<System.DateTime> DateUpdated { get; set; }
 		public Nullable<int> RowsCount { get; set; }
 	}
+	public partial class WebGatesTypesGet_Result
+	{
+		public Nullable<int> TypeID { get; set; }
+		public string TypeName { get; set; }
+		public Nullable<int> ConfigTypeID { get; set; }
+		public string ConfigTypeName { get; set; }
+	}
+	public partial class WebGatesGet_Result
+	{
+		public Nullable<System.Guid> ID { get; set; }
+		public string Name { get; set; }
+		public string IpAddress { get; set; }
+		public Nullable<int> IpPort { get; set; }
+		public Nullable<int> TypeID { get; set; }
+		public string TypeName { get; set; }
+		public Nullable<int> ConfigTypeID { get; set; }
+		public string ConfigTypeName { get; set; }
+		public Nullable<System.Guid> LibraryID { get; set; }
+		public string LibraryName { get; set; }
+		public Nullable<System.DateTime> LastUpdate { get; set; }
+		public string CounterName { get; set; }
+		public string CounterIpAddress { get; set; }
+		public Nullable<int> CounterIpPort { get; set; }
+	}
+	public partial class WebGateAlarmsGet_Result
+	{
+		public Nullable<System.DateTime> Date { get; set; }
+		public Nullable<int> AlarmsCount { get; set; }
+	}
+	public partial class WebGateCountersGet_Result
+	{
+		public Nullable<System.DateTime> Date { get; set; }
+		public Nullable<int> ValueIn { get; set; }
+		public Nullable<int> ValueOut { get; set; }
+	}
 }

@@ -9,6 +9,8 @@ using Swashbuckle.AspNetCore.Annotations;
 
 namespace Service.Controllers.Web.Gates
 {
+    using AppDbContext = Service.Models.AppDbContext;
+
     [Permission(Role.Any)]
     [Route("api/Gates")]
     public class GatesController : ApiController
