@@ -17,7 +17,7 @@ public class GatesTests(ServiceFixture service)
         await service.Scalar<object>(@"INSERT INTO mon_gate_types (id, name) VALUES (1, 'RF'), (2, 'RFID') ON CONFLICT DO NOTHING;
             INSERT INTO mon_gate_cfg_types (id, name, type_id) VALUES (1, 'Single', 2), (2, 'Double', 2) ON CONFLICT DO NOTHING;
             INSERT INTO mon_event_types (id, name) VALUES (1, 'Errors'), (2, 'Info') ON CONFLICT DO NOTHING;
-            INSERT INTO mon_events (id, name, event_type_id, is_single_event) VALUES (1, 'Offline', 1, 1), (2, 'Online', 2, 1) ON CONFLICT DO NOTHING");
+            INSERT INTO mon_events (id, name, event_type_id, is_single_event) VALUES (201, 'Offline', 1, 1), (202, 'Online', 2, 1) ON CONFLICT DO NOTHING");
         var library = Guid.NewGuid();
         await service.Scalar<object>("INSERT INTO lib_libraries (id, name, date_created, tag_service_count, owner_id, ts) SELECT $1, 'Library', now(), 0, owner_id, 0 FROM auth_logins WHERE login = 'sa'", library);
         var sa = await service.Client("sa", SaPassword);
@@ -91,7 +91,7 @@ public class GatesTests(ServiceFixture service)
     {
         var (sa, _, gate) = await Gate("Monitored");
         await service.Scalar<object>(@"INSERT INTO mon_gates_event_histories (date_value, gate_id, event_id, comment, count)
-            VALUES ('2026-12-01 08:00', $1, 1, '', 1), ('2026-12-01 09:00', $1, 2, '', 5), ('2026-12-02 08:00', $1, 1, '', 3), ('2026-12-03 08:00', $1, 1, '', 2)", gate);
+            VALUES ('2026-12-01 08:00', $1, 201, '', 1), ('2026-12-01 09:00', $1, 202, '', 5), ('2026-12-02 08:00', $1, 201, '', 3), ('2026-12-03 08:00', $1, 201, '', 2)", gate);
 
         var page = await Json(await sa.GetAsync($"api/Gates/Monitoring?gateID={gate}&filterID=1&sortID=8&sortDirection=1&rowsOnPage=2"));
         Assert.Equal([3, 2], page.EnumerateArray().Select(e => e.GetProperty("count").GetInt32()));

@@ -286,4 +286,100 @@ namespace Service.Models.AppDbContext
 		public Nullable<int> ValueIn { get; set; }
 		public Nullable<int> ValueOut { get; set; }
 	}
+	public partial class WebStationsTypesGet_Result
+	{
+		public Nullable<int> ID { get; set; }
+		public string Name { get; set; }
+	}
+	public partial class WebStationsGet_Result
+	{
+		public Nullable<System.Guid> ID { get; set; }
+		public string Name { get; set; }
+		public string SN { get; set; }
+		public Nullable<int> StationTypeID { get; set; }
+		public string StationTypeName { get; set; }
+		public Nullable<System.Guid> LibraryID { get; set; }
+		public string LibraryName { get; set; }
+		public string IP { get; set; }
+		public string Coordinates { get; set; }
+		public Nullable<System.DateTime> LastUpdate { get; set; }
+		public Nullable<System.DateTime> DateCreated { get; set; }
+	}
+	public partial class WebStationStatsGet_Result
+	{
+		public Nullable<double> AvgSessionDurationSec { get; set; }
+		public Nullable<int> SessionCount { get; set; }
+		public Nullable<int> ReadersCount { get; set; }
+		public Nullable<int> ReaderDeclineCount { get; set; }
+		public Nullable<int> ReaderAccountCount { get; set; }
+		public Nullable<int> BookBorrowCount { get; set; }
+		public Nullable<int> BookReturnCount { get; set; }
+		public Nullable<int> BookRenewCount { get; set; }
+		public Nullable<int> PrintCount { get; set; }
+		public Nullable<int> RateCount { get; set; }
+		public Nullable<int> BooksPutCount { get; set; }
+		public Nullable<double> AvgBookBorrowCountDay { get; set; }
+		public Nullable<double> AvgBookReturnCountDay { get; set; }
+		public Nullable<double> AvgReadersCountDay { get; set; }
+		public Nullable<double> AvgBooksPutDay { get; set; }
+		public Nullable<double> AvgRateCountDay { get; set; }
+		public Nullable<double> RenewCountByAccountPercent { get; set; }
+		public Nullable<double> PrintCountBySessionPercent { get; set; }
+		public Nullable<double> LoginSuccessPercent { get; set; }
+	}
+	public partial class WebStationsHistoryGet_Result
+	{
+		public Nullable<int> ID { get; set; }
+		public Nullable<System.Guid> StationID { get; set; }
+		public string StationName { get; set; }
+		public Nullable<System.DateTime> DateEvent { get; set; }
+		public Nullable<int> EventID { get; set; }
+		public string EventName { get; set; }
+		public string UserCode { get; set; }
+		public string Message { get; set; }
+		public Nullable<int> Count { get; set; }
+		public Nullable<int> RowsCount { get; set; }
+	}
+	public partial class WebStationBannersGet_Result
+	{
+		public Nullable<int> ID { get; set; }
+		public string Name { get; set; }
+		public Nullable<System.DateTime> DateCreated { get; set; }
+		public Nullable<System.DateTime> PeriodFrom { get; set; }
+		public Nullable<System.DateTime> PeriodTo { get; set; }
+		public Nullable<int> Interval { get; set; }
+		public byte[] Image { get; set; }
+		public Nullable<int> LoginID { get; set; }
+		public Nullable<bool> IsDeleted { get; set; }
+		public string LoginName { get; set; }
+		public Nullable<bool> IsEnabled { get; set; }
+	}
+	public partial class WebStationsByBannerIdGet_Result
+	{
+		public Nullable<System.Guid> StationID { get; set; }
+		public string StationName { get; set; }
+		public Nullable<System.Guid> LibraryID { get; set; }
+		public string LibraryName { get; set; }
+		public Nullable<System.DateTime> DateCreated { get; set; }
+	}
+	public partial class WebStationMonitoringGet_Result
+	{
+		public Nullable<int> ID { get; set; }
+		public Nullable<System.Guid> StationID { get; set; }
+		public Nullable<System.DateTime> DateEvent { get; set; }
+		public Nullable<int> EventID { get; set; }
+		public string EventName { get; set; }
+		public Nullable<int> EventTypeID { get; set; }
+		public string EventTypeName { get; set; }
+		public string Message { get; set; }
+		public Nullable<int> Count { get; set; }
+		public Nullable<int> RowsCount { get; set; }
+	}
+	public partial class WebStationAliveMonitoringGet_Result
+	{
+		public Nullable<int> ID { get; set; }
+		public Nullable<System.Guid> StationID { get; set; }
+		public string StationName { get; set; }
+		public Nullable<System.DateTime> DateCreated { get; set; }
+	}
 }

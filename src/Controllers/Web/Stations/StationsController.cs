@@ -2,7 +2,7 @@ using Microsoft.AspNetCore.Mvc;
 using Npgsql;
 using Service.Core.Permission;
 using Service.Core.Storage;
-using static Service.Models.AppDbContext;
+using Service.Models.AppDbContext;
 using Service.Controllers.Web.Stations.Models;
 using Service.Utils.ExcelDoc;
 using Service.Utils.ExcelDoc.Dictionaries.Stations;
@@ -29,7 +29,7 @@ namespace Service.Controllers.Web.Stations
         [Swashbuckle.AspNetCore.Annotations.SwaggerOperation(Summary = "Получить типы станций самообслуживания")]
         public List<WebStationsTypesGet_Result> Types_Get()
         {
-            return WebStationsTypesGet().ToList();
+            return AppDbContext.WebStationsTypesGet().ToList();
         }
 
         /// <summary>
@@ -41,7 +41,7 @@ namespace Service.Controllers.Web.Stations
         [Swashbuckle.AspNetCore.Annotations.SwaggerOperation(Summary = "Получить список станций самообслуживания")]
         public List<WebStationsGet_Result> Get(Guid? libraryID)
         {
-            return WebStationsGet(libraryID, UserContext.OwnerID).ToList();
+            return AppDbContext.WebStationsGet(libraryID, UserContext.OwnerID).ToList();
         }
 
         /// <summary>
@@ -53,7 +53,7 @@ namespace Service.Controllers.Web.Stations
         [Swashbuckle.AspNetCore.Annotations.SwaggerOperation(Summary = "Редактировать карточку станции самообслуживания")]
         public bool Put([FromBody] SmartShelves.Models.StationDTO s)
         {
-            WebStationModify(s.ID, s.Name, s.LibraryID);
+            AppDbContext.WebStationModify(s.ID, s.Name, s.LibraryID);
             return true;
         }
 
@@ -69,7 +69,7 @@ namespace Service.Controllers.Web.Stations
         [Swashbuckle.AspNetCore.Annotations.SwaggerOperation(Summary = "Получить статистику по станции самообслуживания")]
         public List<WebStationStatsGet_Result> Stats_Get(Guid? stationID, DateTime? dateStart, DateTime? dateEnd)
         {
-            return WebStationStatsGet(stationID, dateStart, dateEnd).ToList();
+            return AppDbContext.WebStationStatsGet(stationID, dateStart, dateEnd).ToList();
         }
 
         /// <summary>
@@ -89,7 +89,7 @@ namespace Service.Controllers.Web.Stations
         [Swashbuckle.AspNetCore.Annotations.SwaggerOperation(Summary = "Получить историю операций по станциям самообслуживания")]
         public List<WebStationsHistoryGet_Result> History_Get(Guid? libraryID, DateTime? dateStart, DateTime? dateEnd, string? searchString, int? sortID, int? sortDirection, int? rowsOnPage, int? rowsOffset)
         {
-            return WebStationsHistoryGet(
+            return AppDbContext.WebStationsHistoryGet(
                     libraryID,
                     UserContext.OwnerID,
                     dateStart,
@@ -114,7 +114,7 @@ namespace Service.Controllers.Web.Stations
         [Produces("application/vnd.openxmlformats-officedocument.spreadsheetml.sheet")]
         public FileContentResult Stats_Excel_Get(Guid? stationID, DateTime? dateStart, DateTime? dateEnd)
         {
-            var dataList = WebStationStatsGet(stationID, dateStart, dateEnd).ToList();
+            var dataList = AppDbContext.WebStationStatsGet(stationID, dateStart, dateEnd).ToList();
 
             var fileBytes = _reportService.GenerateExcelFromList(
                 dataList,
@@ -143,7 +143,7 @@ namespace Service.Controllers.Web.Stations
         [Produces("application/vnd.openxmlformats-officedocument.spreadsheetml.sheet")]
         public FileContentResult StationsHistory_Excel_Get(Guid? libraryID, DateTime? dateStart, DateTime? dateEnd, string? searchString, int? sortID, int? sortDirection, int? rowsOnPage, int? rowsOffset)
         {
-            var dataList = WebStationsHistoryGet(
+            var dataList = AppDbContext.WebStationsHistoryGet(
                     libraryID,
                     UserContext.OwnerID,
                     dateStart,
@@ -174,7 +174,7 @@ namespace Service.Controllers.Web.Stations
         [Swashbuckle.AspNetCore.Annotations.SwaggerOperation(Summary = "Получить список баннеров")]
         public List<WebStationBannersGet_Result> Banners_Get()
         {
-            return WebStationBannersGet(UserContext.OwnerID).ToList();
+            return AppDbContext.WebStationBannersGet(UserContext.OwnerID).ToList();
         }
 
         /// <summary>
@@ -187,7 +187,7 @@ namespace Service.Controllers.Web.Stations
         [Swashbuckle.AspNetCore.Annotations.SwaggerOperation(Summary = "Получить список станций по баннеру")]
         public List<WebStationsByBannerIdGet_Result> BannerStations_Get(int? bannerID)
         {
-            return WebStationsByBannerIdGet(bannerID, UserContext.OwnerID).ToList();
+            return AppDbContext.WebStationsByBannerIdGet(bannerID, UserContext.OwnerID).ToList();
         }
 
         /// <summary>
@@ -201,7 +201,7 @@ namespace Service.Controllers.Web.Stations
         public int? Banners_Post([FromBody] BannerDTO b)
         {
             int? id = -1;
-            WebStationBannerModify(b.ID, b.Name, b.PeriodFrom, b.PeriodTo, b.Interval, b.Image, false, b.IsEnabled, UserContext.LoginId, 1, ref id);
+            AppDbContext.WebStationBannerModify(b.ID, b.Name, b.PeriodFrom, b.PeriodTo, b.Interval, b.Image, false, b.IsEnabled, UserContext.LoginId, 1, ref id);
 
             return id;
         }
@@ -217,7 +217,7 @@ namespace Service.Controllers.Web.Stations
         public int? Banners_Put([FromBody] BannerDTO b)
         {
             int? id = -1;
-            WebStationBannerModify(b.ID, b.Name, b.PeriodFrom, b.PeriodTo, b.Interval, b.Image, false, b.IsEnabled, UserContext.LoginId, 2, ref id);
+            AppDbContext.WebStationBannerModify(b.ID, b.Name, b.PeriodFrom, b.PeriodTo, b.Interval, b.Image, false, b.IsEnabled, UserContext.LoginId, 2, ref id);
 
             return id;
         }
@@ -233,7 +233,7 @@ namespace Service.Controllers.Web.Stations
         public int? Banners_Delete([FromBody] BannerDTO b)
         {
             int? id = -1;
-            WebStationBannerModify(b.ID, b.Name, b.PeriodFrom, b.PeriodTo, b.Interval, b.Image, false, b.IsEnabled, UserContext.LoginId, 0, ref id);
+            AppDbContext.WebStationBannerModify(b.ID, b.Name, b.PeriodFrom, b.PeriodTo, b.Interval, b.Image, false, b.IsEnabled, UserContext.LoginId, 0, ref id);
 
             return id;
         }
@@ -249,7 +249,7 @@ namespace Service.Controllers.Web.Stations
         [Swashbuckle.AspNetCore.Annotations.SwaggerOperation(Summary = "Привязать станцию к баннеру")]
         public bool BannersStation_Post(int? bannerID, Guid? stationID)
         {
-            WebStationToBannerAttach(bannerID, stationID, UserContext.OwnerID, true);
+            AppDbContext.WebStationToBannerAttach(bannerID, stationID, UserContext.OwnerID, true);
 
             return true;
         }
@@ -265,7 +265,7 @@ namespace Service.Controllers.Web.Stations
         [Swashbuckle.AspNetCore.Annotations.SwaggerOperation(Summary = "Отвязать станцию от баннера")]
         public bool BannersStation_Delete(int? bannerID, Guid? stationID)
         {
-            WebStationToBannerAttach(bannerID, stationID, UserContext.OwnerID, false);
+            AppDbContext.WebStationToBannerAttach(bannerID, stationID, UserContext.OwnerID, false);
 
             return true;
         }
@@ -297,7 +297,7 @@ namespace Service.Controllers.Web.Stations
             int? rowsOffset
             )
         {
-            return WebStationMonitoringGet(
+            return AppDbContext.WebStationMonitoringGet(
                  stationID,
                  dateStart,
                  dateEnd,
@@ -323,7 +323,7 @@ namespace Service.Controllers.Web.Stations
             DateTime? date
             )
         {
-            return WebStationAliveMonitoringGet(
+            return AppDbContext.WebStationAliveMonitoringGet(
                  UserContext.OwnerID,
                  stationID,
                  date
