@@ -18,8 +18,7 @@ public class GatesTests(ServiceFixture service)
             INSERT INTO mon_gate_cfg_types (id, name, type_id) VALUES (1, 'Single', 2), (2, 'Double', 2) ON CONFLICT DO NOTHING;
             INSERT INTO mon_event_types (id, name) VALUES (1, 'Errors'), (2, 'Info') ON CONFLICT DO NOTHING;
             INSERT INTO mon_events (id, name, event_type_id, is_single_event) VALUES (201, 'Offline', 1, 1), (202, 'Online', 2, 1) ON CONFLICT DO NOTHING");
-        var library = Guid.NewGuid();
-        await service.Scalar<object>("INSERT INTO lib_libraries (id, name, date_created, tag_service_count, owner_id, ts) SELECT $1, 'Library', now(), 0, owner_id, 0 FROM auth_logins WHERE login = 'sa'", library);
+        var library = await service.NewLibrary();
         var sa = await service.Client("sa", SaPassword);
         Assert.True(await (await sa.PostAsJsonAsync("api/Gates", new { name, ipAddress = "10.0.0.5", ipPort = 4001, typeID = 2, configTypeID = 1, libraryID = library, counterName = "Counter", counterIpAddress = "10.0.0.6", counterIpPort = 4002 })).Content.ReadFromJsonAsync<bool>());
         var gate = (await Json(await sa.GetAsync($"api/Gates/List?libraryID={library}")))[0].GetProperty("id").GetGuid();

@@ -13,13 +13,6 @@ public class LibrarianTests(ServiceFixture service)
 {
     async Task<HttpClient> Sa() => await service.Client("sa", SaPassword);
 
-    async Task<Guid> NewLibrary()
-    {
-        var id = Guid.NewGuid();
-        await service.Scalar<object>("INSERT INTO lib_libraries (id, name, date_created, tag_service_count, owner_id, ts) SELECT $1, 'Library', now(), 0, owner_id, 0 FROM auth_logins WHERE login = 'sa'", id);
-        return id;
-    }
-
     async Task<JsonElement> Patron(HttpClient client, string search) =>
         (await Json(await client.GetAsync($"api/Patrons/List?searchString={search}")))[0];
 
@@ -98,7 +91,7 @@ public class LibrarianTests(ServiceFixture service)
     public async Task Books_Are_Imported_From_Csv_And_Xlsx_With_Progress_And_Listed()
     {
         var sa = await Sa();
-        var library = await NewLibrary();
+        var library = await service.NewLibrary();
 
         var csv = Encoding.UTF8.GetBytes("Пушкин;Евгений Онегин;B1;Полка 1\nТолстой;Война и мир;B2;Полка 2\n");
         var done = (await Progress(await StartImport(sa, library, "books.csv", csv, false))).Last();
@@ -131,7 +124,7 @@ public class LibrarianTests(ServiceFixture service)
     public async Task A_Running_Import_Is_Cancelled()
     {
         var sa = await Sa();
-        var library = await NewLibrary();
+        var library = await service.NewLibrary();
         var csv = Encoding.UTF8.GetBytes(string.Concat(Enumerable.Range(0, 30000).Select(i => $"Author;Title {i};C{i};P\n")));
 
         var taskId = await StartImport(sa, library, "many.csv", csv, false);

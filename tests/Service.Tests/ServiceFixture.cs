@@ -45,6 +45,16 @@ public class ServiceFixture : WebApplicationFactory<Program>
         return (T)await command.ExecuteScalarAsync();
     }
 
+    /// <summary>
+    /// A library of sa's owner (libraries come from the test's own rows).
+    /// </summary>
+    public async Task<Guid> NewLibrary(string name = "Library")
+    {
+        var id = Guid.NewGuid();
+        await Scalar<object>("INSERT INTO lib_libraries (id, name, date_created, tag_service_count, owner_id, ts) SELECT $1, $2, now(), 0, owner_id, 0 FROM auth_logins WHERE login = 'sa'", id, name);
+        return id;
+    }
+
     public async Task<HttpResponseMessage> SignIn(string login, string pass) =>
         await CreateClient().PostAsJsonAsync("api/Login", new { login, pass });
 

@@ -19,8 +19,7 @@ public class StationsTests(ServiceFixture service)
             INSERT INTO mon_events (id, name, event_type_id, is_single_event) VALUES (1, 'Session start', 11, 1), (2, 'Session end', 11, 1),
                 (3, 'Signed in', 11, 1), (4, 'Refused', 11, 1), (5, 'Issued', 11, 1), (6, 'Returned', 11, 1), (7, 'Renewed', 11, 1),
                 (8, 'Printed', 11, 1), (9, 'Rated', 11, 1), (10, 'Put', 11, 1), (211, 'Printer jam', 12, 1) ON CONFLICT DO NOTHING");
-        var (library, first, second) = (Guid.NewGuid(), Guid.NewGuid(), Guid.NewGuid());
-        await service.Scalar<object>("INSERT INTO lib_libraries (id, name, date_created, tag_service_count, owner_id, ts) SELECT $1, 'Library', now(), 0, owner_id, 0 FROM auth_logins WHERE login = 'sa'", library);
+        var (library, first, second) = (await service.NewLibrary(), Guid.NewGuid(), Guid.NewGuid());
         await service.Scalar<object>("INSERT INTO mon_stations (id, date_created, name, station_type_id, sn, library_id) VALUES ($1, now(), 'Hall', 1, 'SN-1', $3), ($2, now(), 'Reading room', 2, 'SN-2', $3)", first, second, library);
         return (await service.Client("sa", SaPassword), library, first, second);
     }
@@ -37,8 +36,7 @@ public class StationsTests(ServiceFixture service)
         var (sa, library, _, second) = await Stations();
         Assert.Contains((await Json(await sa.GetAsync("api/Stations/Types"))).EnumerateArray(), t => t.GetProperty("name").GetString() == "Smart shelf");
 
-        var other = Guid.NewGuid();
-        await service.Scalar<object>("INSERT INTO lib_libraries (id, name, date_created, tag_service_count, owner_id, ts) SELECT $1, 'Branch', now(), 0, owner_id, 0 FROM auth_logins WHERE login = 'sa'", other);
+        var other = await service.NewLibrary("Branch");
         Assert.True(await (await sa.PutAsJsonAsync("api/Stations", new { id = second, name = "Reading room 2", libraryID = other })).Content.ReadFromJsonAsync<bool>());
 
         var hall = Assert.Single((await Json(await sa.GetAsync($"api/Stations?libraryID={library}"))).EnumerateArray());
