@@ -58,7 +58,7 @@ namespace Service.Controllers
         [SwaggerOperation(Summary = "Добавить нового пользователя")]
         public int? Post([FromBody]WebUserDTO login)
         {        
-            if (AppDbContext.AuthLogins.Any(x => x.Login == login.Login && x.OwnerId == UserContext.OwnerID)) return (int)EnumLoginStatus.LoginAlreadyInUse;
+            if (AppDbContext.AuthLogins.Any(x => x.Login == login.Login.Trim().ToLower() && x.OwnerId == UserContext.OwnerID)) return (int)EnumLoginStatus.LoginAlreadyInUse;
             
             var (passHash, passSalt) = UserService.GetPassAndSalt(login.Password);
 
@@ -69,7 +69,7 @@ namespace Service.Controllers
 
                                     
             var stamp = StampGenerator.NextStamp(AppDbContext);
-            var newLogin = new authLogin() { OwnerId = UserContext.OwnerID, Login = login.Login.Trim(),PassMd5 = passHash,  PassSalt = passSalt, FirstName = firstName, SecondName = secondName, LastName = lastName, DateCreated = now, Expired = now.AddYears(10), IsDeleted = false, Stamp = stamp };
+            var newLogin = new authLogin() { OwnerId = UserContext.OwnerID, Login = login.Login.Trim().ToLower(),PassMd5 = passHash,  PassSalt = passSalt, FirstName = firstName, SecondName = secondName, LastName = lastName, DateCreated = now, Expired = now.AddYears(10), IsDeleted = false, Stamp = stamp };
             AppDbContext.AuthLogins.Add( newLogin);
             AppDbContext.SaveChanges();
 
@@ -187,7 +187,7 @@ namespace Service.Controllers
         public authModel.AuthPack As(int loginID)
         {
             var login = AppDbContext.AuthLogins.Where(x => x.Id == loginID).FirstOrDefault();
-            if (login == null) BadRequest("invalid user");
+            if (login == null) { BadRequest("invalid user"); return null; }
             return LoginAsGenContext(loginID);
         }
         //----------------------------------------------

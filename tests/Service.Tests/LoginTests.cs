@@ -44,6 +44,36 @@ public class LoginTests(ServiceFixture service)
     }
 
     [Fact]
+    public async Task A_Login_Added_With_Capitals_Signs_In_In_Any_Case_And_Stays_Unique()
+    {
+        Assert.True(await service.AddLogin("Boss", "pw") > 1);
+        Assert.Equal(-1, await service.AddLogin("boss", "pw"));
+        Assert.Equal(HttpStatusCode.OK, (await service.SignIn("Boss", "pw")).StatusCode);
+        Assert.Equal(HttpStatusCode.OK, (await service.SignIn("boss", "pw")).StatusCode);
+    }
+
+    [Fact]
+    public async Task Outside_UTC_The_Session_Refreshes_And_Call_Durations_Are_Not_Negative()
+    {
+        var tz = Environment.GetEnvironmentVariable("TZ");
+        Environment.SetEnvironmentVariable("TZ", "Asia/Tokyo");
+        TimeZoneInfo.ClearCachedData();
+        try
+        {
+            var pack = await Json(await service.CreateClient().PostAsJsonAsync("api/Login", new { login = "sa", pass = ServiceFixture.SaPassword, isRememberMe = false }));
+            Assert.InRange(pack.GetProperty("refreshExpiresInSeconds").GetInt64(), 1, 7200);
+            var refreshed = await Json(await service.CreateClient().PostAsJsonAsync("api/Login/Refresh", pack.GetProperty("refreshToken").GetString()));
+            Assert.InRange(refreshed.GetProperty("refreshExpiresInSeconds").GetInt64(), 1, 7200);
+            Assert.Equal(0L, await service.Scalar<long>("SELECT count(*) FROM log_login WHERE duration_ms < 0"));
+        }
+        finally
+        {
+            Environment.SetEnvironmentVariable("TZ", tz);
+            TimeZoneInfo.ClearCachedData();
+        }
+    }
+
+    [Fact]
     public async Task ChangePass_Replaces_The_Password()
     {
         await service.AddLogin("changer", "old");
@@ -103,6 +133,8 @@ public class LoginTests(ServiceFixture service)
             client.DefaultRequestHeaders.Authorization = new("Bearer", (await Json(await sa.PostAsync(url, null))).GetProperty("accessToken").GetString());
             Assert.Equal("target", (await Json(await client.GetAsync("api/Login/Info")))[0].GetProperty("login").GetString());
         }
+
+        Assert.Equal(HttpStatusCode.NoContent, (await sa.PostAsync("api/Login/LoginAsById?loginID=999999", null)).StatusCode);
 
         var other = await service.Client("target", "pw");
         Assert.Equal(HttpStatusCode.Forbidden, (await other.PostAsync("api/Login/LoginAsById?loginID=1", null)).StatusCode);

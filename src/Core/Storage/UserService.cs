@@ -129,12 +129,12 @@ namespace Service.Core.Storage
 
             if (authSession == null)
             {
-                authSession = new AuthSession() { DateCreated = DateTime.UtcNow, LoginId = loginId, Fingerprint = clientInfo.Fingerprint, Ip = clientInfo.IP, UserAgent = clientInfo.UserAgent };
+                authSession = new AuthSession() { DateCreated = DateTime.Now, LoginId = loginId, Fingerprint = clientInfo.Fingerprint, Ip = clientInfo.IP, UserAgent = clientInfo.UserAgent };
                 ctx.AuthSessions.Add(authSession);
             }
 
             authSession.RefreshToken = Guid.NewGuid();
-            authSession.DateUpdated = DateTime.UtcNow;
+            authSession.DateUpdated = DateTime.Now;
 
             if (isRemember)
                 authSession.RefreshTokenExpirationTimeMinutes = AppSettings.RefreshTokenExpirationTimeWhenRememberMinutes;

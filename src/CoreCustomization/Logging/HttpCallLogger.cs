@@ -151,7 +151,7 @@ public class HttpCallLogger : IHttpCallLogger
         entry.EndTime = DateTime.UtcNow;
         // Measured from the stored start time, not the in-memory one; e.g. start 10:00:00.000, end
         // 10:00:01.250 gives 1250.
-        entry.DurationMs = (long)(entry.EndTime.Value - entry.StartTime).TotalMilliseconds;
+        entry.DurationMs = (long)(entry.EndTime.Value - entry.StartTime.ToUniversalTime()).TotalMilliseconds;
         entry.ResponseBodyJson = string.IsNullOrWhiteSpace(responseBody) ? null : responseBody.Replace("\0", "").Trim();
 
         await dbContext.SaveChangesAsync(ct);
