@@ -41,6 +41,11 @@ namespace Service.Models.AppDbContext
 		public string ClientName { get; set; }
 		public Nullable<int> ReaderID { get; set; }
 		public Nullable<int> DirectionTypeID { get; set; }
+		public string DirectionTypeName { get; set; }
+		public Nullable<int> ZoneID { get; set; }
+		public string ZoneName { get; set; }
+		public Nullable<int> AntennaID { get; set; }
+		public string AntennaName { get; set; }
 		public Nullable<int> RowsCount { get; set; }
 	}
 	public partial class WebAcsEventsGet_Result
@@ -51,6 +56,10 @@ namespace Service.Models.AppDbContext
 		public Nullable<System.DateTime> DateIn { get; set; }
 		public Nullable<System.DateTime> DateOut { get; set; }
 		public Nullable<int> MinutesBetween { get; set; }
+		public Nullable<int> EntranceID { get; set; }
+		public string EntranceName { get; set; }
+		public Nullable<System.Guid> LibraryID { get; set; }
+		public string LibraryName { get; set; }
 		public Nullable<int> RowsCount { get; set; }
 	}
 	public partial class WebBkBackgroundGet_Result
@@ -381,5 +390,36 @@ namespace Service.Models.AppDbContext
 		public Nullable<System.Guid> StationID { get; set; }
 		public string StationName { get; set; }
 		public Nullable<System.DateTime> DateCreated { get; set; }
+	}
+	public partial class WebAcsDirectionTypesGet_Result
+	{
+		public Nullable<int> ID { get; set; }
+		public string Name { get; set; }
+	}
+	public partial class WebAcsReadersTypesGet_Result
+	{
+		public Nullable<int> ID { get; set; }
+		public string Name { get; set; }
+		public Nullable<int> PortsCount { get; set; }
+	}
+	public partial class WebAcsGet_Result
+	{
+		public Nullable<int> EntranceID { get; set; }
+		public string EntranceName { get; set; }
+		public Nullable<System.Guid> LibraryID { get; set; }
+		public string LibraryName { get; set; }
+		public Nullable<int> ZoneID { get; set; }
+		public string ZoneName { get; set; }
+		public Nullable<int> DirectionTypeID { get; set; }
+		public string DirectionTypeName { get; set; }
+		public Nullable<int> ReaderID { get; set; }
+		public string ReaderName { get; set; }
+		public string IpAddress { get; set; }
+		public Nullable<int> IpPort { get; set; }
+		public Nullable<int> ReaderTypeID { get; set; }
+		public string ReaderTypeName { get; set; }
+		public Nullable<int> AntennaID { get; set; }
+		public string AntennaName { get; set; }
+		public Nullable<int> ReaderPortNumber { get; set; }
 	}
 }
