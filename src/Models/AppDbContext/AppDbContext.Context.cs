@@ -86,6 +86,7 @@ namespace Service.Models.AppDbContext
 	{
 		public Nullable<System.Guid> DeviceID { get; set; }
 		public string DeviceName { get; set; }
+		public string LibraryName { get; set; }
 		public Nullable<System.DateTime> LastDeviceActivity { get; set; }
 		public Nullable<System.DateTime> LastSoftwareActivity { get; set; }
 		public Nullable<int> RowsCount { get; set; }
@@ -421,5 +422,234 @@ namespace Service.Models.AppDbContext
 		public Nullable<int> AntennaID { get; set; }
 		public string AntennaName { get; set; }
 		public Nullable<int> ReaderPortNumber { get; set; }
+	}
+	public partial class WebSmartShelvesGet_Result
+	{
+		public Nullable<System.Guid> ID { get; set; }
+		public string Name { get; set; }
+		public string SN { get; set; }
+		public Nullable<int> StationTypeID { get; set; }
+		public string StationTypeName { get; set; }
+		public Nullable<System.Guid> LibraryID { get; set; }
+		public string LibraryName { get; set; }
+		public string IP { get; set; }
+		public string Coordinates { get; set; }
+		public Nullable<System.DateTime> LastUpdate { get; set; }
+		public Nullable<System.DateTime> DateCreated { get; set; }
+	}
+	public partial class WebSmartShelfBooksOnlineGet_Result
+	{
+		public Nullable<int> ID { get; set; }
+		public string BookCode { get; set; }
+		public string BookName { get; set; }
+		public string AuthorsName { get; set; }
+		public Nullable<bool> IsOnline { get; set; }
+		public Nullable<int> CountTakes { get; set; }
+		public Nullable<int> RowsCount { get; set; }
+	}
+	public partial class WebSmartShelfDashboardGet_Result
+	{
+		public Nullable<int> BooksCount { get; set; }
+		public Nullable<int> BooksOnlineCount { get; set; }
+		public Nullable<int> BooksOfflineCount { get; set; }
+		public Nullable<int> CountTakes { get; set; }
+	}
+	public partial class WebSmartShelfReturnsGet_Result
+	{
+		public Nullable<int> ID { get; set; }
+		public Nullable<System.DateTime> DateEvent { get; set; }
+		public string UserCode { get; set; }
+		public string Message { get; set; }
+		public Nullable<int> Count { get; set; }
+		public Nullable<int> RowsCount { get; set; }
+	}
+	public partial class WebDesktopDevicesTypesGet_Result
+	{
+		public Nullable<int> ID { get; set; }
+		public string Name { get; set; }
+		public Nullable<int> TypeCFGID { get; set; }
+		public string TypeCFGName { get; set; }
+	}
+	public partial class WebDesktopDevicesGet_Result
+	{
+		public Nullable<System.Guid> ID { get; set; }
+		public string Name { get; set; }
+		public Nullable<int> IsOnline { get; set; }
+		public Nullable<int> TypeCFGID { get; set; }
+		public string TypeCFGName { get; set; }
+		public Nullable<int> TypeID { get; set; }
+		public string TypeName { get; set; }
+		public string CFG { get; set; }
+		public string CFG2 { get; set; }
+		public Nullable<System.Guid> LibraryID { get; set; }
+	}
+	public partial class WebDesktopDeviceMonitoringGet_Result
+	{
+		public Nullable<int> ID { get; set; }
+		public Nullable<System.Guid> DeviceID { get; set; }
+		public Nullable<System.DateTime> DateValue { get; set; }
+		public Nullable<int> HourValue { get; set; }
+		public Nullable<int> SoftOnlineCount { get; set; }
+		public Nullable<int> DeviceOkCount { get; set; }
+		public Nullable<int> DeviceErrorCount { get; set; }
+		public string IpAddress { get; set; }
+	}
+	public partial class WebDesktopDeviceCurrentGet_Result
+	{
+		public Nullable<System.Guid> ID { get; set; }
+		public string Name { get; set; }
+		public Nullable<int> IsOnline { get; set; }
+		public Nullable<int> TypeCFGID { get; set; }
+		public string TypeCFGName { get; set; }
+		public Nullable<int> TypeID { get; set; }
+		public string TypeName { get; set; }
+		public string CFG { get; set; }
+		public string CFG2 { get; set; }
+		public Nullable<System.Guid> LibraryID { get; set; }
+	}
+	public partial class FdDevicesGet_Result
+	{
+		public Nullable<int> ID { get; set; }
+		public string HardwareID { get; set; }
+		public Nullable<System.DateTime> DateCreated { get; set; }
+		public string IP { get; set; }
+		public Nullable<int> Port { get; set; }
+		public string Login { get; set; }
+		public string Password { get; set; }
+		public Nullable<System.DateTime> DateLastOnline { get; set; }
+		public Nullable<System.Guid> LibraryID { get; set; }
+		public Nullable<int> LastProcessedID { get; set; }
+	}
+	public partial class FdDeviceCamerasByIdGet_Result
+	{
+		public Nullable<int> ID { get; set; }
+		public string Name { get; set; }
+		public string IPAddress { get; set; }
+		public Nullable<int> Brightness { get; set; }
+		public Nullable<int> Contrast { get; set; }
+		public Nullable<int> Sharpness { get; set; }
+		public Nullable<int> DeviceID { get; set; }
+		public Nullable<int> ChannelNo { get; set; }
+		public Nullable<bool> IsActive { get; set; }
+	}
+	public partial class FdDeviceCamerasGet_Result
+	{
+		public Nullable<int> ID { get; set; }
+		public string Name { get; set; }
+		public string IPAddress { get; set; }
+		public Nullable<int> Brightness { get; set; }
+		public Nullable<int> Contrast { get; set; }
+		public Nullable<int> Sharpness { get; set; }
+		public Nullable<int> DeviceID { get; set; }
+		public Nullable<int> ChannelNo { get; set; }
+		public Nullable<bool> IsActive { get; set; }
+	}
+	public partial class FdDeviceCamerasWithoutStationsGet_Result
+	{
+		public Nullable<int> ID { get; set; }
+		public string Name { get; set; }
+		public string IPAddress { get; set; }
+		public Nullable<int> Brightness { get; set; }
+		public Nullable<int> Contrast { get; set; }
+		public Nullable<int> Sharpness { get; set; }
+		public Nullable<int> DeviceID { get; set; }
+		public Nullable<int> ChannelNo { get; set; }
+		public Nullable<bool> IsActive { get; set; }
+	}
+	public partial class FdStationsGet_Result
+	{
+		public Nullable<System.Guid> ID { get; set; }
+		public string Name { get; set; }
+		public string SN { get; set; }
+		public Nullable<int> StationTypeID { get; set; }
+		public Nullable<int> CameraID { get; set; }
+		public string CameraName { get; set; }
+	}
+	public partial class FdStationCameraGet_Result
+	{
+		public Nullable<int> ID { get; set; }
+		public string Name { get; set; }
+		public Nullable<int> ChannelNo { get; set; }
+		public Nullable<bool> IsActive { get; set; }
+	}
+	public partial class FdSafeKeeperCameraGet_Result
+	{
+		public Nullable<int> ID { get; set; }
+		public string Name { get; set; }
+		public Nullable<int> ChannelNo { get; set; }
+		public Nullable<bool> IsActive { get; set; }
+	}
+	public partial class FdStationCameraFullInfoGet_Result
+	{
+		public Nullable<int> ID { get; set; }
+		public string Name { get; set; }
+		public Nullable<int> ChannelNo { get; set; }
+		public Nullable<bool> IsActive { get; set; }
+		public string IPAddress { get; set; }
+		public string Login { get; set; }
+		public string Password { get; set; }
+		public Nullable<int> Brightness { get; set; }
+		public Nullable<int> Contrast { get; set; }
+		public Nullable<int> Sharpness { get; set; }
+		public Nullable<int> DeviceID { get; set; }
+		public string DeviceIP { get; set; }
+		public Nullable<int> DevicePort { get; set; }
+		public string DeviceLogin { get; set; }
+		public string DevicePassword { get; set; }
+	}
+	public partial class FdSafeKeeperCameraFullInfoGet_Result
+	{
+		public Nullable<int> ID { get; set; }
+		public string Name { get; set; }
+		public Nullable<int> ChannelNo { get; set; }
+		public Nullable<bool> IsActive { get; set; }
+		public string IPAddress { get; set; }
+		public string Login { get; set; }
+		public string Password { get; set; }
+		public Nullable<int> Brightness { get; set; }
+		public Nullable<int> Contrast { get; set; }
+		public Nullable<int> Sharpness { get; set; }
+		public Nullable<int> DeviceID { get; set; }
+		public string DeviceIP { get; set; }
+		public Nullable<int> DevicePort { get; set; }
+		public string DeviceLogin { get; set; }
+		public string DevicePassword { get; set; }
+	}
+	public partial class FdReaderPhotoByIdGet_Result
+	{
+		public byte[] Photo { get; set; }
+	}
+	public partial class FdReaderPhotosGet_Result
+	{
+		public Nullable<int> ID { get; set; }
+		public Nullable<int> ReaderID { get; set; }
+		public byte[] Photo { get; set; }
+	}
+	public partial class FdReaderWithPhotosIdsGet_Result
+	{
+		public Nullable<int> ID { get; set; }
+		public Nullable<int> ReaderID { get; set; }
+	}
+	public partial class FdReaderDeletedPhotoIdsGet_Result
+	{
+		public Nullable<int> ReaderID { get; set; }
+	}
+	public partial class EasybookdllDeviceIsLicenseValid_Result
+	{
+		public Nullable<bool> IsLicenseValid { get; set; }
+	}
+	public partial class EasybookdllLibraryInfoGet_Result
+	{
+		public Nullable<System.Guid> LibraryID { get; set; }
+		public string Name { get; set; }
+	}
+	public partial class EasybookdllReaderInfoGet_Result
+	{
+		public Nullable<int> ID { get; set; }
+		public string Name { get; set; }
+		public string AbisCode { get; set; }
+		public string RfidCode { get; set; }
+		public string SerialNumber { get; set; }
+		public string Email { get; set; }
 	}
 }

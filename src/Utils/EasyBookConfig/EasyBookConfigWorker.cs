@@ -7,7 +7,6 @@ using System.Linq;
 using System.Runtime.InteropServices;
 using System.Text;
 using System.Net.Sockets;
-using Service.AppLog;
 using System.Collections;
 using System.IO;
 using Utils;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.AspNetCore.Authorization;
-using Service.Core.Common;
 using Service.Core.Storage;
 using Service.Models;
 using Service.Controllers.Services.FaceDetectService.Models;
@@ -11,6 +10,8 @@ using Swashbuckle.AspNetCore.Annotations;
 
 namespace Service.Controllers.Services.FaceDetect_Service
 {
+    using AppDbContext = Service.Models.AppDbContext;
+
     [Route("api.svc/fd")]
     [AllowAnonymous]
     public class FaceDetectServiceController : ApiController

@@ -10,6 +10,8 @@ using System.IO.Compression;
 
 namespace Service.Controllers.Web.DesktopReaders
 {
+    using AppDbContext = Service.Models.AppDbContext;
+
     [Permission(Role.Any)]
     [Route("api/DesktopDevices")]
     public class DesktopDevicesController : ApiController
@@ -42,7 +44,7 @@ namespace Service.Controllers.Web.DesktopReaders
             if (wp.Workplace.DesktopReaderMaster != null)
             {
                 var CFG = EasyBookConfigWorker.FromStructToString(wp.Workplace.DesktopReaderMaster, wp.Workplace.DesktopReaderSlave);
-                var CFG2 = EasyBookConfigWorker.FromEASStructToString(wp.Workplace.DesktopReaderMaster.AFI, wp.Workplace.DesktopReaderMaster.AFION, wp.Workplace.DesktopReaderMaster.AFIOFF);
+                var CFG2 = EasyBookConfigWorker.FromEASStructToString(wp.Workplace.DesktopReaderMaster.AFI, wp.Workplace.DesktopReaderMaster.AFIOFF, wp.Workplace.DesktopReaderMaster.AFION);
                 AppDbContext.WebDesktopDeviceModify(1, null, wp.Name, wp.TypeID, CFG, CFG2, wp.LibraryID, ref deviceID);
             }
             return deviceID;
@@ -56,7 +58,7 @@ namespace Service.Controllers.Web.DesktopReaders
             if (wp.Workplace.DesktopReaderMaster != null)
             {
                 var CFG = EasyBookConfigWorker.FromStructToString(wp.Workplace.DesktopReaderMaster, wp.Workplace.DesktopReaderSlave);
-                var CFG2 = EasyBookConfigWorker.FromEASStructToString(wp.Workplace.DesktopReaderMaster.AFI, wp.Workplace.DesktopReaderMaster.AFION, wp.Workplace.DesktopReaderMaster.AFIOFF);
+                var CFG2 = EasyBookConfigWorker.FromEASStructToString(wp.Workplace.DesktopReaderMaster.AFI, wp.Workplace.DesktopReaderMaster.AFIOFF, wp.Workplace.DesktopReaderMaster.AFION);
                 AppDbContext.WebDesktopDeviceModify(2, wp.DeviceID, wp.Name, wp.TypeID, CFG, CFG2, wp.LibraryID, ref deviceID);
             }
             return deviceID;
@@ -70,7 +72,7 @@ namespace Service.Controllers.Web.DesktopReaders
             if (wp.Workplace.DesktopReaderMaster != null)
             {
                 var CFG = EasyBookConfigWorker.FromStructToString(wp.Workplace.DesktopReaderMaster, wp.Workplace.DesktopReaderSlave);
-                var CFG2 = EasyBookConfigWorker.FromEASStructToString(wp.Workplace.DesktopReaderMaster.AFI, wp.Workplace.DesktopReaderMaster.AFION, wp.Workplace.DesktopReaderMaster.AFIOFF);
+                var CFG2 = EasyBookConfigWorker.FromEASStructToString(wp.Workplace.DesktopReaderMaster.AFI, wp.Workplace.DesktopReaderMaster.AFIOFF, wp.Workplace.DesktopReaderMaster.AFION);
                 AppDbContext.WebDesktopDeviceModify(0, wp.DeviceID, wp.Name, wp.TypeID, CFG, CFG2, wp.LibraryID, ref deviceID);
             }
             return deviceID;

@@ -1,9 +1,5 @@
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.Extensions.Primitives;
-using Service.Core.Cache;
-using Service.Core.Environment;
-using Service.Core.Exceptions;
-using Service.Core.Http;
 using Service.Core.Permission;
 using Service.Core.Storage;
 using Service.Utils;
@@ -11,7 +7,7 @@ using Service.Utils.ExcelDoc;
 using Service.Utils.ExcelDoc.Dictionaries.Stations;
 using Service.Utils.ExcelDoc.Dictionaries.SmartShelves;
 using System;
-using static Service.Models.AppDbContext;
+using Service.Models.AppDbContext;
 
 namespace Service.Controllers.Web.SmartShelves
 {
@@ -38,7 +34,7 @@ namespace Service.Controllers.Web.SmartShelves
         [Swashbuckle.AspNetCore.Annotations.SwaggerOperation(Summary = "Получить список умных полок")]
         public List<WebSmartShelvesGet_Result> List_Get(Guid? libraryID)
         {
-            return WebSmartShelvesGet(libraryID, UserContext.OwnerID).ToList();
+            return AppDbContext.WebSmartShelvesGet(libraryID, UserContext.OwnerID).ToList();
         }
 
         /// <summary>
@@ -50,7 +46,7 @@ namespace Service.Controllers.Web.SmartShelves
         [Swashbuckle.AspNetCore.Annotations.SwaggerOperation(Summary = "Редактировать карточку умной полки")]
         public bool Put([FromBody] Models.StationDTO s)
         {
-            WebStationModify(s.ID, s.Name, s.LibraryID);
+            AppDbContext.WebStationModify(s.ID, s.Name, s.LibraryID);
             return true;
         }
 
@@ -67,7 +63,7 @@ namespace Service.Controllers.Web.SmartShelves
         [Swashbuckle.AspNetCore.Annotations.SwaggerOperation(Summary = "Получить список книг на умной полке")]
         public List<WebSmartShelfBooksOnlineGet_Result> Books_Get(Guid? stationID, string? searchString, int? rowsOnPage, int? rowsOffset)
         {
-            return WebSmartShelfBooksOnlineGet(stationID, searchString, rowsOnPage, rowsOffset).ToList();
+            return AppDbContext.WebSmartShelfBooksOnlineGet(stationID, searchString, rowsOnPage, rowsOffset).ToList();
         }
 
         /// <summary>
@@ -80,7 +76,7 @@ namespace Service.Controllers.Web.SmartShelves
         [Swashbuckle.AspNetCore.Annotations.SwaggerOperation(Summary = "Получить дашборд по умной полке")]
         public List<WebSmartShelfDashboardGet_Result> Dashboard_Get(Guid? stationID)
         {
-            return WebSmartShelfDashboardGet(stationID).ToList();
+            return AppDbContext.WebSmartShelfDashboardGet(stationID).ToList();
         }
 
         /// <summary>
@@ -98,7 +94,7 @@ namespace Service.Controllers.Web.SmartShelves
         [Swashbuckle.AspNetCore.Annotations.SwaggerOperation(Summary = "Получить возвраты по умной полке")]
         public List<WebSmartShelfReturnsGet_Result> Returns_Get(Guid? stationID, DateTime? dateStart, DateTime? dateEnd, string? searchString, int? rowsOnPage, int? rowsOffset)
         {
-            return WebSmartShelfReturnsGet(stationID, dateStart, dateEnd, searchString, rowsOnPage, rowsOffset).ToList();
+            return AppDbContext.WebSmartShelfReturnsGet(stationID, dateStart, dateEnd, searchString, rowsOnPage, rowsOffset).ToList();
         }
 
         /// <summary>
@@ -113,7 +109,7 @@ namespace Service.Controllers.Web.SmartShelves
         [Swashbuckle.AspNetCore.Annotations.SwaggerOperation(Summary = "Получить статистику по умной полке")]
         public List<WebStationStatsGet_Result> Stats_Get(Guid? stationID, DateTime? dateStart, DateTime? dateEnd)
         {
-            return WebStationStatsGet(stationID, dateStart, dateEnd).ToList();
+            return AppDbContext.WebStationStatsGet(stationID, dateStart, dateEnd).ToList();
         }
 
         /// <summary>
@@ -128,7 +124,7 @@ namespace Service.Controllers.Web.SmartShelves
         [Produces("application/vnd.openxmlformats-officedocument.spreadsheetml.sheet")]
         public FileContentResult SmartShelfStats_Excel_Get(Guid? stationID, DateTime? dateStart, DateTime? dateEnd)
         {
-            var dataList = WebStationStatsGet(stationID, dateStart, dateEnd).ToList();
+            var dataList = AppDbContext.WebStationStatsGet(stationID, dateStart, dateEnd).ToList();
 
             var fileBytes = _reportService.GenerateExcelFromList(
                 dataList,
@@ -168,7 +164,7 @@ namespace Service.Controllers.Web.SmartShelves
             int? rowsOffset
             )
         {
-            return WebStationMonitoringGet(
+            return AppDbContext.WebStationMonitoringGet(
                  stationID,
                  dateStart,
                  dateEnd,
