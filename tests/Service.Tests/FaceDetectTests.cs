@@ -11,20 +11,11 @@ public class FaceDetectTests(ServiceFixture service)
         await Json(await service.CreateClient().PostAsJsonAsync("api.svc/fd/" + path, body ?? new { }));
 
     /// <summary>
-    /// A new library (the service is started first: it makes the database).
-    /// </summary>
-    async Task<Guid> Library()
-    {
-        service.CreateClient().Dispose();
-        return await service.NewLibrary();
-    }
-
-    /// <summary>
     /// A library with a recorder and one camera on it.
     /// </summary>
     async Task<(Guid library, int device, int camera)> Camera()
     {
-        var library = await Library();
+        var library = await service.NewLibrary();
         var device = (await Post("DeviceModify", new { ip = "10.0.0.5", port = 8000, login = "admin", password = "pw", libraryID = library })).GetInt32();
         Assert.True((await Post("DeviceCameraModify", new { name = "Entrance", ipAddress = "10.0.0.6", deviceID = device, channelNo = 2, isActive = true })).GetBoolean());
         return (library, device, (await Post("DeviceCameraByIDGet", new { id = device }))[0].GetProperty("id").GetInt32());
@@ -33,7 +24,7 @@ public class FaceDetectTests(ServiceFixture service)
     [Fact]
     public async Task Recorders_Are_Added_Edited_Listed_And_Marked_Online()
     {
-        var library = await Library();
+        var library = await service.NewLibrary();
         var id = (await Post("DeviceModify", new { ip = "10.0.0.1", port = 8000, login = "admin", password = "pw", libraryID = library })).GetInt32();
         Assert.Equal(id, (await Post("DeviceModify", new { id, ip = "10.0.0.2", port = 8001, login = "root", password = "pw2", libraryID = library })).GetInt32());
         Assert.Equal(-1, (await Post("DeviceModify", new { id = -7, ip = "x", libraryID = library })).GetInt32());
@@ -93,7 +84,7 @@ public class FaceDetectTests(ServiceFixture service)
     [Fact]
     public async Task Patron_Photos_Are_Added_Listed_Sent_Xored_And_Deleted()
     {
-        var library = await Library();
+        var library = await service.NewLibrary();
         var sa = await service.Client("sa", SaPassword);
         await sa.PostAsJsonAsync("api/Patrons", new { name = "FD Patron" });
         var reader = (await Json(await sa.GetAsync("api/Patrons/List?searchString=FD Patron")))[0].GetProperty("id").GetInt32();
@@ -131,7 +122,7 @@ public class FaceDetectTests(ServiceFixture service)
     [Fact]
     public async Task Service_Online_Is_Recorded_Once_Per_Library_With_Its_Version()
     {
-        var library = await Library();
+        var library = await service.NewLibrary();
         Assert.True((await Post("ServiceOnlineSet", new { libraryID = library, version = "1.0" })).GetBoolean());
         Assert.True((await Post("ServiceOnlineSet", new { libraryID = library, version = "1.1" })).GetBoolean());
         Assert.Equal("1 2 1.1 t", await service.Scalar<string>(

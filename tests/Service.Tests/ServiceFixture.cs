@@ -38,6 +38,8 @@ public class ServiceFixture : WebApplicationFactory<Program>
 
     public async Task<T> Scalar<T>(string sql, params object[] values)
     {
+        // The service makes the database at its start.
+        _ = Services;
         await using var connection = new NpgsqlConnection(ConnectionString);
         await connection.OpenAsync();
         await using var command = new NpgsqlCommand(sql, connection);
