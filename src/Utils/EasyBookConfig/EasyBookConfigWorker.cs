@@ -22,7 +22,7 @@ namespace Service.Utils.EasyBookConfig
         public static EasyBookConfig config = new EasyBookConfig();
         /// <summary>
         /// Shared static state: FromStructToString writes into the static config, so concurrent
-        /// calls race, and values from an earlier call persist into the next.
+        /// calls race.
         /// </summary>
         public static EasyBookEASConfig EASConfig = new EasyBookEASConfig();
 
@@ -38,6 +38,7 @@ namespace Service.Utils.EasyBookConfig
             // callers must check for null.
             try
             {
+                config = new EasyBookConfig();
                 // задаем первый байт config данным о станции
                 config.Main_ReaderPrim_TypeID = Convert.ToByte(devsMain.TypeCFGID - 1);
 
