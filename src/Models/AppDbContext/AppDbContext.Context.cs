@@ -652,4 +652,140 @@ namespace Service.Models.AppDbContext
 		public string SerialNumber { get; set; }
 		public string Email { get; set; }
 	}
+	public partial class WebSafeKeepersTypesGet_Result
+	{
+		public Nullable<int> ID { get; set; }
+		public string Name { get; set; }
+	}
+	public partial class WebSafeKeepersOrdersStatesGet_Result
+	{
+		public Nullable<int> ID { get; set; }
+		public string Name { get; set; }
+	}
+	public partial class WebSafeKeepersGet_Result
+	{
+		public Nullable<System.Guid> ID { get; set; }
+		public string Name { get; set; }
+		public string SN { get; set; }
+		public Nullable<System.Guid> LibraryID { get; set; }
+		public string LibraryName { get; set; }
+		public Nullable<int> SafeKeeperTypeID { get; set; }
+		public string SafeKeeperTypeName { get; set; }
+		public Nullable<System.DateTime> DateCreated { get; set; }
+		public Nullable<int> CellsCount { get; set; }
+		public Nullable<long> CellsState { get; set; }
+		public string IpAddress { get; set; }
+		public Nullable<int> CellShift { get; set; }
+		public Nullable<System.Guid> ParentID { get; set; }
+		public string ControllerIP { get; set; }
+		public Nullable<bool> IsNewKeeper { get; set; }
+		public Nullable<int> StorageTime { get; set; }
+	}
+	public partial class WebSafeKeeperInfoGet_Result
+	{
+		public Nullable<int> CellNumber { get; set; }
+		public Nullable<int> StorageCellID { get; set; }
+		public string ReaderRFID { get; set; }
+		public string ReaderFIO { get; set; }
+		public Nullable<System.DateTime> DateOpen { get; set; }
+		public Nullable<int> OrderID { get; set; }
+		public string OrderNumber { get; set; }
+		public Nullable<int> OrderStateID { get; set; }
+		public string OrderStateName { get; set; }
+	}
+	public partial class WebSafeKeepersOrdersGet_Result
+	{
+		public Nullable<int> Id { get; set; }
+		public Nullable<System.DateTime> DateCreated { get; set; }
+		public string Number { get; set; }
+		public Nullable<int> CellNumber { get; set; }
+		public string ReaderRFID { get; set; }
+		public string StateName { get; set; }
+		public Nullable<System.Guid> SafeKeeperId { get; set; }
+		public string ReaderFIO { get; set; }
+		public string LoginLastName { get; set; }
+		public string LoginFirstName { get; set; }
+		public string LoginSecondName { get; set; }
+		public string SafeKeeperName { get; set; }
+		public Nullable<System.Guid> LibraryID { get; set; }
+		public string LibraryName { get; set; }
+		public Nullable<int> StateID { get; set; }
+		public Nullable<int> RowsCount { get; set; }
+	}
+	public partial class WebSafeKeeperOrderInfoGet_Result
+	{
+		public Nullable<int> Id { get; set; }
+		public Nullable<System.DateTime> DateCreated { get; set; }
+		public string Number { get; set; }
+		public Nullable<int> CellNumber { get; set; }
+		public string ReaderRFID { get; set; }
+		public string StateName { get; set; }
+		public Nullable<System.Guid> SafeKeeperId { get; set; }
+		public string ReaderFIO { get; set; }
+		public string LoginLastName { get; set; }
+		public string LoginFirstName { get; set; }
+		public string LoginSecondName { get; set; }
+		public string SafeKeeperName { get; set; }
+		public Nullable<System.Guid> LibraryID { get; set; }
+		public string LibraryName { get; set; }
+		public Nullable<int> StateID { get; set; }
+		public Nullable<int> RowsCount { get; set; }
+	}
+	public partial class WebSafeKeeperOrderBodyGet_Result
+	{
+		public Nullable<int> ID { get; set; }
+		public Nullable<System.DateTime> DateCreated { get; set; }
+		public Nullable<int> OrderID { get; set; }
+		public string BookRfid { get; set; }
+		public string BookInfo { get; set; }
+		public Nullable<bool> IsVerified { get; set; }
+		public Nullable<System.DateTime> DateVerified { get; set; }
+		public Nullable<bool> IsProcessed { get; set; }
+		public Nullable<System.DateTime> DateProcessed { get; set; }
+		public Nullable<int> ModifierID { get; set; }
+	}
+	public partial class WebSafeKeeperUserHistoryGet_Result
+	{
+		public Nullable<System.DateTime> DateCreated { get; set; }
+		public Nullable<int> CellNumber { get; set; }
+		public Nullable<System.Guid> SafeKeeperId { get; set; }
+		public string SafeKeeperName { get; set; }
+		public string EventTypeName { get; set; }
+		public string ReaderRFID { get; set; }
+		public string ReaderFIO { get; set; }
+		public Nullable<System.Guid> LibraryID { get; set; }
+		public string LibraryName { get; set; }
+		public Nullable<int> RowsCount { get; set; }
+	}
+	public partial class WebSafeKeeperAdminHistoryGet_Result
+	{
+		public Nullable<System.DateTime> DateCreated { get; set; }
+		public Nullable<int> CellNumber { get; set; }
+		public Nullable<System.Guid> SafeKeeperId { get; set; }
+		public string SafeKeeperName { get; set; }
+		public string EventTypeName { get; set; }
+		public string AdminRFID { get; set; }
+		public string AdminFIO { get; set; }
+		public Nullable<System.Guid> LibraryID { get; set; }
+		public string LibraryName { get; set; }
+		public Nullable<int> RowsCount { get; set; }
+	}
+	public partial class WebSafeKeeperMastersGet_Result
+	{
+		public Nullable<int> ID { get; set; }
+		public string Rfid { get; set; }
+		public string LastName { get; set; }
+		public string FirstName { get; set; }
+		public string SecondName { get; set; }
+		public Nullable<System.DateTime> DateCreated { get; set; }
+		public Nullable<int> RowsCount { get; set; }
+	}
+	public partial class WebSafeKeepersByMasterIdGet_Result
+	{
+		public Nullable<System.Guid> ID { get; set; }
+		public string Name { get; set; }
+		public Nullable<System.Guid> LibraryID { get; set; }
+		public string LibraryName { get; set; }
+		public Nullable<System.DateTime> DateCreated { get; set; }
+	}
 }

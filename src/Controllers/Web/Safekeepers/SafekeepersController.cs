@@ -102,7 +102,9 @@ namespace Service.Controllers.Web.Safekeepers
                 dateEnd,
                 searchString,
                 sortID,
-                sortDirection).ToList();
+                sortDirection,
+                null,
+                null).ToList();
 
             byte[] content = excelService.GenerateExcelFromList(data, "Заказы камер хранения", SafeKeepersOrdersColumnHeaders.Mapping);
 
@@ -271,7 +273,9 @@ namespace Service.Controllers.Web.Safekeepers
                 dateEnd,
                 searchString,
                 sortID,
-                sortDirection).ToList();
+                sortDirection,
+                null,
+                null).ToList();
 
             byte[] content = excelService.GenerateExcelFromList(data, "История читателей", SafeKeeperUserHistoryColumnHeaders.Mapping);
 
@@ -301,7 +305,9 @@ namespace Service.Controllers.Web.Safekeepers
                 dateEnd,
                 searchString,
                 sortID,
-                sortDirection).ToList();
+                sortDirection,
+                null,
+                null).ToList();
 
             byte[] content = excelService.GenerateExcelFromList(data, "История администраторов", SafeKeeperAdminHistoryColumnHeaders.Mapping);
 
