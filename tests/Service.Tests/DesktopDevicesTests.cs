@@ -57,7 +57,7 @@ public class DesktopDevicesTests(ServiceFixture service)
         current = (await Json(await sa.GetAsync($"api/DesktopDevices/Current?deviceID={device}")))[0];
         Assert.Equal(("Counter desk 2", 1402), (current.GetProperty("name").GetString(), current.GetProperty("typeID").GetInt32()));
         // The slave of the first post is not carried into the edit that has none.
-        var info = await Json(await sa.GetAsync($"api/DesktopDevices/Info?id={device}&typeID=1402&cfg={current.GetProperty("cfg").GetString()}&cfg2={current.GetProperty("cfG2").GetString()}"));
+        var info = await Json(await sa.GetAsync($"api/DesktopDevices/Info?id={device}&typeID=1402&libraryID={library}&cfg={current.GetProperty("cfg").GetString()}&cfg2={current.GetProperty("cfG2").GetString()}"));
         Assert.Equal(JsonValueKind.Null, info[0].GetProperty("desktopReaderSlave").ValueKind);
 
         await Data(device, "('2026-12-01', 9, $1, 1, 1, 0, null)");
