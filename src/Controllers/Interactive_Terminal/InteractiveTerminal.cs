@@ -5,9 +5,9 @@ using Newtonsoft.Json;
 using Service.Controllers.Services.FaceDetectService.Models;
 using Service.Controllers.Interactive_Terminal.Models;
 using Service.Core.Models;
-using Service.Core.Services;
 using Service.Core.Storage;
 using Service.Models;
+using Service.Models.AppDbContext;
 using Service.Utils.Converters;
 using Swashbuckle.AspNetCore.Annotations;
 using System.IdentityModel.Tokens.Jwt;
@@ -30,7 +30,7 @@ public class InteractiveTerminal(UserService userService, IIpAddressService ipAd
     public List<ItLibrariesGet_Result> Libraries_Get([FromBody] AuthenticateModel model)
     {
         var meta = new ClientMetaData(HttpContext);
-        (var authPack, var errorMessage) = he.Auth(model.Login, model.Pass, model.IsRememberMe, meta);
+        (var authPack, var errorMessage) = UserServiceInstance.Auth(model.Login, model.Pass, model.IsRememberMe, meta);
         if (authPack is null || !string.IsNullOrEmpty(errorMessage))
         {
             return [];
@@ -38,7 +38,7 @@ public class InteractiveTerminal(UserService userService, IIpAddressService ipAd
         var jwtHandler = new JwtSecurityTokenHandler();
         var token = jwtHandler.ReadJwtToken(authPack.AccessToken);
         int loginId = int.Parse(token.Claims.First(c => c.Type == "login_id").Value);
-        var userContext = he.GetUserContext(loginId);
+        var userContext = UserServiceInstance.GetUserContext(loginId);
 
         if (userContext is null)
         {

@@ -788,4 +788,311 @@ namespace Service.Models.AppDbContext
 		public string LibraryName { get; set; }
 		public Nullable<System.DateTime> DateCreated { get; set; }
 	}
+	public partial class MobKpiLibrariesGet_Result
+	{
+		public Nullable<System.Guid> ID { get; set; }
+		public string Name { get; set; }
+	}
+	public partial class MobKpiCamerasGet_Result
+	{
+		public Nullable<int> ID { get; set; }
+		public string Name { get; set; }
+	}
+	public partial class MobKpiDashboardGet_Result
+	{
+		public Nullable<int> ServiceID { get; set; }
+		public string ServiceName { get; set; }
+		public Nullable<int> Count { get; set; }
+	}
+	public partial class ItLibrariesGet_Result
+	{
+		public Nullable<System.Guid> ID { get; set; }
+		public string Name { get; set; }
+	}
+	public partial class ItStationInfoGet_Result
+	{
+		public Nullable<System.Guid> ID { get; set; }
+		public string Name { get; set; }
+		public string SN { get; set; }
+		public Nullable<int> StationTypeID { get; set; }
+		public string StationTypeName { get; set; }
+		public Nullable<System.Guid> LibraryID { get; set; }
+		public string LibraryName { get; set; }
+		public string IP { get; set; }
+		public string Coordinates { get; set; }
+		public Nullable<System.DateTime> LastUpdate { get; set; }
+		public Nullable<System.DateTime> DateCreated { get; set; }
+	}
+	public partial class ItStationsWithCoordinatesGet_Result
+	{
+		public Nullable<System.Guid> ID { get; set; }
+		public string Name { get; set; }
+		public string SN { get; set; }
+		public Nullable<int> StationTypeID { get; set; }
+		public string StationTypeName { get; set; }
+		public Nullable<System.Guid> LibraryID { get; set; }
+		public string LibraryName { get; set; }
+		public string IP { get; set; }
+		public string Coordinates { get; set; }
+		public Nullable<System.DateTime> LastUpdate { get; set; }
+		public Nullable<System.DateTime> DateCreated { get; set; }
+	}
+	public partial class ItStationTypeGet_Result
+	{
+		public Nullable<int> ID { get; set; }
+		public string Name { get; set; }
+	}
+	public partial class ItStationConfigGet_Result
+	{
+		public string Config { get; set; }
+	}
+	public partial class ItStationsBannersGet_Result
+	{
+		public Nullable<int> ID { get; set; }
+		public string Name { get; set; }
+		public Nullable<System.DateTime> DateCreated { get; set; }
+		public Nullable<System.DateTime> PeriodFrom { get; set; }
+		public Nullable<System.DateTime> PeriodTo { get; set; }
+		public Nullable<int> Interval { get; set; }
+		public byte[] Image { get; set; }
+	}
+	public partial class ItBookCasesGet_Result
+	{
+		public Nullable<int> ID { get; set; }
+		public string Name { get; set; }
+		public Nullable<int> SectionID { get; set; }
+		public string SectionName { get; set; }
+		public string Coordinates { get; set; }
+	}
+	public partial class ItBookKeepingSearch_Result
+	{
+		public Nullable<int> ID { get; set; }
+		public string BookCode { get; set; }
+		public string BookName { get; set; }
+		public string AuthorsName { get; set; }
+		public Nullable<int> BookCaseID { get; set; }
+		public string BookCaseName { get; set; }
+		public string Coordinates { get; set; }
+		public string BookShelfName { get; set; }
+		public Nullable<int> CellNumber { get; set; }
+	}
+	public partial class ItBookFullTextSearch_Result
+	{
+		public Nullable<int> ID { get; set; }
+		public string BookCode { get; set; }
+		public string BookName { get; set; }
+		public string AuthorsName { get; set; }
+		public Nullable<int> BookCaseID { get; set; }
+		public string BookCaseName { get; set; }
+		public string Coordinates { get; set; }
+		public string BookShelfName { get; set; }
+		public Nullable<int> CellNumber { get; set; }
+		public Nullable<double> Rank { get; set; }
+	}
+	public partial class ItBookRateGet_Result
+	{
+		public Nullable<double> BookRate { get; set; }
+		public Nullable<int> BookRateCount { get; set; }
+	}
+	public partial class ItBookRate2Get_Result
+	{
+		public Nullable<double> BookRate { get; set; }
+		public Nullable<int> BookRateCount { get; set; }
+	}
+	public partial class ItSpecialBooksGet_Result
+	{
+		public Nullable<int> ID { get; set; }
+		public string BookCode { get; set; }
+		public string BookName { get; set; }
+		public string AuthorsName { get; set; }
+		public string Description { get; set; }
+		public byte[] Cover { get; set; }
+	}
+	public partial class ItReadersGet_Result
+	{
+		public Nullable<int> ID { get; set; }
+		public string Name { get; set; }
+		public string AbisCode { get; set; }
+		public string RfidCode { get; set; }
+		public string SerialNumber { get; set; }
+		public string Email { get; set; }
+		public Nullable<System.DateTime> DateCreated { get; set; }
+		public byte[] Photo { get; set; }
+	}
+	public partial class ItReaderInfoGet_Result
+	{
+		public Nullable<int> ID { get; set; }
+		public Nullable<System.DateTime> DateCreated { get; set; }
+		public string Name { get; set; }
+		public string AbisCode { get; set; }
+		public string RFIDCode { get; set; }
+		public string SerialNumber { get; set; }
+		public string Email { get; set; }
+		public byte[] Photo { get; set; }
+	}
+	public partial class ItGptGetActiveTemplatesForStation_Result
+	{
+		public Nullable<int> ID { get; set; }
+		public string QuestionText { get; set; }
+		public string AnswerText { get; set; }
+		public Nullable<int> FontSize { get; set; }
+		public string FontColor { get; set; }
+		public string BorderColor { get; set; }
+	}
+	public partial class ItSafeKeeperGet_Result
+	{
+		public Nullable<System.Guid> ID { get; set; }
+		public string SN { get; set; }
+		public string Name { get; set; }
+		public Nullable<System.Guid> LibraryID { get; set; }
+		public Nullable<int> StationTypeID { get; set; }
+		public Nullable<int> SafeKeeperTypeID { get; set; }
+		public string SafeKeeperTypeName { get; set; }
+		public Nullable<int> CellsCount { get; set; }
+		public Nullable<int> CellShift { get; set; }
+		public Nullable<long> CellsState { get; set; }
+		public string IpAddress { get; set; }
+		public string ControllerIP { get; set; }
+		public Nullable<System.Guid> ParentID { get; set; }
+		public Nullable<bool> IsNewKeeper { get; set; }
+		public Nullable<int> StorageTime { get; set; }
+	}
+	public partial class ItSafeKeeperChildsGet_Result
+	{
+		public Nullable<System.Guid> ID { get; set; }
+		public string SN { get; set; }
+		public string Name { get; set; }
+		public Nullable<System.Guid> LibraryID { get; set; }
+		public Nullable<int> StationTypeID { get; set; }
+		public Nullable<int> SafeKeeperTypeID { get; set; }
+		public string SafeKeeperTypeName { get; set; }
+		public Nullable<int> CellsCount { get; set; }
+		public Nullable<int> CellShift { get; set; }
+		public Nullable<long> CellsState { get; set; }
+		public string IpAddress { get; set; }
+		public string ControllerIP { get; set; }
+		public Nullable<System.Guid> ParentID { get; set; }
+		public Nullable<bool> IsNewKeeper { get; set; }
+		public Nullable<int> StorageTime { get; set; }
+	}
+	public partial class ItSafeKeepersCountGet_Result
+	{
+		public Nullable<int> Count { get; set; }
+	}
+	public partial class ItSafeKeeperCameraGet_Result
+	{
+		public Nullable<int> ID { get; set; }
+		public string Name { get; set; }
+		public Nullable<int> ChannelNo { get; set; }
+		public string Ip { get; set; }
+		public string Login { get; set; }
+		public string Password { get; set; }
+		public Nullable<bool> IsUsb { get; set; }
+		public Nullable<int> Brightness { get; set; }
+		public Nullable<int> Contrast { get; set; }
+		public Nullable<int> Sharpness { get; set; }
+		public string DeviceIp { get; set; }
+		public Nullable<int> DevicePort { get; set; }
+	}
+	public partial class ItSafeKeeperMastersGet_Result
+	{
+		public Nullable<int> ID { get; set; }
+		public string Rfid { get; set; }
+		public string LastName { get; set; }
+		public string FirstName { get; set; }
+		public string SecondName { get; set; }
+	}
+	public partial class ItSafeKeeperHistoryByCellNumberGet_Result
+	{
+		public Nullable<int> ID { get; set; }
+		public Nullable<System.DateTime> DateCreated { get; set; }
+		public Nullable<int> CellNumber { get; set; }
+		public Nullable<int> EventTypeID { get; set; }
+		public string EventTypeName { get; set; }
+		public string ReaderRFID { get; set; }
+		public string ReaderFIO { get; set; }
+	}
+	public partial class ItSafeKeeperReturnsGet_Result
+	{
+		public Nullable<int> ID { get; set; }
+		public Nullable<int> CellNumber { get; set; }
+		public Nullable<System.DateTime> DateCreated { get; set; }
+		public Nullable<int> PatronID { get; set; }
+		public string PatronCode { get; set; }
+		public string PatronName { get; set; }
+		public Nullable<int> MasterID { get; set; }
+	}
+	public partial class ItSafeKeeperReturnBodiesGet_Result
+	{
+		public Nullable<int> ID { get; set; }
+		public Nullable<int> ReturnID { get; set; }
+		public Nullable<int> CellNumber { get; set; }
+		public string BookCode { get; set; }
+		public string BookName { get; set; }
+	}
+	public partial class ItOrdersBySafeKeeperGet_Result
+	{
+		public Nullable<int> ID { get; set; }
+		public string Number { get; set; }
+		public Nullable<System.DateTime> DateCreated { get; set; }
+		public Nullable<int> CellNumber { get; set; }
+		public string ReaderRFID { get; set; }
+		public string ReaderFIO { get; set; }
+		public Nullable<int> StateID { get; set; }
+		public string StateName { get; set; }
+	}
+	public partial class ItOrdersByRfidCodeGet_Result
+	{
+		public Nullable<int> ID { get; set; }
+		public string Number { get; set; }
+		public Nullable<System.DateTime> DateCreated { get; set; }
+		public Nullable<int> CellNumber { get; set; }
+		public string ReaderRFID { get; set; }
+		public string ReaderFIO { get; set; }
+		public Nullable<int> StateID { get; set; }
+		public string StateName { get; set; }
+	}
+	public partial class ItOrdersBodiesBySafeKeeperGet_Result
+	{
+		public Nullable<int> ID { get; set; }
+		public Nullable<int> OrderID { get; set; }
+		public string BookRfid { get; set; }
+		public string BookInfo { get; set; }
+		public Nullable<bool> IsProcessed { get; set; }
+		public Nullable<System.DateTime> DateProcessed { get; set; }
+		public Nullable<bool> IsVerified { get; set; }
+		public Nullable<System.DateTime> DateVerified { get; set; }
+	}
+	public partial class ItStorageOccupiedCellsGet_Result
+	{
+		public Nullable<int> ID { get; set; }
+		public Nullable<int> CellNo { get; set; }
+		public string ReaderRFID { get; set; }
+		public string ReaderFIO { get; set; }
+		public Nullable<System.DateTime> DateOpen { get; set; }
+	}
+	public partial class ItStorageOccupiedCellsByLibraryGet_Result
+	{
+		public Nullable<int> ID { get; set; }
+		public Nullable<int> CellNo { get; set; }
+		public string ReaderRFID { get; set; }
+		public string ReaderFIO { get; set; }
+		public Nullable<System.DateTime> DateOpen { get; set; }
+		public Nullable<System.Guid> SafeKeeperID { get; set; }
+		public string SN { get; set; }
+		public string Name { get; set; }
+	}
+	public partial class ItVendingBooksGet_Result
+	{
+		public Nullable<int> ID { get; set; }
+		public Nullable<System.Guid> VendingStationID { get; set; }
+		public Nullable<int> CellNumber { get; set; }
+		public string BookName { get; set; }
+		public string BookCode { get; set; }
+		public Nullable<int> MasterID { get; set; }
+		public string UserCode { get; set; }
+		public Nullable<System.DateTime> DateIn { get; set; }
+		public Nullable<int> BookRate { get; set; }
+		public Nullable<int> BookRateCount { get; set; }
+	}
 }
