@@ -75,13 +75,18 @@ BEGIN
 END
 $$;
 
--- A book code read by the device: new in its library's cache unchecked, else its last update now.
-CREATE OR REPLACE FUNCTION public.easybookdll_books_cache_add_update(p_device_id uuid, p_rfid_code text)
+-- A book code read in a library (by a desktop reader or a station): new in its cache unchecked,
+-- else its last update now.
+CREATE OR REPLACE FUNCTION public.bk_books_cache_add_update(p_library_id uuid, p_book_code text)
 RETURNS void
 LANGUAGE sql AS $$
     INSERT INTO public.bk_books_caches (book_code, library_id, date_created, date_last_update, is_checked)
-    SELECT p_rfid_code, d.library_id, now(), now(), false
-    FROM public.mon_devices d
-    WHERE d.id = p_device_id
+    VALUES (p_book_code, p_library_id, now(), now(), false)
     ON CONFLICT (book_code, library_id) DO UPDATE SET date_last_update = now();
+$$;
+
+CREATE OR REPLACE FUNCTION public.easybookdll_books_cache_add_update(p_device_id uuid, p_rfid_code text)
+RETURNS void
+LANGUAGE sql AS $$
+    SELECT public.bk_books_cache_add_update(d.library_id, p_rfid_code) FROM public.mon_devices d WHERE d.id = p_device_id;
 $$;

@@ -202,8 +202,10 @@ $$;
 -- Marks the patron's photos deleted.
 CREATE OR REPLACE FUNCTION public.fd_reader_photo_delete(p_reader_id integer)
 RETURNS void
-LANGUAGE sql AS $$
-    UPDATE public.rdr_reader_photos SET is_deleted = true WHERE reader_id = p_reader_id;
+LANGUAGE plpgsql AS $$
+BEGIN
+    PERFORM public.web_reader_photo_modify(p_reader_id, NULL);
+END
 $$;
 
 -- The patron's photos not deleted.

@@ -278,9 +278,7 @@ $$;
 CREATE OR REPLACE FUNCTION public.it_books_cache_add_update(p_sn text, p_book_code text)
 RETURNS void
 LANGUAGE sql AS $$
-    INSERT INTO public.bk_books_caches (book_code, library_id, date_created, date_last_update, is_checked)
-    SELECT p_book_code, s.library_id, now(), now(), false FROM public.mon_stations s WHERE s.sn = p_sn
-    ON CONFLICT (book_code, library_id) DO UPDATE SET date_last_update = excluded.date_last_update;
+    SELECT public.bk_books_cache_add_update(s.library_id, p_book_code) FROM public.mon_stations s WHERE s.sn = p_sn;
 $$;
 
 -- A smart shelf reports a book: on the shelf (p_is_on_shelf 1) or not, and how often it was taken.
@@ -363,25 +361,16 @@ CREATE OR REPLACE FUNCTION public.it_reader_modify(p_operation integer, p_reader
 LANGUAGE plpgsql AS $$
 DECLARE
     v_owner uuid;
-    v_count integer;
 BEGIN
     SELECT l.owner_id INTO v_owner FROM public.mon_stations s JOIN public.lib_libraries l ON l.id = s.library_id
     WHERE s.sn = p_sn;
-    IF v_owner IS NULL THEN
+    IF v_owner IS NULL
+       OR public.web_lib_reader_modify(p_operation, p_reader_id, p_name, p_abis_code, p_rfid_code, p_serial_number,
+                                       p_email, NULL, v_owner) = 0 THEN
         RETURN;
     END IF;
-    IF p_operation = 1 THEN
-        INSERT INTO public.rdr_readers (date_created, name, abis_code, rfid_code, serial_number, email,
-                                        is_rfid_code_valid, owner_id)
-        VALUES (now(), p_name, p_abis_code, p_rfid_code, p_serial_number, p_email, false, v_owner)
-        RETURNING id INTO new_id;
-    ELSIF p_operation = 2 THEN
-        SELECT public.web_lib_reader_modify(2, p_reader_id, p_name, p_abis_code, p_rfid_code, p_serial_number,
-                                            p_email, NULL, v_owner) INTO v_count;
-        IF v_count > 0 THEN
-            new_id := p_reader_id;
-        END IF;
-    END IF;
+    new_id := CASE WHEN p_operation = 1 THEN currval(pg_get_serial_sequence('public.rdr_readers', 'id'))::integer
+                   ELSE p_reader_id END;
 END
 $$;
 
