@@ -841,6 +841,7 @@ namespace Service.Models.AppDbContext
 	{
 		public Nullable<int> ID { get; set; }
 		public string Name { get; set; }
+		public Nullable<int> StationTypeID => ID;
 	}
 	public partial class ItStationConfigGet_Result
 	{
@@ -1094,5 +1095,13 @@ namespace Service.Models.AppDbContext
 		public Nullable<System.DateTime> DateIn { get; set; }
 		public Nullable<int> BookRate { get; set; }
 		public Nullable<int> BookRateCount { get; set; }
+	}
+	public partial class BookBookCodeGet_Result
+	{
+		public string BookCode { get; set; }
+	}
+	public partial class BookBooksCacheGet_Result
+	{
+		public string BookCode { get; set; }
 	}
 }

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.AspNetCore.Authorization;
-using Service.Core.Common;
 using Service.Core.Storage;
 using Service.Models;
 using Service.Controllers.Services.BookUpdaterService.Models;
