@@ -69,7 +69,7 @@ namespace Service.Models.AppDbContext
         public Nullable<double> Opacity { get; set; }
 		public Nullable<System.Guid> LibraryID { get; set; }
     }
-	public partial class WebBooksOnVendingStationGet_Result
+	public partial class WebVendingStateGet_Result
 	{
 		public Nullable<int> ID { get; set; }
 		public Nullable<System.Guid> VendingStationID { get; set; }
@@ -81,6 +81,7 @@ namespace Service.Models.AppDbContext
 		public Nullable<System.DateTime> DateIn { get; set; }
 		public Nullable<int> BookRate { get; set; }
 		public Nullable<int> BookRateCount { get; set; }
+		public Nullable<int> RowsCount { get; set; }
 	}
 	public partial class WebDesktopDevicesHistoryGet_Result
 	{
@@ -1103,5 +1104,67 @@ namespace Service.Models.AppDbContext
 	public partial class BookBooksCacheGet_Result
 	{
 		public string BookCode { get; set; }
+	}
+	public partial class WebVendingsGet_Result
+	{
+		public Nullable<System.Guid> ID { get; set; }
+		public string Name { get; set; }
+		public string SN { get; set; }
+		public Nullable<System.Guid> LibraryID { get; set; }
+		public string LibraryName { get; set; }
+		public Nullable<int> SafeKeeperTypeID { get; set; }
+		public string SafeKeeperTypeName { get; set; }
+		public Nullable<System.DateTime> DateCreated { get; set; }
+		public Nullable<int> CellsCount { get; set; }
+		public Nullable<long> CellsState { get; set; }
+		public string IpAddress { get; set; }
+		public Nullable<int> CellShift { get; set; }
+		public Nullable<System.Guid> ParentID { get; set; }
+		public string ControllerIP { get; set; }
+		public Nullable<bool> IsNewKeeper { get; set; }
+		public Nullable<int> StorageTime { get; set; }
+	}
+	public partial class WebVendingOrdersGet_Result
+	{
+		public Nullable<int> Id { get; set; }
+		public Nullable<System.DateTime> DateCreated { get; set; }
+		public string Number { get; set; }
+		public Nullable<int> CellNumber { get; set; }
+		public string ReaderRFID { get; set; }
+		public string StateName { get; set; }
+		public Nullable<System.Guid> SafeKeeperId { get; set; }
+		public string ReaderFIO { get; set; }
+		public string LoginLastName { get; set; }
+		public string LoginFirstName { get; set; }
+		public string LoginSecondName { get; set; }
+		public string SafeKeeperName { get; set; }
+		public Nullable<System.Guid> LibraryID { get; set; }
+		public string LibraryName { get; set; }
+		public Nullable<int> StateID { get; set; }
+		public Nullable<int> RowsCount { get; set; }
+	}
+	public partial class WebVendingsHistoryGet_Result
+	{
+		public Nullable<int> ID { get; set; }
+		public Nullable<System.Guid> VendingID { get; set; }
+		public string VendingName { get; set; }
+		public Nullable<System.Guid> LibraryID { get; set; }
+		public string LibraryName { get; set; }
+		public Nullable<int> CellNumber { get; set; }
+		public string BookCode { get; set; }
+		public string BookName { get; set; }
+		public string MasterFIO { get; set; }
+		public Nullable<System.DateTime> DateIn { get; set; }
+		public string UserCode { get; set; }
+		public Nullable<System.DateTime> DateOut { get; set; }
+		public Nullable<int> RowsCount { get; set; }
+	}
+	public partial class WebVendingsByMasterIdGet_Result
+	{
+		public Nullable<System.Guid> ID { get; set; }
+		public string Name { get; set; }
+		public Nullable<System.Guid> LibraryID { get; set; }
+		public string LibraryName { get; set; }
+		public Nullable<System.DateTime> DateCreated { get; set; }
 	}
 }

@@ -11,6 +11,8 @@ using Swashbuckle.AspNetCore.Annotations;
 
 namespace Service.Controllers.Web.Vendings
 {
+    using AppDbContext = Service.Models.AppDbContext;
+
     [Permission(Role.Any)]
     [Route("api/Vendings")]
     public class VendingsController : ApiController
