@@ -24,6 +24,17 @@ namespace Service.Models.AppDbContext
 		public byte[] Photo { get; set; }
 		public Nullable<bool> IsAuthenticated { get; set; }
 		public Nullable<bool> IsCommented { get; set; }
+		public Nullable<int> Age { get; set; }
+		public Nullable<int> Attraction { get; set; }
+		public Nullable<int> Beard { get; set; }
+		public Nullable<int> Emotion { get; set; }
+		public Nullable<int> Eyes { get; set; }
+		public Nullable<int> Glasses { get; set; }
+		public Nullable<int> Mask { get; set; }
+		public Nullable<int> Mouth { get; set; }
+		public Nullable<int> Similarity { get; set; }
+		public Nullable<int> Race { get; set; }
+		public Nullable<int> Sex { get; set; }
 	}
 	public partial class PropCommonGet_Result
 	{
@@ -804,6 +815,10 @@ namespace Service.Models.AppDbContext
 		public Nullable<int> ServiceID { get; set; }
 		public string ServiceName { get; set; }
 		public Nullable<int> Count { get; set; }
+		public Nullable<int> CountToday { get; set; }
+		public Nullable<int> CountWeek { get; set; }
+		public Nullable<int> CountMonth { get; set; }
+		public Nullable<int> CountYear { get; set; }
 	}
 	public partial class ItLibrariesGet_Result
 	{
@@ -1165,6 +1180,103 @@ namespace Service.Models.AppDbContext
 		public string Name { get; set; }
 		public Nullable<System.Guid> LibraryID { get; set; }
 		public string LibraryName { get; set; }
+		public Nullable<System.DateTime> DateCreated { get; set; }
+	}
+	public partial class WebKpiServicesCountByEmployeeGet_Result
+	{
+		public Nullable<int> ServiceID { get; set; }
+		public string ServiceName { get; set; }
+		public Nullable<int> Count { get; set; }
+		public Nullable<int> CountToday { get; set; }
+		public Nullable<int> CountWeek { get; set; }
+		public Nullable<int> CountMonth { get; set; }
+		public Nullable<int> CountYear { get; set; }
+	}
+	public partial class WebKpiServicesTypesGet_Result
+	{
+		public Nullable<int> ID { get; set; }
+		public string Name { get; set; }
+	}
+	public partial class MobKpiServicesTypesGet_Result
+	{
+		public Nullable<int> ID { get; set; }
+		public string Name { get; set; }
+	}
+	public partial class WebKpiServicesGet_Result
+	{
+		public Nullable<int> ID { get; set; }
+		public string Name { get; set; }
+		public Nullable<int> TypeID { get; set; }
+		public string TypeName { get; set; }
+		public Nullable<bool> IsAuthRequired { get; set; }
+		public Nullable<System.Guid> LibraryID { get; set; }
+		public string LibraryName { get; set; }
+	}
+	public partial class MobKpiServicesGet_Result
+	{
+		public Nullable<int> ID { get; set; }
+		public string Name { get; set; }
+		public Nullable<int> TypeID { get; set; }
+		public string TypeName { get; set; }
+		public Nullable<bool> IsAuthRequired { get; set; }
+		public Nullable<System.Guid> LibraryID { get; set; }
+		public string LibraryName { get; set; }
+	}
+	public partial class WebKpiEployeesGet_Result
+	{
+		public Nullable<int> ID { get; set; }
+		public string Login { get; set; }
+		public string LastName { get; set; }
+		public string FirstName { get; set; }
+		public string SecondName { get; set; }
+		public Nullable<int> ServicesCount { get; set; }
+	}
+	public partial class WebKpiReportByEmployeeGet_Result
+	{
+		public Nullable<int> ServiceID { get; set; }
+		public string ServiceName { get; set; }
+		public Nullable<int> Count { get; set; }
+	}
+	public partial class WebKpiReportServicesGet_Result
+	{
+		public Nullable<int> ServiceID { get; set; }
+		public string ServiceName { get; set; }
+		public string TypeName { get; set; }
+		public string LibraryName { get; set; }
+		public Nullable<int> Count { get; set; }
+	}
+	public partial class WebKpiReportByServiceGet_Result
+	{
+		public Nullable<System.DateTime> Date { get; set; }
+		public Nullable<int> Count { get; set; }
+	}
+	public partial class WebKpiHistoryByServiceGet_Result
+	{
+		public Nullable<int> ID { get; set; }
+		public Nullable<System.DateTime> DateCreated { get; set; }
+		public Nullable<int> LoginID { get; set; }
+		public string Login { get; set; }
+		public string EmployeeName { get; set; }
+		public Nullable<int> PatronID { get; set; }
+		public string PatronName { get; set; }
+		public Nullable<int> RowsCount { get; set; }
+	}
+	public partial class MobKpiPatronHistoryGet_Result
+	{
+		public Nullable<int> ID { get; set; }
+		public Nullable<System.DateTime> DateCreated { get; set; }
+		public Nullable<int> ServiceID { get; set; }
+		public string ServiceName { get; set; }
+		public Nullable<int> LoginID { get; set; }
+		public string Login { get; set; }
+		public string EmployeeName { get; set; }
+	}
+	public partial class MobKpiPatronInfoGet_Result
+	{
+		public Nullable<int> ID { get; set; }
+		public string Name { get; set; }
+		public string AbisCode { get; set; }
+		public string Comment { get; set; }
 		public Nullable<System.DateTime> DateCreated { get; set; }
 	}
 }

@@ -7,6 +7,7 @@ using Swashbuckle.AspNetCore.Annotations;
 using Service.Controllers.Mobile.PersonalMobile.Models;
 using Service.Core.Storage;
 using Service.Models;
+using Service.Models.AppDbContext;
 
 namespace Service.Controllers.Mobile.Personal;
 

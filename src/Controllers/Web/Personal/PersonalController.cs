@@ -10,6 +10,8 @@ using Swashbuckle.AspNetCore.Annotations;
 
 namespace Service.Controllers.Web.Personal
 {
+    using AppDbContext = Service.Models.AppDbContext;
+
     [Permission(Role.Any)]
     [Route("api/Personal")]
     public class PersonalController : ApiController
