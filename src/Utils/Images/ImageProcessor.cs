@@ -13,7 +13,8 @@ public static class ImageProcessor
     /// </summary>
     public static byte[] ResizeImageToMultiple(byte[] image, int size)
     {
-        using var bitmap = SKBitmap.Decode(image);
+        using var codec = SKCodec.Create(new SKMemoryStream(image));
+        using var bitmap = codec == null ? null : SKBitmap.Decode(codec);
         if (bitmap == null || Math.Max(bitmap.Width, bitmap.Height) <= size) return image;
 
         double scale = (double)size / Math.Max(bitmap.Width, bitmap.Height);
