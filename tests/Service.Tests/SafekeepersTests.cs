@@ -32,14 +32,7 @@ public class SafekeepersTests(ServiceFixture service)
         await service.Scalar<object>("INSERT INTO sk_safekeepers (id, date_created, cells_count, is_deleted, safe_keeper_type_id, cell_shift, is_new_keeper, storage_time) VALUES ($1, now(), 12, false, 401, 0, false, 0)", id);
     }
 
-    static async Task<T> Send<T>(HttpClient client, HttpMethod method, string url, object body) =>
-        await (await client.SendAsync(new HttpRequestMessage(method, url) { Content = JsonContent.Create(body) })).Content.ReadFromJsonAsync<T>();
-
     static Task<int?> Order(HttpClient sa, HttpMethod method, object order) => Send<int?>(sa, method, "api/SafeKeepers/Orders/Info", order);
-
-    static IEnumerable<string> Column(JsonElement rows, string name) => rows.EnumerateArray().Select(r => r.GetProperty(name).ToString());
-
-    static IEnumerable<string> Headers(IXLWorksheet sheet) => sheet.Row(1).CellsUsed().Select(c => c.GetString());
 
     [Fact]
     public async Task Lockers_Are_Listed_Without_Vendings_And_Edited()

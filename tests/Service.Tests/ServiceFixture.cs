@@ -2,6 +2,7 @@ using System.Net;
 using System.Net.Http.Headers;
 using System.Net.Http.Json;
 using System.Text.Json;
+using ClosedXML.Excel;
 using Microsoft.AspNetCore.Hosting;
 using Microsoft.AspNetCore.Mvc.Testing;
 using Microsoft.Extensions.Configuration;
@@ -83,6 +84,22 @@ public class ServiceFixture : WebApplicationFactory<Program>
         Assert.Equal(HttpStatusCode.OK, response.StatusCode);
         return await response.Content.ReadFromJsonAsync<JsonElement>();
     }
+
+    /// <summary>
+    /// The answer of a call with a JSON body and any method (DELETE and PUT included).
+    /// </summary>
+    public static async Task<T> Send<T>(HttpClient client, HttpMethod method, string url, object body) =>
+        await (await client.SendAsync(new HttpRequestMessage(method, url) { Content = JsonContent.Create(body) })).Content.ReadFromJsonAsync<T>();
+
+    /// <summary>
+    /// One member of every row of a JSON array, as text.
+    /// </summary>
+    public static IEnumerable<string> Column(JsonElement rows, string name) => rows.EnumerateArray().Select(r => r.GetProperty(name).ToString());
+
+    /// <summary>
+    /// The titles in the first row of a worksheet.
+    /// </summary>
+    public static IEnumerable<string> Headers(IXLWorksheet sheet) => sheet.Row(1).CellsUsed().Select(c => c.GetString());
 
     /// <summary>
     /// Adds a login of the owner through the API (as sa) and returns its id.

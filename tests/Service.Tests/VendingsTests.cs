@@ -34,13 +34,6 @@ public class VendingsTests(ServiceFixture service)
     async Task<int> Put(Guid vending, int cell, string code, int card) =>
         await (await service.CreateClient().PostAsJsonAsync("api.svc/it/VendingPutBook", new { sn = $"VN-{vending}", cellNo = cell, bookCode = code, bookName = "Book " + code, masterID = card })).Content.ReadFromJsonAsync<int>();
 
-    static async Task<T> Send<T>(HttpClient client, HttpMethod method, string url, object body) =>
-        await (await client.SendAsync(new HttpRequestMessage(method, url) { Content = JsonContent.Create(body) })).Content.ReadFromJsonAsync<T>();
-
-    static IEnumerable<string> Column(JsonElement rows, string name) => rows.EnumerateArray().Select(r => r.GetProperty(name).ToString());
-
-    static IEnumerable<string> Headers(IXLWorksheet sheet) => sheet.Row(1).CellsUsed().Select(c => c.GetString());
-
     [Fact]
     public async Task Vendings_Are_Listed_Without_Lockers_And_Edited()
     {
