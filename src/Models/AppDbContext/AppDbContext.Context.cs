@@ -1279,4 +1279,189 @@ namespace Service.Models.AppDbContext
 		public string Comment { get; set; }
 		public Nullable<System.DateTime> DateCreated { get; set; }
 	}
+	public partial class WebReportDashboardGet_Result
+	{
+		public Nullable<int> ID { get; set; }
+		public string Name { get; set; }
+		public Nullable<int> DevicesCount { get; set; }
+		public Nullable<int> OperationsToday { get; set; }
+	}
+	public partial class WebReportGatesGet_Result
+	{
+		public Nullable<double> AlarmsPerDay { get; set; }
+		public Nullable<int> AlarmsByPeriod { get; set; }
+		public Nullable<int> MaxAVGAlarmsPerDay { get; set; }
+		public Nullable<int> MinAVGAlarmsPerDay { get; set; }
+		public Nullable<int> BooksByPeriod { get; set; }
+		public string MostActiveSystem { get; set; }
+		public string LeastActiveSystem { get; set; }
+		public string LastSystem { get; set; }
+		public Nullable<System.Guid> LastSystemID { get; set; }
+		public Nullable<System.Guid> LastSystemLibraryID { get; set; }
+		public Nullable<System.DateTime> LastAlarmDate { get; set; }
+	}
+	public partial class WebReportGatesAdvancedGet_Result
+	{
+		public Nullable<System.Guid> ID { get; set; }
+		public string Name { get; set; }
+		public Nullable<int> AlarmsToday { get; set; }
+		public Nullable<int> AlarmsByLastWeek { get; set; }
+		public Nullable<int> AlarmsByCurrentMonth { get; set; }
+		public Nullable<int> AlarmsByCurrentYear { get; set; }
+		public Nullable<int> AlarmsOverall { get; set; }
+		public Nullable<System.DateTime> LastAlarm { get; set; }
+		public string LastBook { get; set; }
+	}
+	public partial class WebReportStationsGet_Result
+	{
+		public Nullable<double> OperationsPerDay { get; set; }
+		public Nullable<int> OperationsByPeriod { get; set; }
+		public Nullable<int> MaxAVGOperationsPerDay { get; set; }
+		public Nullable<int> MinAVGOperationsPerDay { get; set; }
+		public Nullable<int> ReadersByPeriod { get; set; }
+		public string MostActiveStation { get; set; }
+		public string LeastActiveStation { get; set; }
+		public string LastStation { get; set; }
+		public Nullable<System.Guid> LastStationID { get; set; }
+		public Nullable<System.Guid> LastStationLibraryID { get; set; }
+		public Nullable<System.DateTime> LastOperationDate { get; set; }
+	}
+	public partial class WebReportStationsAdvancedGet_Result
+	{
+		public Nullable<System.Guid> ID { get; set; }
+		public string Name { get; set; }
+		public Nullable<int> CheckoutsToday { get; set; }
+		public Nullable<int> CheckinsToday { get; set; }
+		public Nullable<int> CheckoutsByLastWeek { get; set; }
+		public Nullable<int> CheckinsByLastWeek { get; set; }
+		public Nullable<int> CheckoutsByCurrentMonth { get; set; }
+		public Nullable<int> CheckinsByCurrentMonth { get; set; }
+		public Nullable<int> CheckoutsByCurrentYear { get; set; }
+		public Nullable<int> CheckinsByCurrentYear { get; set; }
+		public Nullable<int> CheckoutsOverall { get; set; }
+		public Nullable<int> CheckinsOverall { get; set; }
+		public Nullable<System.DateTime> LastOperationDate { get; set; }
+		public Nullable<int> LastOperationEventID { get; set; }
+		public string LastBook { get; set; }
+	}
+	public partial class WebReportSmartShelvesGet_Result
+	{
+		public Nullable<double> ReturnsPerDay { get; set; }
+		public Nullable<int> ReturnsByPeriod { get; set; }
+		public Nullable<int> MaxAVGReturnsPerDay { get; set; }
+		public Nullable<int> MinAVGReturnsPerDay { get; set; }
+		public Nullable<int> ReadersByPeriod { get; set; }
+		public string MostActiveStation { get; set; }
+		public string LeastActiveStation { get; set; }
+		public string LastStation { get; set; }
+		public Nullable<System.Guid> LastStationID { get; set; }
+		public Nullable<System.Guid> LastStationLibraryID { get; set; }
+		public Nullable<System.DateTime> LastReturnDate { get; set; }
+	}
+	public partial class WebReportSmartShelvesAdvancedGet_Result
+	{
+		public Nullable<System.Guid> ID { get; set; }
+		public string Name { get; set; }
+		public Nullable<int> BooktakesToday { get; set; }
+		public Nullable<int> CheckinsToday { get; set; }
+		public Nullable<int> BooktakesByLastWeek { get; set; }
+		public Nullable<int> CheckinsByLastWeek { get; set; }
+		public Nullable<int> BooktakesByCurrentMonth { get; set; }
+		public Nullable<int> CheckinsByCurrentMonth { get; set; }
+		public Nullable<int> BooktakesByCurrentYear { get; set; }
+		public Nullable<int> CheckinsByCurrentYear { get; set; }
+		public Nullable<int> BooktakesOverall { get; set; }
+		public Nullable<int> CheckinsOverall { get; set; }
+		public Nullable<System.DateTime> LastOperationDate { get; set; }
+		public Nullable<int> LastOperationEventID { get; set; }
+		public string LastBook { get; set; }
+	}
+	public partial class WebReportSafeKeepersGet_Result
+	{
+		public Nullable<double> PutThingsPerDay { get; set; }
+		public Nullable<int> PutThingsByPeriod { get; set; }
+		public Nullable<int> MaxAVGPutThingsPerDay { get; set; }
+		public Nullable<int> MinAVGPutThingsPerDay { get; set; }
+		public string MostActiveStation { get; set; }
+		public string LeastActiveStation { get; set; }
+		public string LastStation { get; set; }
+		public Nullable<System.Guid> LastStationID { get; set; }
+		public Nullable<System.Guid> LastStationLibraryID { get; set; }
+		public Nullable<System.DateTime> LastPutThingsDate { get; set; }
+	}
+	public partial class WebReportSafeKeepersAdvancedGet_Result
+	{
+		public Nullable<System.Guid> ID { get; set; }
+		public string Name { get; set; }
+		public Nullable<int> KeepingsToday { get; set; }
+		public Nullable<int> OrdersToday { get; set; }
+		public Nullable<int> VendingsToday { get; set; }
+		public Nullable<int> KeepingsByLastWeek { get; set; }
+		public Nullable<int> OrdersByLastWeek { get; set; }
+		public Nullable<int> VendingsByLastWeek { get; set; }
+		public Nullable<int> KeepingsByCurrentMonth { get; set; }
+		public Nullable<int> OrdersByCurrentMonth { get; set; }
+		public Nullable<int> VendingsByCurrentMonth { get; set; }
+		public Nullable<int> KeepingsByCurrentYear { get; set; }
+		public Nullable<int> OrdersByCurrentYear { get; set; }
+		public Nullable<int> VendingsByCurrentYear { get; set; }
+		public Nullable<int> KeepingsOverall { get; set; }
+		public Nullable<int> OrdersOverall { get; set; }
+		public Nullable<int> VendingsOverall { get; set; }
+		public Nullable<System.DateTime> LastOperationDate { get; set; }
+	}
+	public partial class WebReportDesktopReadersGet_Result
+	{
+		public Nullable<double> OperationsPerDay { get; set; }
+		public Nullable<int> OperationsByPeriod { get; set; }
+		public Nullable<int> MaxAVGOperationsPerDay { get; set; }
+		public Nullable<int> MinAVGOperationsPerDay { get; set; }
+		public string MostActiveDevice { get; set; }
+		public string LeastActiveDevice { get; set; }
+		public string LastDevice { get; set; }
+		public Nullable<System.Guid> LastDeviceID { get; set; }
+		public Nullable<System.Guid> LastDeviceLibraryID { get; set; }
+		public Nullable<System.DateTime> LastOperationDate { get; set; }
+	}
+	public partial class WebReportDesktopReadersAdvancedGet_Result
+	{
+		public Nullable<System.Guid> ID { get; set; }
+		public string Name { get; set; }
+		public Nullable<int> OperationsToday { get; set; }
+		public Nullable<int> OperationsByLastWeek { get; set; }
+		public Nullable<int> OperationsByCurrentMonth { get; set; }
+		public Nullable<int> OperationsByCurrentYear { get; set; }
+		public Nullable<int> OperationsOverall { get; set; }
+		public Nullable<System.DateTime> LastOperation { get; set; }
+	}
+	public partial class WebReportSkudGet_Result
+	{
+		public Nullable<double> PassesPerDay { get; set; }
+		public Nullable<int> PassesByPeriod { get; set; }
+		public Nullable<int> MaxAVGPassesPerDay { get; set; }
+		public Nullable<int> MinAVGPassesPerDay { get; set; }
+		public Nullable<int> ReadersByPeriod { get; set; }
+		public string MostActiveEntrance { get; set; }
+		public string LeastActiveEntrance { get; set; }
+		public string LastEntrance { get; set; }
+		public Nullable<int> LastEntranceID { get; set; }
+		public Nullable<System.Guid> LastEntranceLibraryID { get; set; }
+		public Nullable<System.DateTime> LastPassDate { get; set; }
+	}
+	public partial class WebReportSkudAdvancedGet_Result
+	{
+		public Nullable<int> ID { get; set; }
+		public string Name { get; set; }
+		public Nullable<int> PassesToday { get; set; }
+		public Nullable<int> UniquePassesToday { get; set; }
+		public Nullable<int> PassesByLastWeek { get; set; }
+		public Nullable<int> UniquePassesByLastWeek { get; set; }
+		public Nullable<int> PassesByCurrentMonth { get; set; }
+		public Nullable<int> UniquePassesByCurrentMonth { get; set; }
+		public Nullable<int> PassesByCurrentYear { get; set; }
+		public Nullable<int> UniquePassesByCurrentYear { get; set; }
+		public Nullable<int> PassesOverall { get; set; }
+		public Nullable<int> UniquePassesOverall { get; set; }
+		public Nullable<System.DateTime> LastOperationDate { get; set; }
+	}
 }
