@@ -9,7 +9,7 @@
 
 -- The devices of one kind, each with its operations, or once with a null date_event when it has none.
 -- column places an operation among the report's columns (1 to 3), n is how many operations it stands
--- for, who the patron (for gates the alarm's tag) and book the book.
+-- for, who the patron and book the book (for gates both are the alarm's tag).
 CREATE OR REPLACE FUNCTION public.report_events_get(p_kind integer, p_library_id uuid, p_owner_id uuid,
                                                     p_login_id integer)
 RETURNS TABLE (device_id text, device_name text, library_id uuid, date_event timestamp, event_id integer,
@@ -18,12 +18,10 @@ LANGUAGE sql STABLE AS $$
     WITH l AS (SELECT l.id FROM public.lib_libraries l
                WHERE l.owner_id = coalesce(p_owner_id, (SELECT a.owner_id FROM public.auth_logins a WHERE a.id = p_login_id))
                  AND (p_library_id IS NULL OR l.id = p_library_id))
-    SELECT g.id::text, g.name, g.library_id, e.date_value, NULL::integer, 1, 1, e.uid, coalesce(b.book_name, e.uid)
+    SELECT g.id::text, g.name, g.library_id, e.date_value, NULL::integer, 1, 1, e.uid, e.uid
     FROM public.mon_gates g
     JOIN l ON l.id = g.library_id
     LEFT JOIN public.mon_gates_eas e ON e.gate_id = g.id
-    LEFT JOIN LATERAL (SELECT x.book_name FROM public.lib_books x
-                       WHERE x.library_id = g.library_id AND x.book_code = e.uid ORDER BY x.id LIMIT 1) b ON true
     WHERE p_kind = 1
     UNION ALL
     SELECT s.id::text, s.name, s.library_id, h.date_event, h.event_id, CASE h.event_id WHEN 5 THEN 1 ELSE 2 END,
@@ -139,11 +137,14 @@ LANGUAGE sql STABLE AS $$
     FROM public.report_period_get(1, '{1}', p_date_start, p_date_end, p_library_id, p_owner_id, p_login_id) r;
 $$;
 
+-- LastBook: the catalogue book (of the gate's library) whose code the latest alarm's tag carries, else the tag.
 CREATE OR REPLACE FUNCTION public.web_report_gates_advanced_get(p_library_id uuid, p_owner_id uuid, p_login_id integer)
 RETURNS TABLE (id uuid, name text, alarms_today integer, alarms_by_last_week integer, alarms_by_current_month integer,
                alarms_by_current_year integer, alarms_overall integer, last_alarm timestamp, last_book text)
 LANGUAGE sql STABLE AS $$
-    SELECT a.id::uuid, a.name, a.c[1][1], a.c[2][1], a.c[3][1], a.c[4][1], a.c[5][1], a.last_date, a.last_book
+    SELECT a.id::uuid, a.name, a.c[1][1], a.c[2][1], a.c[3][1], a.c[4][1], a.c[5][1], a.last_date,
+           coalesce((SELECT x.book_name FROM public.mon_gates g JOIN public.lib_books x ON x.library_id = g.library_id
+                     WHERE g.id = a.id::uuid AND x.book_code = a.last_book ORDER BY x.id LIMIT 1), a.last_book)
     FROM public.report_advanced_get(1, p_library_id, p_owner_id, p_login_id) a;
 $$;
 
