@@ -98,8 +98,11 @@ public class ReportsTests(ServiceFixture service)
         var dashboard = await Json(await sa.GetAsync($"api/Reports/Dashboard?libraryID={library}"));
         Assert.Equal(["2", "2", "2", "3", "2", "2"], Column(dashboard, "devicesCount"));
         Assert.Equal(["1", "3", "1", "1", "4", "2"], Column(dashboard, "operationsToday"));
-        // The library is not another owner's.
-        var foreign = await Json(await sa.GetAsync($"api/Reports/Dashboard?libraryID={library}&ownerID={Guid.NewGuid()}"));
+        // Once the library is another owner's, sa's login asking for that owner gets none of its rows.
+        var owner = Guid.NewGuid();
+        await service.Scalar<object>(@"WITH o AS (INSERT INTO owners (id, name, date_created, version, internal_id, is_use_ekp) SELECT $1, 'Reports other', now(), 0, id, false FROM internals LIMIT 1 RETURNING id)
+            UPDATE lib_libraries SET owner_id = (SELECT id FROM o) WHERE id = $2", owner, library);
+        var foreign = await Json(await sa.GetAsync($"api/Reports/Dashboard?libraryID={library}&ownerID={owner}"));
         Assert.All(Column(foreign, "devicesCount"), c => Assert.Equal("0", c));
     }
 

@@ -107,6 +107,11 @@ public class TerminalSafekeepersTests(ServiceFixture service)
         var second = (await Call("SafeKeeperReturnModify", new { sn, cellNumber = 3, patronCode = sn + "-P2", patronName = "TSK new patron" }, locker)).GetInt32();
         Assert.True((await Call("SafeKeeperReturnBodyAdd", new { sn, returnID = second, bookCode = sn + "-B", bookName = "TSK book" })).GetBoolean());
         Assert.Equal(master, await service.Scalar<int>("SELECT master_id FROM sk_returns WHERE id = $1", first));
+        // Another owner's login can't close it.
+        var (other, login) = (Guid.NewGuid(), $"tsk-{Guid.NewGuid():N}");
+        await service.Scalar<object>(@"WITH o AS (INSERT INTO owners (id, name, date_created, version, internal_id, is_use_ekp) SELECT $1, 'TSK other', now(), 0, id, false FROM internals LIMIT 1 RETURNING id)
+            UPDATE auth_logins SET owner_id = (SELECT id FROM o) WHERE id = $2", other, await service.AddLogin(login, "tsk"));
+        Assert.Equal(-1, (await Call("SafeKeeperReturnModify", new { sn, returnID = first }, await service.Client(login, "tsk"))).GetInt32());
         Assert.Equal(first, (await Call("SafeKeeperReturnModify", new { sn, returnID = first }, locker)).GetInt32());
 
         var open = Assert.Single((await Call("SafeKeeperReturnsGet", new { sn })).EnumerateArray());

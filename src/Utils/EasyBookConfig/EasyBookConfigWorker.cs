@@ -63,8 +63,7 @@ namespace Service.Utils.EasyBookConfig
                 if (devsMain.TypeCFGID == 7)
                     config.Radel_BSA_Value = Convert.ToByte(devsMain.PortAdditional);
 
-                // The secondary reader is written only when present with a type above 0; otherwise
-                // earlier values in the static config remain.
+                // The secondary reader is written only when present with a type above 0.
                 if (devsSec != null && devsSec.TypeCFGID > 0)
                 {
                     // Stored as TypeCFGID minus 1, the same as for the primary reader; TypeCFGID 0

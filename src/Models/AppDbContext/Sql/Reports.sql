@@ -4,8 +4,9 @@
 -- vendings (sk_safekeepers: keepings sk_storage_cells, orders sk_orders, books taken out of a vending
 -- sk_vending_books), 5 desktop readers (mon_device_data, the device's ok operations of the hour) and
 -- 6 SKUD entrances (passes acs_events_histories by the entrance's readers).
--- The owner is p_owner_id, or the owner of login p_login_id when it is null; p_library_id null is all of
--- that owner's libraries. Periods are whole days: p_date_start and p_date_end are inclusive, null is open.
+-- The owner is that of login p_login_id; p_owner_id null is that owner, another owner gives no rows;
+-- p_library_id null is all of that owner's libraries. Periods are whole days: p_date_start and
+-- p_date_end are inclusive, null is open.
 
 -- The devices of one kind, each with its operations, or once with a null date_event when it has none.
 -- column places an operation among the report's columns (1 to 3), n is how many operations it stands
@@ -16,7 +17,8 @@ RETURNS TABLE (device_id text, device_name text, library_id uuid, date_event tim
                column_no integer, n integer, who text, book text)
 LANGUAGE sql STABLE AS $$
     WITH l AS (SELECT l.id FROM public.lib_libraries l
-               WHERE l.owner_id = coalesce(p_owner_id, (SELECT a.owner_id FROM public.auth_logins a WHERE a.id = p_login_id))
+               WHERE l.owner_id = (SELECT a.owner_id FROM public.auth_logins a WHERE a.id = p_login_id)
+                 AND (p_owner_id IS NULL OR l.owner_id = p_owner_id)
                  AND (p_library_id IS NULL OR l.id = p_library_id))
     SELECT g.id::text, g.name, g.library_id, e.date_value, NULL::integer, 1, 1, e.uid, e.uid
     FROM public.mon_gates g

@@ -179,7 +179,7 @@ BEGIN
         RETURNING id INTO v_id;
     ELSE
         UPDATE public.sk_returns r SET date_closed = now()
-        FROM public.mon_stations s
+        FROM public.mon_stations s JOIN public.lib_libraries l ON l.id = s.library_id AND l.owner_id = p_owner_id
         WHERE s.sn = p_sn AND r.station_id = s.id AND r.id = p_return_id AND r.date_closed IS NULL
         RETURNING r.id INTO v_id;
     END IF;
