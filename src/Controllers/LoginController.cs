@@ -56,9 +56,10 @@ namespace Service.Controllers
         [HttpPost]
         [Route("Info")]
         [SwaggerOperation(Summary = "Добавить нового пользователя")]
-        public int? Post([FromBody]WebUserDTO login)
+        public ActionResult<int?> Post([FromBody]WebUserDTO login)
         {        
             if (AppDbContext.AuthLogins.Any(x => x.Login == login.Login.Trim().ToLower() && x.OwnerId == UserContext.OwnerID)) return (int)EnumLoginStatus.LoginAlreadyInUse;
+            if (login.RoleTypeID == null) return BadRequest("invalid role type");
             
             var (passHash, passSalt) = UserService.GetPassAndSalt(login.Password);
 
@@ -93,7 +94,7 @@ namespace Service.Controllers
             existingLogin.LastName   = string.IsNullOrWhiteSpace(login.LastName) ? "Администратор" : login.LastName.Trim();
 
             var existingRole = AppDbContext.AuthLoginRoles.FirstOrDefault(r => r.LoginId == existingLogin.Id);
-            if (existingRole != null)
+            if (existingRole != null && login.RoleTypeID != null)
             {
                 existingRole.RoleTypeId = login.RoleTypeID.Value;
             }
@@ -153,20 +154,18 @@ namespace Service.Controllers
         [Route("Refresh")]
         [SwaggerOperation(Summary = "Обновить сессию пользователя")]
         [AllowAnonymous]
-        public authModel.AuthPack Refresh([FromBody]Guid? refreshToken)
+        public ActionResult<authModel.AuthPack> Refresh([FromBody]Guid? refreshToken)
         {
             
             if (refreshToken == null)
             {
-                BadRequest("invalid token");
-                return null;
+                return BadRequest("invalid token");
             };
             var clientMetaData = new authModel.ClientMetaData(HttpContext);
             var user = UserService.Auth(refreshToken.Value, clientMetaData);
             if (user == null)
             {
-                BadRequest("invalid user or password");
-                return null;
+                return BadRequest("invalid user or password");
             }
 
             return user;
@@ -184,37 +183,36 @@ namespace Service.Controllers
         [HttpPost]
         [Route("LoginAsById")]
         [Permission(Role.SA)]
-        public authModel.AuthPack As(int loginID)
+        public ActionResult<authModel.AuthPack> As(int loginID)
         {
             var login = AppDbContext.AuthLogins.Where(x => x.Id == loginID).FirstOrDefault();
-            if (login == null) { BadRequest("invalid user"); return null; }
+            if (login == null) return BadRequest("invalid user");
             return LoginAsGenContext(loginID);
         }
         //----------------------------------------------
         [HttpPost]
         [Route("LoginAsByLogin")]
         [Permission(Role.SA)]
-        public authModel.AuthPack AsByLogin(string login)
+        public ActionResult<authModel.AuthPack> AsByLogin(string login)
         {
-            login = login.ToLower();
-            if (login.Length < 1) BadRequest("invalid user");
+            login = login?.ToLower() ?? "";
+            if (login.Length < 1) return BadRequest("invalid user");
             var authLogin = AppDbContext.AuthLogins.Where(x => x.Login.ToLower() == login).FirstOrDefault();
             if (authLogin == null)
             {
-                BadRequest("invalid user");
-                return null;
+                return BadRequest("invalid user");
             }
             return LoginAsGenContext(authLogin.Id);
         }
         //----------------------------------------------
         [NonAction]
-        authModel.AuthPack LoginAsGenContext(int loginID)
+        ActionResult<authModel.AuthPack> LoginAsGenContext(int loginID)
         {
             var user = UserService.Auth(loginID, new authModel.ClientMetaData(HttpContext));
             
             if (user == null)
             {
-                BadRequest("invalid user or password");
+                return BadRequest("invalid user or password");
             }
             return user;
         }

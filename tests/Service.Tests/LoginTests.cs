@@ -20,10 +20,15 @@ public class LoginTests(ServiceFixture service)
         var newToken = refreshed.GetProperty("refreshToken").GetString();
         Assert.NotEqual(refreshToken, newToken);
         // A refresh token is used once.
-        Assert.Equal(HttpStatusCode.NoContent, (await client.PostAsJsonAsync("api/Login/Refresh", refreshToken)).StatusCode);
+        Assert.Equal(HttpStatusCode.BadRequest, (await client.PostAsJsonAsync("api/Login/Refresh", refreshToken)).StatusCode);
 
         Assert.Equal(1, await (await client.PostAsJsonAsync("api/Login/LogOut", newToken)).Content.ReadFromJsonAsync<int>());
-        Assert.Equal(HttpStatusCode.NoContent, (await client.PostAsJsonAsync("api/Login/Refresh", newToken)).StatusCode);
+        Assert.Equal(HttpStatusCode.BadRequest, (await client.PostAsJsonAsync("api/Login/Refresh", newToken)).StatusCode);
+
+        // The first sign-ins of a login at the same time all get a session.
+        await service.AddLogin("together", "pw");
+        var signIns = await Task.WhenAll(Enumerable.Range(0, 8).Select(_ => service.SignIn("together", "pw")));
+        Assert.All(signIns, response => Assert.Equal(HttpStatusCode.OK, response.StatusCode));
     }
 
     [Fact]
@@ -93,6 +98,9 @@ public class LoginTests(ServiceFixture service)
         var id = await service.AddLogin("clerk", "pw", 2);
         Assert.True(id > 1);
         Assert.Equal(-1, await service.AddLogin("clerk", "pw"));
+        var noRole = await sa.PostAsJsonAsync("api/Login/Info", new { login = "norole", password = "pw" });
+        Assert.Equal(HttpStatusCode.BadRequest, noRole.StatusCode);
+        Assert.Equal(0L, await service.Scalar<long>("SELECT count(*) FROM auth_logins WHERE login = 'norole'"));
 
         var edit = await sa.PutAsJsonAsync("api/Login/Info", new { login = "clerk", roleTypeID = 1, firstName = "Anna", lastName = "Ivanova" });
         Assert.Equal(id, await edit.Content.ReadFromJsonAsync<int>());
@@ -134,7 +142,7 @@ public class LoginTests(ServiceFixture service)
             Assert.Equal("target", (await Json(await client.GetAsync("api/Login/Info")))[0].GetProperty("login").GetString());
         }
 
-        Assert.Equal(HttpStatusCode.NoContent, (await sa.PostAsync("api/Login/LoginAsById?loginID=999999", null)).StatusCode);
+        Assert.Equal(HttpStatusCode.BadRequest, (await sa.PostAsync("api/Login/LoginAsById?loginID=999999", null)).StatusCode);
 
         var other = await service.Client("target", "pw");
         Assert.Equal(HttpStatusCode.Forbidden, (await other.PostAsync("api/Login/LoginAsById?loginID=1", null)).StatusCode);

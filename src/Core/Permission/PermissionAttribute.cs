@@ -55,14 +55,14 @@ namespace Service.Core.Permission
                 var roleSubValueStr = context.Request.Query[roleSubName].ToString();
                 if (roleSubValueStr.Length > 0) //subID присутствует и не null
                 {
-                    int subValue = int.Parse(roleSubValueStr);
+                    bool isParsed = int.TryParse(roleSubValueStr, out int subValue);
                     rolesFound++;
                     if (!userSubRoles.ContainsKey((int)roleSub)) //Нет такой подроли
                     {
                         return false;
                     }
                     var roleSubRoles = userSubRoles[(int)roleSub];
-                    if (roleSubRoles.Contains(-1) || roleSubRoles.Contains(subValue))
+                    if (isParsed && (roleSubRoles.Contains(-1) || roleSubRoles.Contains(subValue)))
                     {
                         rolesSucceed++;
                     }
@@ -77,7 +77,7 @@ namespace Service.Core.Permission
                 if (_rolesSub.Count == 1)
                 {
                     bool isParsed = int.TryParse(bodyStr, out int subValue);
-                    if (isParsed)
+                    if (isParsed && userSubRoles.ContainsKey((int)_rolesSub[0]))
                     {
                         var roleSubRoles = userSubRoles[(int)_rolesSub[0]];
                         if (roleSubRoles.Contains(-1) || roleSubRoles.Contains(subValue))
@@ -92,7 +92,7 @@ namespace Service.Core.Permission
                     foreach (var roleSub in _rolesSub)
                     {
                         string roleSubName = roleSub.ToString().ToLower();
-                        if (bodyOb != null && bodyOb.ContainsKey(roleSubName))
+                        if (bodyOb != null && bodyOb.ContainsKey(roleSubName) && context.Request.Query[roleSub.ToString()].ToString().Length == 0) //подроль из query уже учтена
                         {
                             var roleSubValueStr = bodyOb[roleSubName].ToString();
                             int subValue = int.Parse(roleSubValueStr);

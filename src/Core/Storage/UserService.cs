@@ -76,19 +76,22 @@ namespace Service.Core.Storage
         {
             if (loginId < 1) return null;
 
-            var userContext = UserContexts.GetValueOrDefault(loginId);
-            if (userContext == null)
+            lock (UserContexts)
             {
-                userContext = new UserContext(loginId, this);
-                UserContexts.Add(loginId, userContext);
-            }
+                var userContext = UserContexts.GetValueOrDefault(loginId);
+                if (userContext == null)
+                {
+                    userContext = new UserContext(loginId, this);
+                    UserContexts.Add(loginId, userContext);
+                }
 
-            return userContext;
+                return userContext;
+            }
         }
 
         public (AuthPack pack, string msg) Auth(string username, string password, bool isRemember, ClientMetaData clientInfo)
         {
-            var ctx = GetAppDbContext();
+            using var ctx = GetAppDbContext();
 
             var passwordSalt = ctx.AuthLogins.Where(x => x.Login == username.ToLower()).Select(x => x.PassSalt).FirstOrDefault();
 
@@ -149,7 +152,7 @@ namespace Service.Core.Storage
 
         public AuthPack Auth(Guid refreshToken, ClientMetaData clientInfo)
         {
-            var ctx = GetAppDbContext();
+            using var ctx = GetAppDbContext();
 
             #region Validations
 
@@ -177,7 +180,7 @@ namespace Service.Core.Storage
 
         public AuthPack Auth(int loginId, ClientMetaData clientInfo)
         {
-            var ctx = GetAppDbContext();
+            using var ctx = GetAppDbContext();
 
             #region Validations
 
@@ -205,7 +208,7 @@ namespace Service.Core.Storage
 
         public void UnAuth(Guid refreshToken, bool isUnAuthAll = false)
         {
-            var ctx = GetAppDbContext();
+            using var ctx = GetAppDbContext();
 
             var session = ctx.AuthSessions.FirstOrDefault(x => x.RefreshToken == refreshToken);
             if (session != null)
@@ -217,7 +220,8 @@ namespace Service.Core.Storage
 
                 ctx.SaveChanges();
 
-                UserContexts.Remove(session.LoginId);
+                lock (UserContexts)
+                    UserContexts.Remove(session.LoginId);
             }
         }
 
@@ -230,7 +234,7 @@ namespace Service.Core.Storage
 
             if (AppSettings.IsMultipleSessionAllowed == false)
             {
-                var ctxAuth = GetAppDbContext();
+                using var ctxAuth = GetAppDbContext();
                 ctxAuth.AuthSessions.RemoveRange(ctxAuth.AuthSessions.Where(x => x.LoginId == loginId && x.Id != authSession.Id));
                 ctxAuth.SaveChanges();
             }
@@ -335,7 +339,7 @@ namespace Service.Core.Storage
         /// </summary>
         public void DropOtherContext(int loginID)
         {
-            lock (this)
+            lock (UserContexts)
             {
                 if (!UserContexts.ContainsKey(loginID))
                     return;
@@ -451,7 +455,7 @@ namespace Service.Core.Storage
 
         public AuthPack AuthByApiKey(Guid apiKey, ClientMetaData clientInfo)
         {
-            var ctx = GetAppDbContext();
+            using var ctx = GetAppDbContext();
             var loginId = ctx.AuthApiKeys.Where(x => x.Key == apiKey).Select(x => x.LoginId).FirstOrDefault();
 
             if (loginId < 1)
@@ -463,7 +467,7 @@ namespace Service.Core.Storage
 
         public AuthPack AuthWindows(string username, string password, ClientMetaData clientInfo)
         {
-            var ctx = GetAppDbContext();
+            using var ctx = GetAppDbContext();
 
             var loginId = ctx.AuthLogins.Where(x => x.Login.ToLower() == username.ToLower()).Select(x => x.Id).FirstOrDefault();
             if (loginId < 1)
