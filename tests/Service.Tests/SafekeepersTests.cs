@@ -168,13 +168,15 @@ public class SafekeepersTests(ServiceFixture service)
     [Fact]
     public async Task Another_Owners_Lockers_Orders_And_Cards_Are_Out_Of_Reach()
     {
-        var (sa, _, a, _, _) = await Lockers();
+        var (sa, mine, a, _, _) = await Lockers();
         var (owner, library, theirs) = (Guid.NewGuid(), Guid.NewGuid(), Guid.NewGuid());
         await service.Scalar<object>(@"INSERT INTO owners (id, name, date_created, version, internal_id, is_use_ekp) SELECT $1, 'SK other', now(), 0, id, false FROM internals LIMIT 1", owner);
         await service.Scalar<object>("INSERT INTO lib_libraries (id, name, date_created, tag_service_count, owner_id, ts) VALUES ($2, 'SK other library', now(), 0, $1, 0)", owner, library);
         await Locker(theirs, "Their locker", 4, library);
         var card = await service.Scalar<int>("INSERT INTO sk_masters_rfids (date_created, rfid, is_deleted, owner_id) VALUES (now(), 'SK-M9', false, $1) RETURNING id", owner);
         var order = await service.Scalar<int>("INSERT INTO sk_orders (date_created, number, cell_number, state_id, safe_keeper_id) VALUES (now(), 'SK-their', 1, 1, $1) RETURNING id", theirs);
+        await service.Scalar<object>(@"WITH b AS (INSERT INTO sk_order_bodies (date_created, book_rfid, is_verified, order_id, is_processed) VALUES (now(), 'SK-B8', false, $1, false))
+            INSERT INTO sk_safekeepers_masters_rfids (master_rfid_id, safe_keeper_id, date_created) VALUES ($2, $3, now())", order, card, theirs);
 
         Assert.Equal(-1, await Order(sa, HttpMethod.Post, new { number = "SK-x", safeKeeperID = theirs }));
         Assert.Equal(-1, await Order(sa, HttpMethod.Put, new { id = order, number = "SK-x", safeKeeperID = a }));
@@ -182,11 +184,15 @@ public class SafekeepersTests(ServiceFixture service)
         await Send<bool>(sa, HttpMethod.Post, "api/SafeKeepers/Orders/Body", new { orderID = order, bookRfid = "SK-B9" });
         Assert.Equal(-1, await Send<int?>(sa, HttpMethod.Put, "api/SafeKeepers/Administrators", new { id = card, rfid = "SK-x" }));
         await Send<bool>(sa, HttpMethod.Put, "api/SafeKeepers/Administrators/Info", new { administratorID = card, safekeeperID = a });
+        await Send<bool>(sa, HttpMethod.Delete, "api/SafeKeepers/Administrators/Info", new { administratorID = card, safekeeperID = theirs });
+        await sa.PostAsync($"api/SafeKeepers/Orders/Body/IsProcessed?bookRfid=SK-B8&orderID={order}", null);
+        await Send<bool>(sa, HttpMethod.Put, "api/SafeKeepers", new { id = theirs, name = "SK-x", libraryID = mine });
 
-        Assert.Equal((0L, 0L, "SK-their"), (await service.Scalar<long>("SELECT count(*) FROM sk_order_bodies WHERE order_id = $1", order),
+        Assert.Equal(("SK-B8 false", 1L, "SK-their Their locker SK other library"), (await service.Scalar<string>("SELECT string_agg(book_rfid || ' ' || is_processed, ',') FROM sk_order_bodies WHERE order_id = $1", order),
             await service.Scalar<long>("SELECT count(*) FROM sk_safekeepers_masters_rfids WHERE master_rfid_id = $1", card),
-            await service.Scalar<string>("SELECT number FROM sk_orders WHERE id = $1", order)));
+            await service.Scalar<string>("SELECT concat_ws(' ', o.number, s.name, l.name) FROM sk_orders o JOIN mon_stations s ON s.id = o.safe_keeper_id JOIN lib_libraries l ON l.id = s.library_id WHERE o.id = $1", order)));
         Assert.Equal(0, (await Json(await sa.GetAsync($"api/SafeKeepers/Info?safekeeperID={theirs}"))).GetArrayLength());
         Assert.Equal(0, (await Json(await sa.GetAsync($"api/SafeKeepers/Orders/Info?orderID={order}"))).GetArrayLength());
+        Assert.Equal(0, (await Json(await sa.GetAsync($"api/SafeKeepers/Orders/Body?orderID={order}"))).GetArrayLength());
     }
 }

@@ -27,13 +27,19 @@ public class StationsTests(ServiceFixture service)
     Task Events(Guid station, string values) => service.Scalar<object>(
         $"INSERT INTO mon_stations_event_histories (id, station_id, date_event, event_id, message, count, user_code, pair_id) VALUES {values}", station);
 
+    /// <summary>
+    /// Gives the library, with its stations, to a new owner (other owners' rows come from no API).
+    /// </summary>
+    Task ToOtherOwner(Guid library) => service.Scalar<object>(@"WITH o AS (INSERT INTO owners (id, name, date_created, version, internal_id, is_use_ekp) SELECT gen_random_uuid(), 'Stations other', now(), 0, id, false FROM internals LIMIT 1 RETURNING id)
+        UPDATE lib_libraries SET owner_id = (SELECT id FROM o) WHERE id = $1", library);
+
     static int NextId => Interlocked.Increment(ref nextId);
     static int nextId = 1000;
 
     [Fact]
     public async Task Stations_Are_Listed_With_Types_And_Edited()
     {
-        var (sa, library, _, second) = await Stations();
+        var (sa, library, first, second) = await Stations();
         Assert.Contains((await Json(await sa.GetAsync("api/Stations/Types"))).EnumerateArray(), t => t.GetProperty("name").GetString() == "Smart shelf");
 
         var other = await service.NewLibrary("Branch");
@@ -43,12 +49,19 @@ public class StationsTests(ServiceFixture service)
         Assert.Equal(("Hall", "SN-1", "Self-service"), (hall.GetProperty("name").GetString(), hall.GetProperty("sn").GetString(), hall.GetProperty("stationTypeName").GetString()));
         var moved = Assert.Single((await Json(await sa.GetAsync($"api/Stations?libraryID={other}"))).EnumerateArray());
         Assert.Equal(("Reading room 2", "Branch"), (moved.GetProperty("name").GetString(), moved.GetProperty("libraryName").GetString()));
+
+        // Once Branch is another owner's, its station is not renamed and none of sa's moves there.
+        await ToOtherOwner(other);
+        await sa.PutAsJsonAsync("api/Stations", new { id = second, name = "Taken", libraryID = library });
+        await sa.PutAsJsonAsync("api/Stations", new { id = first, name = "Hall", libraryID = other });
+        Assert.Equal("Reading room 2", await service.Scalar<string>("SELECT name FROM mon_stations WHERE id = $1", second));
+        Assert.Single((await Json(await sa.GetAsync($"api/Stations?libraryID={library}"))).EnumerateArray());
     }
 
     [Fact]
     public async Task Station_Statistics_Count_The_Operations_Of_The_Period_And_Export()
     {
-        var (sa, _, station, _) = await Stations();
+        var (sa, library, station, _) = await Stations();
         int start1 = NextId, start2 = NextId;
         await Events(station, $@"({start1}, $1, '2026-12-01 10:00', 1, null, null, 'R1', null), ({NextId}, $1, '2026-12-01 10:02', 2, null, null, 'R1', {start1}),
             ({NextId}, $1, '2026-12-01 10:00', 3, null, null, 'R1', null), ({NextId}, $1, '2026-12-01 10:01', 5, 'Anna Karenina', 2, 'R1', null),
@@ -69,6 +82,12 @@ public class StationsTests(ServiceFixture service)
         var sheet = workbook.Worksheet("Статистика станции");
         Assert.Equal(("Средняя длительность сессии (сек)", 180.0), (sheet.Cell(1, 1).GetString(), sheet.Cell(2, 1).GetDouble()));
         Assert.Equal(("Выдано книг", 2.0), (sheet.Cell(1, 6).GetString(), sheet.Cell(2, 6).GetDouble()));
+
+        // Another owner's station counts nothing for sa, on screen or in the workbook.
+        await ToOtherOwner(library);
+        using var foreign = new XLWorkbook(await (await sa.GetAsync($"api/Stations/Stats/Excel?{period}")).Content.ReadAsStreamAsync());
+        Assert.Equal((0, 0.0), ((await Json(await sa.GetAsync($"api/Stations/Stats?{period}")))[0].GetProperty("sessionCount").GetInt32(),
+            foreign.Worksheet("Статистика станции").Cell(2, 6).GetDouble()));
     }
 
     [Fact]
@@ -125,7 +144,7 @@ public class StationsTests(ServiceFixture service)
     [Fact]
     public async Task Monitoring_Filters_Events_And_Lists_Alive_Pings_Of_A_Day()
     {
-        var (sa, _, first, second) = await Stations();
+        var (sa, library, first, second) = await Stations();
         await Events(first, $"({NextId}, $1, '2026-12-01 10:00', 211, 'Paper out', 1, null, null), ({NextId}, $1, '2026-12-02 10:00', 211, 'Jammed', 3, null, null), ({NextId}, $1, '2026-12-02 11:00', 5, 'Book', 1, 'R1', null)");
         await service.Scalar<object>("INSERT INTO mon_stations_monitorings (date_created, station_id) VALUES ('2026-12-02 09:00', $1), ('2026-12-02 10:00', $1), ('2026-12-02 10:30', $2), ('2026-12-03 09:00', $1)", first, second);
 
@@ -137,5 +156,8 @@ public class StationsTests(ServiceFixture service)
         Assert.Equal(2, (await Json(await sa.GetAsync($"api/Stations/Monitoring/Alive?stationID={first}&date=2026-12-02"))).GetArrayLength());
         var day = await Json(await sa.GetAsync("api/Stations/Monitoring/Alive?date=2026-12-02"));
         Assert.Contains(day.EnumerateArray(), p => p.GetProperty("stationName").GetString() == "Reading room");
+
+        await ToOtherOwner(library);
+        Assert.Equal(0, (await Json(await sa.GetAsync($"api/Stations/Monitoring?stationID={first}"))).GetArrayLength());
     }
 }

@@ -114,16 +114,17 @@ namespace Service.Models.AppDbContext
             return result;
         }
 
-        public List<WebSafeKeeperOrderBodyGet_Result> WebSafeKeeperOrderBodyGet(int? pOrderId)
+        public List<WebSafeKeeperOrderBodyGet_Result> WebSafeKeeperOrderBodyGet(int? pOrderId, Guid? pOwnerId)
         {
             // Входные параметры
             var pOrderId_p = new NpgsqlParameter("@p_order_id", SqlNullIfEmpty(pOrderId));
+            var pOwnerId_p = new NpgsqlParameter("@p_owner_id", SqlNullIfEmpty(pOwnerId));
 
             // Формирование запроса
-            string queryString = @"SELECT * FROM public.web_safe_keeper_order_body_get(@p_order_id)";
+            string queryString = @"SELECT * FROM public.web_safe_keeper_order_body_get(@p_order_id, @p_owner_id)";
 
             // Выполнение запроса
-            return this.Set<WebSafeKeeperOrderBodyGet_Result>().FromSqlRaw(queryString, pOrderId_p).ToList();
+            return this.Set<WebSafeKeeperOrderBodyGet_Result>().FromSqlRaw(queryString, pOrderId_p, pOwnerId_p).ToList();
         }
 
         public int WebSafeKeeperOrderBodyModify(int? pOperation, int? pId, int? pOrderId, string pBookRfid, string pBookInfo, bool? pIsVerified, bool? pIsProcessed, int? pLoginId)
@@ -145,17 +146,18 @@ namespace Service.Models.AppDbContext
             return Database.ExecuteSqlRaw(queryString, pOperation_p, pId_p, pOrderId_p, pBookRfid_p, pBookInfo_p, pIsVerified_p, pIsProcessed_p, pLoginId_p);
         }
 
-        public int WebSafeKeeperOrderBookProcessedSet(string pBookRfid, int? pOrderId)
+        public int WebSafeKeeperOrderBookProcessedSet(string pBookRfid, int? pOrderId, Guid? pOwnerId)
         {
             // Входные параметры
             var pBookRfid_p = new NpgsqlParameter("@p_book_rfid", SqlNullIfEmpty(pBookRfid));
             var pOrderId_p = new NpgsqlParameter("@p_order_id", SqlNullIfEmpty(pOrderId));
+            var pOwnerId_p = new NpgsqlParameter("@p_owner_id", SqlNullIfEmpty(pOwnerId));
 
             // Формирование запроса
-            string queryString = @"SELECT * FROM public.web_safe_keeper_order_book_processed_set(@p_book_rfid, @p_order_id)";
+            string queryString = @"SELECT * FROM public.web_safe_keeper_order_book_processed_set(@p_book_rfid, @p_order_id, @p_owner_id)";
 
             // Выполнение запроса
-            return Database.ExecuteSqlRaw(queryString, pBookRfid_p, pOrderId_p);
+            return Database.ExecuteSqlRaw(queryString, pBookRfid_p, pOrderId_p, pOwnerId_p);
         }
 
         public List<WebSafeKeeperUserHistoryGet_Result> WebSafeKeeperUserHistoryGet(Guid? pOwnerId, Guid? pLibraryId, DateTime? pDateStart, DateTime? pDateEnd, string pSearchString, int? pSortId, int? pSortDirection, int? pRowsOnPage, int? pRowsOffset)
@@ -252,18 +254,19 @@ namespace Service.Models.AppDbContext
             return this.Set<WebSafeKeepersByMasterIdGet_Result>().FromSqlRaw(queryString, pOwnerId_p, pMasterId_p).ToList();
         }
 
-        public int WebSafeKeeperByMasterModify(int? pOperation, Guid? pSafeKeeperId, int? pMasterId)
+        public int WebSafeKeeperByMasterModify(int? pOperation, Guid? pSafeKeeperId, int? pMasterId, Guid? pOwnerId)
         {
             // Входные параметры
             var pOperation_p = new NpgsqlParameter("@p_operation", SqlNullIfEmpty(pOperation));
             var pSafeKeeperId_p = new NpgsqlParameter("@p_safe_keeper_id", SqlNullIfEmpty(pSafeKeeperId));
             var pMasterId_p = new NpgsqlParameter("@p_master_id", SqlNullIfEmpty(pMasterId));
+            var pOwnerId_p = new NpgsqlParameter("@p_owner_id", SqlNullIfEmpty(pOwnerId));
 
             // Формирование запроса
-            string queryString = @"SELECT * FROM public.web_safe_keeper_by_master_modify(@p_operation, @p_safe_keeper_id, @p_master_id)";
+            string queryString = @"SELECT * FROM public.web_safe_keeper_by_master_modify(@p_operation, @p_safe_keeper_id, @p_master_id, @p_owner_id)";
 
             // Выполнение запроса
-            return Database.ExecuteSqlRaw(queryString, pOperation_p, pSafeKeeperId_p, pMasterId_p);
+            return Database.ExecuteSqlRaw(queryString, pOperation_p, pSafeKeeperId_p, pMasterId_p, pOwnerId_p);
         }
     }
 }

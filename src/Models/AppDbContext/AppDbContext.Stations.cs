@@ -34,32 +34,34 @@ namespace Service.Models.AppDbContext
             return this.Set<WebStationsGet_Result>().FromSqlRaw(queryString, pLibraryId_p, pOwnerId_p).ToList();
         }
 
-        public int WebStationModify(Guid? pId, string pName, Guid? pLibraryId)
+        public int WebStationModify(Guid? pId, string pName, Guid? pLibraryId, Guid? pOwnerId)
         {
             // Входные параметры
             var pId_p = new NpgsqlParameter("@p_id", SqlNullIfEmpty(pId));
             var pName_p = new NpgsqlParameter("@p_name", SqlNullIfEmpty(pName));
             var pLibraryId_p = new NpgsqlParameter("@p_library_id", SqlNullIfEmpty(pLibraryId));
+            var pOwnerId_p = new NpgsqlParameter("@p_owner_id", SqlNullIfEmpty(pOwnerId));
 
             // Формирование запроса
-            string queryString = @"SELECT * FROM public.web_station_modify(@p_id, @p_name, @p_library_id)";
+            string queryString = @"SELECT * FROM public.web_station_modify(@p_id, @p_name, @p_library_id, @p_owner_id)";
 
             // Выполнение запроса
-            return Database.ExecuteSqlRaw(queryString, pId_p, pName_p, pLibraryId_p);
+            return Database.ExecuteSqlRaw(queryString, pId_p, pName_p, pLibraryId_p, pOwnerId_p);
         }
 
-        public List<WebStationStatsGet_Result> WebStationStatsGet(Guid? pStationId, DateTime? pDateStart, DateTime? pDateEnd)
+        public List<WebStationStatsGet_Result> WebStationStatsGet(Guid? pStationId, Guid? pOwnerId, DateTime? pDateStart, DateTime? pDateEnd)
         {
             // Входные параметры
             var pStationId_p = new NpgsqlParameter("@p_station_id", SqlNullIfEmpty(pStationId));
+            var pOwnerId_p = new NpgsqlParameter("@p_owner_id", SqlNullIfEmpty(pOwnerId));
             var pDateStart_p = new NpgsqlParameter("@p_date_start", SqlNullIfEmpty(pDateStart));
             var pDateEnd_p = new NpgsqlParameter("@p_date_end", SqlNullIfEmpty(pDateEnd));
 
             // Формирование запроса
-            string queryString = @"SELECT * FROM public.web_station_stats_get(@p_station_id, @p_date_start, @p_date_end)";
+            string queryString = @"SELECT * FROM public.web_station_stats_get(@p_station_id, @p_owner_id, @p_date_start, @p_date_end)";
 
             // Выполнение запроса
-            return this.Set<WebStationStatsGet_Result>().FromSqlRaw(queryString, pStationId_p, pDateStart_p, pDateEnd_p).ToList();
+            return this.Set<WebStationStatsGet_Result>().FromSqlRaw(queryString, pStationId_p, pOwnerId_p, pDateStart_p, pDateEnd_p).ToList();
         }
 
         public List<WebStationsHistoryGet_Result> WebStationsHistoryGet(Guid? pLibraryId, Guid? pOwnerId, DateTime? pDateStart, DateTime? pDateEnd, string pSearchString, int? pSortId, int? pSortDirection, int? pRowsOnPage, int? pRowsOffset)
@@ -148,10 +150,11 @@ namespace Service.Models.AppDbContext
             return Database.ExecuteSqlRaw(queryString, pBannerId_p, pStationId_p, pOwnerId_p, pAttach_p);
         }
 
-        public List<WebStationMonitoringGet_Result> WebStationMonitoringGet(Guid? pStationId, DateTime? pDateStart, DateTime? pDateEnd, string pSearchString, int? pSortId, int? pFilterId, int? pSortDirection, int? pRowsOnPage, int? pRowsOffset)
+        public List<WebStationMonitoringGet_Result> WebStationMonitoringGet(Guid? pStationId, Guid? pOwnerId, DateTime? pDateStart, DateTime? pDateEnd, string pSearchString, int? pSortId, int? pFilterId, int? pSortDirection, int? pRowsOnPage, int? pRowsOffset)
         {
             // Входные параметры
             var pStationId_p = new NpgsqlParameter("@p_station_id", SqlNullIfEmpty(pStationId));
+            var pOwnerId_p = new NpgsqlParameter("@p_owner_id", SqlNullIfEmpty(pOwnerId));
             var pDateStart_p = new NpgsqlParameter("@p_date_start", SqlNullIfEmpty(pDateStart));
             var pDateEnd_p = new NpgsqlParameter("@p_date_end", SqlNullIfEmpty(pDateEnd));
             var pSearchString_p = new NpgsqlParameter("@p_search_string", SqlNullIfEmpty(pSearchString));
@@ -162,10 +165,10 @@ namespace Service.Models.AppDbContext
             var pRowsOffset_p = new NpgsqlParameter("@p_rows_offset", SqlNullIfEmpty(pRowsOffset));
 
             // Формирование запроса
-            string queryString = @"SELECT * FROM public.web_station_monitoring_get(@p_station_id, @p_date_start, @p_date_end, @p_search_string, @p_sort_id, @p_filter_id, @p_sort_direction, @p_rows_on_page, @p_rows_offset)";
+            string queryString = @"SELECT * FROM public.web_station_monitoring_get(@p_station_id, @p_owner_id, @p_date_start, @p_date_end, @p_search_string, @p_sort_id, @p_filter_id, @p_sort_direction, @p_rows_on_page, @p_rows_offset)";
 
             // Выполнение запроса
-            return this.Set<WebStationMonitoringGet_Result>().FromSqlRaw(queryString, pStationId_p, pDateStart_p, pDateEnd_p, pSearchString_p, pSortId_p, pFilterId_p, pSortDirection_p, pRowsOnPage_p, pRowsOffset_p).ToList();
+            return this.Set<WebStationMonitoringGet_Result>().FromSqlRaw(queryString, pStationId_p, pOwnerId_p, pDateStart_p, pDateEnd_p, pSearchString_p, pSortId_p, pFilterId_p, pSortDirection_p, pRowsOnPage_p, pRowsOffset_p).ToList();
         }
 
         public List<WebStationAliveMonitoringGet_Result> WebStationAliveMonitoringGet(Guid? pOwnerId, Guid? pStationId, DateTime? pDate)

@@ -60,10 +60,10 @@ namespace Service.Models.AppDbContext
             return this.Set<WebVendingOrdersGet_Result>().FromSqlRaw(queryString, pLibraryId_p, pOwnerId_p, pDateStart_p, pDateEnd_p, pSearchString_p, pSortId_p, pSortDirection_p, pRowsOnPage_p, pRowsOffset_p).ToList();
         }
 
-        public int WebVendingOrderBookProcessedSet(string pBookRfid, int? pOrderId)
+        public int WebVendingOrderBookProcessedSet(string pBookRfid, int? pOrderId, Guid? pOwnerId)
         {
             // Та же отметка, что и для заказа камеры хранения
-            return WebSafeKeeperOrderBookProcessedSet(pBookRfid, pOrderId);
+            return WebSafeKeeperOrderBookProcessedSet(pBookRfid, pOrderId, pOwnerId);
         }
 
         public List<WebVendingsHistoryGet_Result> WebVendingsHistoryGet(Guid? pLibraryId, Guid? pOwnerId, DateTime? pDateStart, DateTime? pDateEnd, string pSearchString, int? pSortId, int? pSortDirection, int? pRowsOnPage, int? pRowsOffset)

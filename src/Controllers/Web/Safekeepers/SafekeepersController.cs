@@ -45,7 +45,7 @@ namespace Service.Controllers.Web.Safekeepers
         [SwaggerOperation(Summary = "Редактировать карточку камеры хранения и бронирования")]
         public bool Info_Put([FromBody] SafeKeeperDTO s)
         {
-            AppDbContext.WebStationModify(s.ID, s.Name, s.LibraryID);
+            AppDbContext.WebStationModify(s.ID, s.Name, s.LibraryID, UserContext.OwnerID);
             return true;
         }
 
@@ -164,7 +164,7 @@ namespace Service.Controllers.Web.Safekeepers
         [SwaggerOperation(Summary = "Получить список книг в заказе")]
         public List<WebSafeKeeperOrderBodyGet_Result> OrderBody_Get(int? orderID)
         {
-            return AppDbContext.WebSafeKeeperOrderBodyGet(orderID).ToList();
+            return AppDbContext.WebSafeKeeperOrderBodyGet(orderID, UserContext.OwnerID).ToList();
         }
 
         [HttpPost]
@@ -196,7 +196,7 @@ namespace Service.Controllers.Web.Safekeepers
             string bookRfid,
             int? orderID)
         {
-            AppDbContext.WebSafeKeeperOrderBookProcessedSet(bookRfid, orderID);
+            AppDbContext.WebSafeKeeperOrderBookProcessedSet(bookRfid, orderID, UserContext.OwnerID);
             return true;
         }
 
@@ -391,7 +391,7 @@ namespace Service.Controllers.Web.Safekeepers
             [FromBody] SafekeeperAndAdministratorDTO s
         )
         {
-            AppDbContext.WebSafeKeeperByMasterModify(1, s.SafekeeperID, s.AdministratorID);
+            AppDbContext.WebSafeKeeperByMasterModify(1, s.SafekeeperID, s.AdministratorID, UserContext.OwnerID);
             return true;
         }
 
@@ -402,7 +402,7 @@ namespace Service.Controllers.Web.Safekeepers
             [FromBody] SafekeeperAndAdministratorDTO s
         )
         {
-            AppDbContext.WebSafeKeeperByMasterModify(0, s.SafekeeperID, s.AdministratorID);
+            AppDbContext.WebSafeKeeperByMasterModify(0, s.SafekeeperID, s.AdministratorID, UserContext.OwnerID);
             return true;
         }
 
@@ -415,6 +415,7 @@ namespace Service.Controllers.Web.Safekeepers
         {
             return AppDbContext.WebStationMonitoringGet(
                 safekeeperID,
+                UserContext.OwnerID,
                 dateStart,
                 dateEnd,
                 searchString,

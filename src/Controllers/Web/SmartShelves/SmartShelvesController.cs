@@ -46,7 +46,7 @@ namespace Service.Controllers.Web.SmartShelves
         [Swashbuckle.AspNetCore.Annotations.SwaggerOperation(Summary = "Редактировать карточку умной полки")]
         public bool Put([FromBody] Models.StationDTO s)
         {
-            AppDbContext.WebStationModify(s.ID, s.Name, s.LibraryID);
+            AppDbContext.WebStationModify(s.ID, s.Name, s.LibraryID, UserContext.OwnerID);
             return true;
         }
 
@@ -109,7 +109,7 @@ namespace Service.Controllers.Web.SmartShelves
         [Swashbuckle.AspNetCore.Annotations.SwaggerOperation(Summary = "Получить статистику по умной полке")]
         public List<WebStationStatsGet_Result> Stats_Get(Guid? stationID, DateTime? dateStart, DateTime? dateEnd)
         {
-            return AppDbContext.WebStationStatsGet(stationID, dateStart, dateEnd).ToList();
+            return AppDbContext.WebStationStatsGet(stationID, UserContext.OwnerID, dateStart, dateEnd).ToList();
         }
 
         /// <summary>
@@ -124,7 +124,7 @@ namespace Service.Controllers.Web.SmartShelves
         [Produces("application/vnd.openxmlformats-officedocument.spreadsheetml.sheet")]
         public FileContentResult SmartShelfStats_Excel_Get(Guid? stationID, DateTime? dateStart, DateTime? dateEnd)
         {
-            var dataList = AppDbContext.WebStationStatsGet(stationID, dateStart, dateEnd).ToList();
+            var dataList = AppDbContext.WebStationStatsGet(stationID, UserContext.OwnerID, dateStart, dateEnd).ToList();
 
             var fileBytes = _reportService.GenerateExcelFromList(
                 dataList,
@@ -166,6 +166,7 @@ namespace Service.Controllers.Web.SmartShelves
         {
             return AppDbContext.WebStationMonitoringGet(
                  stationID,
+                 UserContext.OwnerID,
                  dateStart,
                  dateEnd,
                  searchString,

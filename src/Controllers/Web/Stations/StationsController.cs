@@ -53,7 +53,7 @@ namespace Service.Controllers.Web.Stations
         [Swashbuckle.AspNetCore.Annotations.SwaggerOperation(Summary = "Редактировать карточку станции самообслуживания")]
         public bool Put([FromBody] SmartShelves.Models.StationDTO s)
         {
-            AppDbContext.WebStationModify(s.ID, s.Name, s.LibraryID);
+            AppDbContext.WebStationModify(s.ID, s.Name, s.LibraryID, UserContext.OwnerID);
             return true;
         }
 
@@ -69,7 +69,7 @@ namespace Service.Controllers.Web.Stations
         [Swashbuckle.AspNetCore.Annotations.SwaggerOperation(Summary = "Получить статистику по станции самообслуживания")]
         public List<WebStationStatsGet_Result> Stats_Get(Guid? stationID, DateTime? dateStart, DateTime? dateEnd)
         {
-            return AppDbContext.WebStationStatsGet(stationID, dateStart, dateEnd).ToList();
+            return AppDbContext.WebStationStatsGet(stationID, UserContext.OwnerID, dateStart, dateEnd).ToList();
         }
 
         /// <summary>
@@ -114,7 +114,7 @@ namespace Service.Controllers.Web.Stations
         [Produces("application/vnd.openxmlformats-officedocument.spreadsheetml.sheet")]
         public FileContentResult Stats_Excel_Get(Guid? stationID, DateTime? dateStart, DateTime? dateEnd)
         {
-            var dataList = AppDbContext.WebStationStatsGet(stationID, dateStart, dateEnd).ToList();
+            var dataList = AppDbContext.WebStationStatsGet(stationID, UserContext.OwnerID, dateStart, dateEnd).ToList();
 
             var fileBytes = _reportService.GenerateExcelFromList(
                 dataList,
@@ -299,6 +299,7 @@ namespace Service.Controllers.Web.Stations
         {
             return AppDbContext.WebStationMonitoringGet(
                  stationID,
+                 UserContext.OwnerID,
                  dateStart,
                  dateEnd,
                  searchString,

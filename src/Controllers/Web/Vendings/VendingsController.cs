@@ -30,7 +30,7 @@ namespace Service.Controllers.Web.Vendings
         [SwaggerOperation(Summary = "Редактировать карточку мини-библиотеки")]
         public bool Put([FromBody] StationDTO station)
         {
-            AppDbContext.WebStationModify(station.ID, station.Name, station.LibraryID);
+            AppDbContext.WebStationModify(station.ID, station.Name, station.LibraryID, UserContext.OwnerID);
             return true;
         }
         [HttpGet]
@@ -104,7 +104,7 @@ namespace Service.Controllers.Web.Vendings
         [SwaggerOperation(Summary = "Установить книге в заказе статус IsProcessed")]
         public bool BookProcessed_Post(string bookRfid, int? orderID)
         {
-            AppDbContext.WebVendingOrderBookProcessedSet(bookRfid, orderID);
+            AppDbContext.WebVendingOrderBookProcessedSet(bookRfid, orderID, UserContext.OwnerID);
             return true;
         }
         [HttpGet]
@@ -120,7 +120,7 @@ namespace Service.Controllers.Web.Vendings
         [SwaggerOperation(Summary = "Получить статистику по мини-библиотеке в Excel")]
         public FileContentResult Stats_Excel_Get(Guid? stationID, DateTime? dateStart, DateTime? dateEnd)
         {
-            var data = AppDbContext.WebStationStatsGet(stationID, dateStart, dateEnd).ToList();
+            var data = AppDbContext.WebStationStatsGet(stationID, UserContext.OwnerID, dateStart, dateEnd).ToList();
 
             var excelFile = excelReportService.GenerateExcelFromList(data, "Статистика станции", VendingStatsColumnHeaders.Mapping);
 
@@ -197,7 +197,7 @@ namespace Service.Controllers.Web.Vendings
         [SwaggerOperation(Summary = "Редактировать привязку мини-библиотек к администратору")]
         public bool MasterInfo_Put([FromBody] SafekeeperAndAdministratorDTO s)
         {
-            AppDbContext.WebSafeKeeperByMasterModify(1, s.SafekeeperID, s.AdministratorID);
+            AppDbContext.WebSafeKeeperByMasterModify(1, s.SafekeeperID, s.AdministratorID, UserContext.OwnerID);
             return true;
         }
         [HttpDelete]
@@ -205,7 +205,7 @@ namespace Service.Controllers.Web.Vendings
         [SwaggerOperation(Summary = "Редактировать привязку мини-библиотек к администратору")]
         public bool MasterInfo_Delete([FromBody] SafekeeperAndAdministratorDTO s)
         {
-            AppDbContext.WebSafeKeeperByMasterModify(0, s.SafekeeperID, s.AdministratorID);
+            AppDbContext.WebSafeKeeperByMasterModify(0, s.SafekeeperID, s.AdministratorID, UserContext.OwnerID);
             return true;
         }
         [HttpGet]
@@ -214,7 +214,7 @@ namespace Service.Controllers.Web.Vendings
         public List<AppDbContext.WebStationMonitoringGet_Result> Monitoring_Get(Guid? stationID, DateTime? dateStart,
             DateTime? dateEnd, string searchString, int? sortID, int? filterID, int? sortDirection, int? rowsOnPage, int? rowsOffset)
         {
-            return AppDbContext.WebStationMonitoringGet(stationID, dateStart, dateEnd, searchString, sortID, filterID, sortDirection,
+            return AppDbContext.WebStationMonitoringGet(stationID, UserContext.OwnerID, dateStart, dateEnd, searchString, sortID, filterID, sortDirection,
                 rowsOnPage, rowsOffset).ToList();
         }
     }

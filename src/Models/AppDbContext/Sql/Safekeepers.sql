@@ -165,7 +165,8 @@ BEGIN
 END
 $$;
 
-CREATE OR REPLACE FUNCTION public.web_safe_keeper_order_body_get(p_order_id integer)
+-- The books of an order of the owner's lockers or vendings.
+CREATE OR REPLACE FUNCTION public.web_safe_keeper_order_body_get(p_order_id integer, p_owner_id uuid)
 RETURNS TABLE (id integer, date_created timestamp, order_id integer, book_rfid text, book_info text,
                is_verified boolean, date_verified timestamp, is_processed boolean, date_processed timestamp,
                modifier_id integer)
@@ -173,7 +174,8 @@ LANGUAGE sql STABLE AS $$
     SELECT b.id, b.date_created, b.order_id, b.book_rfid, b.book_info, b.is_verified, b.date_verified, b.is_processed,
            b.date_processed, b.modifier_id
     FROM public.sk_order_bodies b
-    WHERE b.order_id = p_order_id
+    JOIN public.sk_orders o ON o.id = b.order_id
+    WHERE b.order_id = p_order_id AND public.sk_safe_keeper_owned(o.safe_keeper_id, p_owner_id)
     ORDER BY b.id;
 $$;
 
@@ -202,13 +204,16 @@ BEGIN
 END
 $$;
 
--- Marks the book of the order processed (laid in the cell), with the date. The devices' and the
--- vendings' functions of the same job call this one.
-CREATE OR REPLACE FUNCTION public.web_safe_keeper_order_book_processed_set(p_book_rfid text, p_order_id integer)
+-- Marks the book of the order of the owner's locker processed (laid in the cell), with the date. The
+-- devices' and the vendings' functions of the same job call this one.
+CREATE OR REPLACE FUNCTION public.web_safe_keeper_order_book_processed_set(p_book_rfid text, p_order_id integer,
+                                                                           p_owner_id uuid)
 RETURNS void
 LANGUAGE sql AS $$
-    UPDATE public.sk_order_bodies SET is_processed = true, date_processed = now()
-    WHERE order_id = p_order_id AND book_rfid = p_book_rfid;
+    UPDATE public.sk_order_bodies b SET is_processed = true, date_processed = now()
+    FROM public.sk_orders o
+    WHERE b.order_id = p_order_id AND b.book_rfid = p_book_rfid AND o.id = b.order_id
+      AND public.sk_safe_keeper_owned(o.safe_keeper_id, p_owner_id);
 $$;
 
 -- The reader events (sk_histories), or with p_admin the administrator events (sk_history_masters: the
@@ -354,10 +359,10 @@ LANGUAGE sql STABLE AS $$
     ORDER BY s.name, s.id;
 $$;
 
--- p_operation 1 binds the card to the locker (or vending) when both are of one owner and the card is
--- not deleted; 0 unbinds it.
+-- p_operation 1 binds the owner's card to the owner's locker (or vending) when the card is not deleted;
+-- 0 unbinds the card from the owner's locker.
 CREATE OR REPLACE FUNCTION public.web_safe_keeper_by_master_modify(p_operation integer, p_safe_keeper_id uuid,
-                                                                   p_master_id integer)
+                                                                   p_master_id integer, p_owner_id uuid)
 RETURNS void
 LANGUAGE plpgsql AS $$
 BEGIN
@@ -365,11 +370,13 @@ BEGIN
         INSERT INTO public.sk_safekeepers_masters_rfids (master_rfid_id, safe_keeper_id, date_created)
         SELECT m.id, p_safe_keeper_id, now()
         FROM public.sk_masters_rfids m
-        WHERE m.id = p_master_id AND NOT m.is_deleted AND public.sk_safe_keeper_owned(p_safe_keeper_id, m.owner_id)
+        WHERE m.id = p_master_id AND m.owner_id = p_owner_id AND NOT m.is_deleted
+          AND public.sk_safe_keeper_owned(p_safe_keeper_id, p_owner_id)
         ON CONFLICT (master_rfid_id, safe_keeper_id) DO NOTHING;
     ELSIF p_operation = 0 THEN
         DELETE FROM public.sk_safekeepers_masters_rfids
-        WHERE master_rfid_id = p_master_id AND safe_keeper_id = p_safe_keeper_id;
+        WHERE master_rfid_id = p_master_id AND safe_keeper_id = p_safe_keeper_id
+          AND public.sk_safe_keeper_owned(p_safe_keeper_id, p_owner_id);
     END IF;
 END
 $$;

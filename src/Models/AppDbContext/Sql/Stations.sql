@@ -28,14 +28,19 @@ LANGUAGE sql STABLE AS $$
     ORDER BY s.name, s.id;
 $$;
 
--- Renames a station and moves it to another library (kept when p_library_id is null).
-CREATE OR REPLACE FUNCTION public.web_station_modify(p_id uuid, p_name text, p_library_id uuid)
+-- Renames the owner's station and moves it to another library of the owner (kept when p_library_id is null).
+CREATE OR REPLACE FUNCTION public.web_station_modify(p_id uuid, p_name text, p_library_id uuid, p_owner_id uuid)
 RETURNS void
 LANGUAGE sql AS $$
-    UPDATE public.mon_stations SET name = p_name, library_id = coalesce(p_library_id, library_id) WHERE id = p_id;
+    UPDATE public.mon_stations s SET name = p_name, library_id = coalesce(p_library_id, s.library_id)
+    FROM public.lib_libraries l
+    WHERE s.id = p_id AND l.id = s.library_id AND l.owner_id = p_owner_id
+      AND (p_library_id IS NULL
+           OR EXISTS (SELECT 1 FROM public.lib_libraries t WHERE t.id = p_library_id AND t.owner_id = p_owner_id));
 $$;
 
-CREATE OR REPLACE FUNCTION public.web_station_stats_get(p_station_id uuid, p_date_start timestamp, p_date_end timestamp)
+CREATE OR REPLACE FUNCTION public.web_station_stats_get(p_station_id uuid, p_owner_id uuid, p_date_start timestamp,
+                                                         p_date_end timestamp)
 RETURNS TABLE (avg_session_duration_sec double precision, session_count integer, readers_count integer,
                reader_decline_count integer, reader_account_count integer, book_borrow_count integer,
                book_return_count integer, book_renew_count integer, print_count integer, rate_count integer,
@@ -48,7 +53,9 @@ LANGUAGE sql STABLE AS $$
     WITH e AS (
         SELECT h.*, coalesce(h.count, 1) AS n
         FROM public.mon_stations_event_histories h
-        WHERE h.station_id = p_station_id
+        JOIN public.mon_stations s ON s.id = h.station_id
+        JOIN public.lib_libraries l ON l.id = s.library_id
+        WHERE h.station_id = p_station_id AND l.owner_id = p_owner_id
           AND (p_date_start IS NULL OR h.date_event::date >= p_date_start::date)
           AND (p_date_end IS NULL OR h.date_event::date <= p_date_end::date)
     ), c AS (
@@ -193,9 +200,9 @@ BEGIN
 END
 $$;
 
--- The events of the station, narrowed to an event type by p_filter_id, searched in event, reader
--- code and message, sorted by result column and paged.
-CREATE OR REPLACE FUNCTION public.web_station_monitoring_get(p_station_id uuid, p_date_start timestamp,
+-- The events of the owner's station, narrowed to an event type by p_filter_id, searched in event,
+-- reader code and message, sorted by result column and paged.
+CREATE OR REPLACE FUNCTION public.web_station_monitoring_get(p_station_id uuid, p_owner_id uuid, p_date_start timestamp,
                                                              p_date_end timestamp, p_search_string text,
                                                              p_sort_id integer, p_filter_id integer,
                                                              p_sort_direction integer, p_rows_on_page integer,
@@ -207,9 +214,11 @@ LANGUAGE sql STABLE AS $$
     FROM (SELECT h.id, h.station_id, h.date_event, h.event_id, e.name AS event_name, e.event_type_id,
                  t.name AS event_type_name, h.message, h.count
           FROM public.mon_stations_event_histories h
+          JOIN public.mon_stations s ON s.id = h.station_id
+          JOIN public.lib_libraries l ON l.id = s.library_id
           LEFT JOIN public.mon_events e ON e.id = h.event_id
           LEFT JOIN public.mon_event_types t ON t.id = e.event_type_id
-          WHERE h.station_id = p_station_id
+          WHERE h.station_id = p_station_id AND l.owner_id = p_owner_id
             AND (p_filter_id IS NULL OR e.event_type_id = p_filter_id)
             AND (p_date_start IS NULL OR h.date_event::date >= p_date_start::date)
             AND (p_date_end IS NULL OR h.date_event::date <= p_date_end::date)

@@ -27,7 +27,8 @@ $$;
 CREATE OR REPLACE FUNCTION public.it_station_modify(p_id uuid, p_name text, p_library_id uuid)
 RETURNS void
 LANGUAGE sql AS $$
-    SELECT public.web_station_modify(p_id, p_name, p_library_id);
+    SELECT public.web_station_modify(s.id, p_name, p_library_id, l.owner_id)
+    FROM public.mon_stations s JOIN public.lib_libraries l ON l.id = s.library_id WHERE s.id = p_id;
 $$;
 
 -- The station as the web's station list shows it.

@@ -55,7 +55,8 @@ $$;
 CREATE OR REPLACE FUNCTION public.it_safe_keeper_library_modify(p_sn text, p_library_id uuid)
 RETURNS void
 LANGUAGE sql AS $$
-    SELECT public.web_station_modify(s.id, s.name, p_library_id) FROM public.mon_stations s WHERE s.sn = p_sn;
+    SELECT public.web_station_modify(s.id, s.name, p_library_id, l.owner_id)
+    FROM public.mon_stations s JOIN public.lib_libraries l ON l.id = s.library_id WHERE s.sn = p_sn;
 $$;
 
 -- The undeleted locker p_sn, or with p_childs the undeleted lockers (of its kind and owner) whose parent
@@ -255,7 +256,9 @@ RETURNS TABLE (id integer, order_id integer, book_rfid text, book_info text, is_
 LANGUAGE sql STABLE AS $$
     SELECT b.id, b.order_id, b.book_rfid, b.book_info, b.is_processed, b.date_processed, b.is_verified, b.date_verified
     FROM public.it_orders_by_safe_keeper_get(p_sn) o
-    CROSS JOIN LATERAL public.web_safe_keeper_order_body_get(o.id) b;
+    JOIN public.mon_stations s ON s.sn = p_sn
+    JOIN public.lib_libraries l ON l.id = s.library_id
+    CROSS JOIN LATERAL public.web_safe_keeper_order_body_get(o.id, l.owner_id) b;
 $$;
 
 -- Sets the state of an order of the locker.
@@ -270,7 +273,9 @@ $$;
 CREATE OR REPLACE FUNCTION public.it_order_book_processed_set(p_book_rfid text, p_order_id integer)
 RETURNS void
 LANGUAGE sql AS $$
-    SELECT public.web_safe_keeper_order_book_processed_set(p_book_rfid, p_order_id);
+    SELECT public.web_safe_keeper_order_book_processed_set(p_book_rfid, p_order_id,
+        (SELECT l.owner_id FROM public.sk_orders o JOIN public.mon_stations s ON s.id = o.safe_keeper_id
+         JOIN public.lib_libraries l ON l.id = s.library_id WHERE o.id = p_order_id));
 $$;
 
 -- Marks the book of the order verified (the reader took it), with the date.
