@@ -87,7 +87,7 @@ public class SmartShelvesTests(ServiceFixture service)
     [Fact]
     public async Task Returns_Of_The_Period_Are_Searched_And_Paged_Newest_First()
     {
-        var (sa, _, shelf, other) = await Shelves();
+        var (sa, library, shelf, other) = await Shelves();
         await Events(shelf, @"($1, '2026-12-01 10:00', 6, 'Anna Karenina', 1, 'SMR1'), ($1, '2026-12-02 10:00', 6, 'War and Peace', 1, 'SMR2'),
             ($1, '2026-12-02 11:00', 5, 'War and Peace', 1, 'SMR2'), ($1, '2026-12-03 23:00', 6, 'Dead Souls', 2, 'SMR1'), ($1, '2026-12-04 10:00', 6, 'Anna Karenina', 1, 'SMR1')");
         await Events(other, "($1, '2026-12-02 12:00', 6, 'Anna Karenina', 1, 'SMR1')");
@@ -98,6 +98,13 @@ public class SmartShelvesTests(ServiceFixture service)
 
         var page = await Json(await sa.GetAsync($"api/SmartShelves/Returns?stationID={shelf}&dateEnd=2026-12-03&searchString=smr1&rowsOnPage=1&rowsOffset=1"));
         Assert.Equal((2, "Anna Karenina"), (page[0].GetProperty("rowsCount").GetInt32(), Assert.Single(Names(page, "message"))));
+
+        // Once the library is another owner's, sa reaches none of the shelf's returns, books or counts.
+        await service.Scalar<object>(@"WITH o AS (INSERT INTO owners (id, name, date_created, version, internal_id, is_use_ekp) SELECT gen_random_uuid(), 'Shelves other', now(), 0, id, false FROM internals LIMIT 1 RETURNING id)
+            UPDATE lib_libraries SET owner_id = (SELECT id FROM o) WHERE id = $1", library);
+        Assert.Equal(0, (await Json(await sa.GetAsync($"api/SmartShelves/Returns?stationID={shelf}"))).GetArrayLength());
+        Assert.Equal(0, (await Json(await sa.GetAsync($"api/SmartShelves/Books?stationID={shelf}"))).GetArrayLength());
+        Assert.Equal(0, (await Json(await sa.GetAsync($"api/SmartShelves/Dashboard?stationID={shelf}")))[0].GetProperty("booksCount").GetInt32());
     }
 
     [Fact]

@@ -51,7 +51,7 @@ public class VendingsTests(ServiceFixture service)
     [Fact]
     public async Task Contents_Show_The_Books_Inside_Searched_And_Paged()
     {
-        var (sa, _, one, two, _, card) = await Vendings();
+        var (sa, library, one, two, _, card) = await Vendings();
         await Put(one, 1, "VN-B1", card);
         await Put(one, 2, "VN-B2", card);
         var taken = await Put(one, 3, "VN-B3", card);
@@ -66,6 +66,11 @@ public class VendingsTests(ServiceFixture service)
         Assert.Equal((4, 2, card), (all[0].GetProperty("bookRate").GetInt32(), all[0].GetProperty("bookRateCount").GetInt32(), all[0].GetProperty("masterID").GetInt32()));
         var page = await Json(await sa.GetAsync($"api/Vendings/State?stationID={one}&searchString=book vn-b&rowsOnPage=1&rowsOffset=1"));
         Assert.Equal((2, "VN-B2"), (page[0].GetProperty("rowsCount").GetInt32(), Assert.Single(Column(page, "bookCode"))));
+
+        // Once the library is another owner's, sa sees none of the vending's books.
+        await service.Scalar<object>(@"WITH o AS (INSERT INTO owners (id, name, date_created, version, internal_id, is_use_ekp) SELECT gen_random_uuid(), 'VN other', now(), 0, id, false FROM internals LIMIT 1 RETURNING id)
+            UPDATE lib_libraries SET owner_id = (SELECT id FROM o) WHERE id = $1", library);
+        Assert.Equal(0, (await Json(await sa.GetAsync($"api/Vendings/State?stationID={one}"))).GetArrayLength());
     }
 
     [Fact]

@@ -25,19 +25,20 @@ namespace Service.Models.AppDbContext
             return this.Set<WebVendingsGet_Result>().FromSqlRaw(queryString, pLibraryId_p, pOwnerId_p).ToList();
         }
 
-        public List<WebVendingStateGet_Result> WebVendingStateGet(Guid? pStationId, string pSearchString, int? pRowsOnPage, int? pRowsOffset)
+        public List<WebVendingStateGet_Result> WebVendingStateGet(Guid? pStationId, Guid? pOwnerId, string pSearchString, int? pRowsOnPage, int? pRowsOffset)
         {
             // Входные параметры
             var pStationId_p = new NpgsqlParameter("@p_station_id", SqlNullIfEmpty(pStationId));
+            var pOwnerId_p = new NpgsqlParameter("@p_owner_id", SqlNullIfEmpty(pOwnerId));
             var pSearchString_p = new NpgsqlParameter("@p_search_string", SqlNullIfEmpty(pSearchString));
             var pRowsOnPage_p = new NpgsqlParameter("@p_rows_on_page", SqlNullIfEmpty(pRowsOnPage));
             var pRowsOffset_p = new NpgsqlParameter("@p_rows_offset", SqlNullIfEmpty(pRowsOffset));
 
             // Формирование запроса
-            string queryString = @"SELECT * FROM public.web_vending_state_get(@p_station_id, @p_search_string, @p_rows_on_page, @p_rows_offset)";
+            string queryString = @"SELECT * FROM public.web_vending_state_get(@p_station_id, @p_owner_id, @p_search_string, @p_rows_on_page, @p_rows_offset)";
 
             // Выполнение запроса
-            return this.Set<WebVendingStateGet_Result>().FromSqlRaw(queryString, pStationId_p, pSearchString_p, pRowsOnPage_p, pRowsOffset_p).ToList();
+            return this.Set<WebVendingStateGet_Result>().FromSqlRaw(queryString, pStationId_p, pOwnerId_p, pSearchString_p, pRowsOnPage_p, pRowsOffset_p).ToList();
         }
 
         public List<WebVendingOrdersGet_Result> WebVendingOrdersGet(Guid? pLibraryId, Guid? pOwnerId, DateTime? pDateStart, DateTime? pDateEnd, string pSearchString, int? pSortId, int? pSortDirection, int? pRowsOnPage, int? pRowsOffset)

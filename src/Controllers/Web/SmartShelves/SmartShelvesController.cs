@@ -63,7 +63,7 @@ namespace Service.Controllers.Web.SmartShelves
         [Swashbuckle.AspNetCore.Annotations.SwaggerOperation(Summary = "Получить список книг на умной полке")]
         public List<WebSmartShelfBooksOnlineGet_Result> Books_Get(Guid? stationID, string? searchString, int? rowsOnPage, int? rowsOffset)
         {
-            return AppDbContext.WebSmartShelfBooksOnlineGet(stationID, searchString, rowsOnPage, rowsOffset).ToList();
+            return AppDbContext.WebSmartShelfBooksOnlineGet(stationID, UserContext.OwnerID, searchString, rowsOnPage, rowsOffset).ToList();
         }
 
         /// <summary>
@@ -76,7 +76,7 @@ namespace Service.Controllers.Web.SmartShelves
         [Swashbuckle.AspNetCore.Annotations.SwaggerOperation(Summary = "Получить дашборд по умной полке")]
         public List<WebSmartShelfDashboardGet_Result> Dashboard_Get(Guid? stationID)
         {
-            return AppDbContext.WebSmartShelfDashboardGet(stationID).ToList();
+            return AppDbContext.WebSmartShelfDashboardGet(stationID, UserContext.OwnerID).ToList();
         }
 
         /// <summary>
@@ -94,7 +94,7 @@ namespace Service.Controllers.Web.SmartShelves
         [Swashbuckle.AspNetCore.Annotations.SwaggerOperation(Summary = "Получить возвраты по умной полке")]
         public List<WebSmartShelfReturnsGet_Result> Returns_Get(Guid? stationID, DateTime? dateStart, DateTime? dateEnd, string? searchString, int? rowsOnPage, int? rowsOffset)
         {
-            return AppDbContext.WebSmartShelfReturnsGet(stationID, dateStart, dateEnd, searchString, rowsOnPage, rowsOffset).ToList();
+            return AppDbContext.WebSmartShelfReturnsGet(stationID, UserContext.OwnerID, dateStart, dateEnd, searchString, rowsOnPage, rowsOffset).ToList();
         }
 
         /// <summary>

@@ -39,7 +39,7 @@ namespace Service.Controllers.Web.Vendings
         public List<AppDbContext.WebVendingStateGet_Result> State_Get(Guid? stationID, string searchString, int? rowsOnPage,
             int? rowsOffset)
         {
-            return AppDbContext.WebVendingStateGet(stationID, searchString, rowsOnPage, rowsOffset).ToList();
+            return AppDbContext.WebVendingStateGet(stationID, UserContext.OwnerID, searchString, rowsOnPage, rowsOffset).ToList();
         }
         [HttpGet]
         [Route("Orders")]

@@ -3,8 +3,8 @@
 -- date_out). The list, orders and administrators' bindings are the safekeepers' functions called with
 -- type 7 (AppDbContext.Vendings.cs). Periods are whole days: p_date_start and p_date_end are inclusive.
 
--- The books in the vending now (as its device reads them), searched in code and name, paged.
-CREATE OR REPLACE FUNCTION public.web_vending_state_get(p_station_id uuid, p_search_string text,
+-- The books in the owner's vending now (as its device reads them), searched in code and name, paged.
+CREATE OR REPLACE FUNCTION public.web_vending_state_get(p_station_id uuid, p_owner_id uuid, p_search_string text,
                                                         p_rows_on_page integer, p_rows_offset integer)
 RETURNS TABLE (id integer, vending_station_id uuid, cell_number integer, book_name text, book_code text,
                master_id integer, user_code text, date_in timestamp, book_rate integer, book_rate_count integer,
@@ -12,8 +12,9 @@ RETURNS TABLE (id integer, vending_station_id uuid, cell_number integer, book_na
 LANGUAGE sql STABLE AS $$
     SELECT b.*, (count(*) OVER ())::integer
     FROM public.mon_stations s
+    JOIN public.lib_libraries l ON l.id = s.library_id
     CROSS JOIN LATERAL public.it_vending_books_get(s.sn) b
-    WHERE s.id = p_station_id
+    WHERE s.id = p_station_id AND l.owner_id = p_owner_id
       AND (p_search_string IS NULL OR concat_ws(' ', b.book_code, b.book_name) ILIKE '%' || p_search_string || '%')
     ORDER BY b.cell_number, b.id
     LIMIT p_rows_on_page OFFSET p_rows_offset;
