@@ -27,7 +27,7 @@ namespace Service.Controllers
         [SwaggerOperation(Summary = "Получить доступ к модулям")]
         public List<WebLoginAccessGet_Result> ModulesAccessGet()
         {
-            return AppDbContext.WebLoginAccessGet(UserContext.LoginID).ToList();
+            return AppDbContext.WebLoginAccessGet(UserContext.LoginID, UserContext.OwnerID).ToList();
         }
         //----------------------------------------------
         [HttpGet]

@@ -46,7 +46,7 @@ public class GatesTests(ServiceFixture service)
     [Fact]
     public async Task Alarms_And_Counters_Are_Counted_Per_Day_And_Exported_On_Two_Sheets()
     {
-        var (sa, _, gate) = await Gate("Counted");
+        var (sa, library, gate) = await Gate("Counted");
         await service.Scalar<object>(@"INSERT INTO mon_gates_eas (gate_id, date_value, uid) VALUES ($1, '2026-12-01 10:00', 'T1'), ($1, '2026-12-01 23:00', 'T2'), ($1, '2026-12-02 09:00', 'T1'), ($1, '2026-12-03 09:00', 'T1')", gate);
         await service.Scalar<object>(@"INSERT INTO mon_gates_counters (gate_id, date_value, value_in, value_out) VALUES ($1, '2026-12-01 10:00', 5, 3), ($1, '2026-12-01 18:00', 2, 4), ($1, '2026-12-03 10:00', 1, 1)", gate);
         var period = $"gateID={gate}&dateStart=2026-12-01&dateEnd=2026-12-02";
@@ -63,6 +63,13 @@ public class GatesTests(ServiceFixture service)
         Assert.Equal(new DateTime(2026, 12, 1), sheets[0].Cell(2, 1).GetDateTime());
         Assert.Equal(2, sheets[0].Cell(2, 2).GetDouble());
         Assert.Equal(("Вошло", 7.0), (sheets[1].Cell(1, 2).GetString(), sheets[1].Cell(2, 2).GetDouble()));
+
+        // Once the library is another owner's, sa gets none of the gate's alarms, counters or events.
+        await service.Scalar<object>(@"WITH e AS (INSERT INTO mon_gates_event_histories (date_value, gate_id, event_id, comment, count) VALUES ('2026-12-01 08:00', $2, 201, '', 1)),
+            o AS (INSERT INTO owners (id, name, date_created, version, internal_id, is_use_ekp) SELECT gen_random_uuid(), 'Gates other', now(), 0, id, false FROM internals LIMIT 1 RETURNING id)
+            UPDATE lib_libraries SET owner_id = (SELECT id FROM o) WHERE id = $1", library, gate);
+        foreach (var part in new[] { "Alarms", "Counters", "History", "Monitoring" })
+            Assert.Empty((await Json(await sa.GetAsync($"api/Gates/{part}?{period}"))).EnumerateArray());
     }
 
     [Fact]

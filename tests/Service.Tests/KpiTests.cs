@@ -66,6 +66,15 @@ public class KpiTests(ServiceFixture service)
         Assert.Equal(dashboard.ToString(), (await Json(await staff.GetAsync($"api/Personal/Employee/Dashboard?loginID={staffId}"))).ToString());
         Assert.Equal([2], All<int>(await Json(await staff.GetAsync("api/Personal?searchString=kpi_mobile")), "servicesCount"));
         Assert.Equal(["Kpi Patron"], All<string>(await Json(await staff.GetAsync($"api/Personal/Service/History?serviceID={consult}")), "patronName"));
+
+        // Once the patron and the library are another owner's, the staff reaches neither.
+        await service.Scalar<object>(@"WITH o AS (INSERT INTO owners (id, name, date_created, version, internal_id, is_use_ekp) SELECT gen_random_uuid(), 'Kpi other', now(), 0, id, false FROM internals LIMIT 1 RETURNING id),
+            r AS (UPDATE rdr_readers SET owner_id = (SELECT id FROM o) WHERE id = $1)
+            UPDATE lib_libraries SET owner_id = (SELECT id FROM o) WHERE id = $2", patron, library);
+        await staff.PostAsJsonAsync("api/Mobile/Personal/Patron/Comment", new { patronID = patron, comment = "changed" });
+        Assert.Equal("regular", await service.Scalar<string>("SELECT comment FROM rdr_readers WHERE id = $1", patron));
+        Assert.Empty((await Json(await staff.GetAsync($"api/Mobile/Personal/Patron/History?patronID={patron}"))).EnumerateArray());
+        Assert.Equal(0, await (await staff.PutAsJsonAsync("api/Personal/Service", new { id = consult, isDeleted = true })).Content.ReadFromJsonAsync<int?>());
     }
 
     [Fact]

@@ -71,6 +71,8 @@ public class SkudTests(ServiceFixture service)
         var other = await service.NewLibrary("Skud other library");
         await Send(sa, HttpMethod.Post, "Entrance", new { name = "Back", libraryID = other });
         await ForeignSystem();
+        var foreign = await service.Scalar<int>("SELECT max(id) FROM acs_entrances WHERE name = 'Foreign'");
+        Assert.Null(await Send(sa, HttpMethod.Put, "Entrance", new { id = foreign, name = "Taken", libraryID = library }));
 
         var rows = (await Json(await sa.GetAsync($"api/Skud?libraryID={library}"))).EnumerateArray().ToList();
         Assert.All(rows, r => Assert.Equal("Main door", r.GetProperty("entranceName").GetString()));

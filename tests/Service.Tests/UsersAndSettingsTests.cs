@@ -51,6 +51,16 @@ public class UsersAndSettingsTests(ServiceFixture service)
         var own = (await Json(await (await service.Client("viewer", "p")).GetAsync("api/Login/ModulesAccess")))[0];
         Assert.True(own.GetProperty("isViewUsers").GetBoolean());
         Assert.False(own.GetProperty("isViewMonitoring").GetBoolean());
+
+        // A user without the administrator role sets no access, and another owner's login is out of reach.
+        var user = await service.AddLogin("plain_user", "p", 2);
+        var plain = await service.Client("plain_user", "p");
+        Assert.Equal(HttpStatusCode.Forbidden, (await plain.PutAsJsonAsync("api/Users/Access", new { loginID = user, isViewUsers = true })).StatusCode);
+        await service.Scalar<object>(@"WITH o AS (INSERT INTO owners (id, name, date_created, version, internal_id, is_use_ekp) SELECT gen_random_uuid(), 'Users other', now(), 0, id, false FROM internals LIMIT 1 RETURNING id)
+            UPDATE auth_logins SET owner_id = (SELECT id FROM o) WHERE id = $1", id);
+        await sa.PutAsJsonAsync("api/Users/Access", new { loginID = id, isViewSettings = true });
+        Assert.False(await service.Scalar<bool>("SELECT is_view_settings FROM auth_login_roles_exts WHERE login_id = $1", id));
+        Assert.Empty((await Json(await sa.GetAsync($"api/Users/ModulesAccess?loginID={id}"))).EnumerateArray());
     }
 
     [Fact]

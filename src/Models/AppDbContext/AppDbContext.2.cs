@@ -17,28 +17,30 @@ namespace Service.Models.AppDbContext
         /// provider reports for the SELECT statement, not a value from the function. Any result set
         /// the function produces is discarded.
         /// </summary>
-        public int MobKpiPatronCommentModify(int? pPatronId, string pComment)
+        public int MobKpiPatronCommentModify(Guid? pOwnerId, int? pPatronId, string pComment)
         {
             // Each call builds new NpgsqlParameter objects. A parameter belongs to one command's
             // collection, so cached or shared instances would fail when reused.
+            NpgsqlParameter p_owner_id = new NpgsqlParameter("@p_owner_id", SqlNullIfEmpty(pOwnerId));
             NpgsqlParameter p_patron_id = new NpgsqlParameter("@p_patron_id", SqlNullIfEmpty(pPatronId));
             NpgsqlParameter p_comment = new NpgsqlParameter("@p_comment", SqlNullIfEmpty(pComment));
             // The placeholder names in this text must match the parameter names exactly. The
             // values are bound by name, never spliced into the SQL string.
-            string exequery = $"SELECT * FROM public.mob_kpi_patron_comment_modify(@p_patron_id, @p_comment)";
-            return Database.ExecuteSqlRaw(exequery, p_patron_id, p_comment);
+            string exequery = $"SELECT * FROM public.mob_kpi_patron_comment_modify(@p_owner_id, @p_patron_id, @p_comment)";
+            return Database.ExecuteSqlRaw(exequery, p_owner_id, p_patron_id, p_comment);
         }
         /// <summary>
         /// This is the async twin of the method above, with the same SQL and binding. Await it
         /// before starting another operation on this context, because a DbContext does not allow
         /// concurrent operations.
         /// </summary>
-        public Task<int> MobKpiPatronCommentModifyAsync(int? pPatronId, string pComment)
+        public Task<int> MobKpiPatronCommentModifyAsync(Guid? pOwnerId, int? pPatronId, string pComment)
         {
+            NpgsqlParameter p_owner_id = new NpgsqlParameter("@p_owner_id", SqlNullIfEmpty(pOwnerId));
             NpgsqlParameter p_patron_id = new NpgsqlParameter("@p_patron_id", SqlNullIfEmpty(pPatronId));
             NpgsqlParameter p_comment = new NpgsqlParameter("@p_comment", SqlNullIfEmpty(pComment));
-            string exequery = $"SELECT * FROM public.mob_kpi_patron_comment_modify(@p_patron_id, @p_comment)";
-            return Database.ExecuteSqlRawAsync(exequery, p_patron_id, p_comment);
+            string exequery = $"SELECT * FROM public.mob_kpi_patron_comment_modify(@p_owner_id, @p_patron_id, @p_comment)";
+            return Database.ExecuteSqlRawAsync(exequery, p_owner_id, p_patron_id, p_comment);
         }
 
         /// <summary>
@@ -46,28 +48,30 @@ namespace Service.Models.AppDbContext
         /// function's output, or a property in the result type, breaks materialisation at runtime
         /// rather than at compile time.
         /// </summary>
-        public List<MobKpiPatronHistoryGet_Result> MobKpiPatronHistoryGet(int? pPatronId, DateTime? pDateStart, DateTime? pDateEnd)
+        public List<MobKpiPatronHistoryGet_Result> MobKpiPatronHistoryGet(Guid? pOwnerId, int? pPatronId, DateTime? pDateStart, DateTime? pDateEnd)
         {
+            NpgsqlParameter p_owner_id = new NpgsqlParameter("@p_owner_id", SqlNullIfEmpty(pOwnerId));
             NpgsqlParameter p_patron_id = new NpgsqlParameter("@p_patron_id", SqlNullIfEmpty(pPatronId));
             // Npgsql maps DateTime by its Kind. Utc goes to timestamptz and Unspecified or Local
             // to timestamp. A value of the wrong Kind for the function's declared type can fail or
             // shift the bound.
             NpgsqlParameter p_date_start = new NpgsqlParameter("@p_date_start", SqlNullIfEmpty(pDateStart));
             NpgsqlParameter p_date_end = new NpgsqlParameter("@p_date_end", SqlNullIfEmpty(pDateEnd));
-            string exequery = $"SELECT * FROM public.mob_kpi_patron_history_get(@p_patron_id, @p_date_start, @p_date_end)";
+            string exequery = $"SELECT * FROM public.mob_kpi_patron_history_get(@p_owner_id, @p_patron_id, @p_date_start, @p_date_end)";
             // FromSqlRaw is only a query definition. The database call happens here at ToList, so
             // any SQL or mapping error surfaces on this line.
-            return Set<MobKpiPatronHistoryGet_Result>().FromSqlRaw(exequery, p_patron_id, p_date_start, p_date_end).ToList();
+            return Set<MobKpiPatronHistoryGet_Result>().FromSqlRaw(exequery, p_owner_id, p_patron_id, p_date_start, p_date_end).ToList();
         }
-        public Task<List<MobKpiPatronHistoryGet_Result>> MobKpiPatronHistoryGetAsync(int? pPatronId, DateTime? pDateStart, DateTime? pDateEnd)
+        public Task<List<MobKpiPatronHistoryGet_Result>> MobKpiPatronHistoryGetAsync(Guid? pOwnerId, int? pPatronId, DateTime? pDateStart, DateTime? pDateEnd)
         {
+            NpgsqlParameter p_owner_id = new NpgsqlParameter("@p_owner_id", SqlNullIfEmpty(pOwnerId));
             NpgsqlParameter p_patron_id = new NpgsqlParameter("@p_patron_id", SqlNullIfEmpty(pPatronId));
             NpgsqlParameter p_date_start = new NpgsqlParameter("@p_date_start", SqlNullIfEmpty(pDateStart));
             NpgsqlParameter p_date_end = new NpgsqlParameter("@p_date_end", SqlNullIfEmpty(pDateEnd));
-            string exequery = $"SELECT * FROM public.mob_kpi_patron_history_get(@p_patron_id, @p_date_start, @p_date_end)";
+            string exequery = $"SELECT * FROM public.mob_kpi_patron_history_get(@p_owner_id, @p_patron_id, @p_date_start, @p_date_end)";
             // ToListAsync is returned without awaiting, so exceptions appear when the caller
             // awaits the task, not when this method is called.
-            return Set<MobKpiPatronHistoryGet_Result>().FromSqlRaw(exequery, p_patron_id, p_date_start, p_date_end).ToListAsync();
+            return Set<MobKpiPatronHistoryGet_Result>().FromSqlRaw(exequery, p_owner_id, p_patron_id, p_date_start, p_date_end).ToListAsync();
         }
 
         /// <summary>

@@ -54,38 +54,41 @@ namespace Service.Models.AppDbContext
             return Database.ExecuteSqlRaw(queryString, pId_p, pName_p, pIpAddress_p, pIpPort_p, pTypeId_p, pConfigTypeId_p, pLibraryId_p, pCounterName_p, pCounterIpAddress_p, pCounterIpPort_p);
         }
 
-        public List<WebGateAlarmsGet_Result> WebGateAlarmsGet(Guid? pGateId, DateTime? pDateStart, DateTime? pDateEnd)
+        public List<WebGateAlarmsGet_Result> WebGateAlarmsGet(Guid? pGateId, Guid? pOwnerId, DateTime? pDateStart, DateTime? pDateEnd)
         {
             // Входные параметры
             var pGateId_p = new NpgsqlParameter("@p_gate_id", SqlNullIfEmpty(pGateId));
+            var pOwnerId_p = new NpgsqlParameter("@p_owner_id", SqlNullIfEmpty(pOwnerId));
             var pDateStart_p = new NpgsqlParameter("@p_date_start", SqlNullIfEmpty(pDateStart));
             var pDateEnd_p = new NpgsqlParameter("@p_date_end", SqlNullIfEmpty(pDateEnd));
 
             // Формирование запроса
-            string queryString = @"SELECT * FROM public.web_gate_alarms_get(@p_gate_id, @p_date_start, @p_date_end)";
+            string queryString = @"SELECT * FROM public.web_gate_alarms_get(@p_gate_id, @p_owner_id, @p_date_start, @p_date_end)";
 
             // Выполнение запроса
-            return this.Set<WebGateAlarmsGet_Result>().FromSqlRaw(queryString, pGateId_p, pDateStart_p, pDateEnd_p).ToList();
+            return this.Set<WebGateAlarmsGet_Result>().FromSqlRaw(queryString, pGateId_p, pOwnerId_p, pDateStart_p, pDateEnd_p).ToList();
         }
 
-        public List<WebGateCountersGet_Result> WebGateCountersGet(Guid? pGateId, DateTime? pDateStart, DateTime? pDateEnd)
+        public List<WebGateCountersGet_Result> WebGateCountersGet(Guid? pGateId, Guid? pOwnerId, DateTime? pDateStart, DateTime? pDateEnd)
         {
             // Входные параметры
             var pGateId_p = new NpgsqlParameter("@p_gate_id", SqlNullIfEmpty(pGateId));
+            var pOwnerId_p = new NpgsqlParameter("@p_owner_id", SqlNullIfEmpty(pOwnerId));
             var pDateStart_p = new NpgsqlParameter("@p_date_start", SqlNullIfEmpty(pDateStart));
             var pDateEnd_p = new NpgsqlParameter("@p_date_end", SqlNullIfEmpty(pDateEnd));
 
             // Формирование запроса
-            string queryString = @"SELECT * FROM public.web_gate_counters_get(@p_gate_id, @p_date_start, @p_date_end)";
+            string queryString = @"SELECT * FROM public.web_gate_counters_get(@p_gate_id, @p_owner_id, @p_date_start, @p_date_end)";
 
             // Выполнение запроса
-            return this.Set<WebGateCountersGet_Result>().FromSqlRaw(queryString, pGateId_p, pDateStart_p, pDateEnd_p).ToList();
+            return this.Set<WebGateCountersGet_Result>().FromSqlRaw(queryString, pGateId_p, pOwnerId_p, pDateStart_p, pDateEnd_p).ToList();
         }
 
-        public List<WebGateHistoryGet_Result> WebGateHistoryGet(Guid? pGateId, DateTime? pDateStart, DateTime? pDateEnd, string pSearchString, int? pSortId, int? pSortDirection, int? pRowsOnPage, int? pRowsOffset)
+        public List<WebGateHistoryGet_Result> WebGateHistoryGet(Guid? pGateId, Guid? pOwnerId, DateTime? pDateStart, DateTime? pDateEnd, string pSearchString, int? pSortId, int? pSortDirection, int? pRowsOnPage, int? pRowsOffset)
         {
             // Входные параметры
             var pGateId_p = new NpgsqlParameter("@p_gate_id", SqlNullIfEmpty(pGateId));
+            var pOwnerId_p = new NpgsqlParameter("@p_owner_id", SqlNullIfEmpty(pOwnerId));
             var pDateStart_p = new NpgsqlParameter("@p_date_start", SqlNullIfEmpty(pDateStart));
             var pDateEnd_p = new NpgsqlParameter("@p_date_end", SqlNullIfEmpty(pDateEnd));
             var pSearchString_p = new NpgsqlParameter("@p_search_string", SqlNullIfEmpty(pSearchString));
@@ -95,16 +98,17 @@ namespace Service.Models.AppDbContext
             var pRowsOffset_p = new NpgsqlParameter("@p_rows_offset", SqlNullIfEmpty(pRowsOffset));
 
             // Формирование запроса
-            string queryString = @"SELECT * FROM public.web_gate_history_get(@p_gate_id, @p_date_start, @p_date_end, @p_search_string, @p_sort_id, @p_sort_direction, @p_rows_on_page, @p_rows_offset)";
+            string queryString = @"SELECT * FROM public.web_gate_history_get(@p_gate_id, @p_owner_id, @p_date_start, @p_date_end, @p_search_string, @p_sort_id, @p_sort_direction, @p_rows_on_page, @p_rows_offset)";
 
             // Выполнение запроса
-            return this.Set<WebGateHistoryGet_Result>().FromSqlRaw(queryString, pGateId_p, pDateStart_p, pDateEnd_p, pSearchString_p, pSortId_p, pSortDirection_p, pRowsOnPage_p, pRowsOffset_p).ToList();
+            return this.Set<WebGateHistoryGet_Result>().FromSqlRaw(queryString, pGateId_p, pOwnerId_p, pDateStart_p, pDateEnd_p, pSearchString_p, pSortId_p, pSortDirection_p, pRowsOnPage_p, pRowsOffset_p).ToList();
         }
 
-        public List<WebGateMonitoringGet_Result> WebGateMonitoringGet(Guid? pGateId, DateTime? pDateStart, DateTime? pDateEnd, int? pSortId, int? pFilterId, int? pSortDirection, int? pRowsOnPage, int? pRowsOffset)
+        public List<WebGateMonitoringGet_Result> WebGateMonitoringGet(Guid? pGateId, Guid? pOwnerId, DateTime? pDateStart, DateTime? pDateEnd, int? pSortId, int? pFilterId, int? pSortDirection, int? pRowsOnPage, int? pRowsOffset)
         {
             // Входные параметры
             var pGateId_p = new NpgsqlParameter("@p_gate_id", SqlNullIfEmpty(pGateId));
+            var pOwnerId_p = new NpgsqlParameter("@p_owner_id", SqlNullIfEmpty(pOwnerId));
             var pDateStart_p = new NpgsqlParameter("@p_date_start", SqlNullIfEmpty(pDateStart));
             var pDateEnd_p = new NpgsqlParameter("@p_date_end", SqlNullIfEmpty(pDateEnd));
             var pSortId_p = new NpgsqlParameter("@p_sort_id", SqlNullIfEmpty(pSortId));
@@ -114,10 +118,10 @@ namespace Service.Models.AppDbContext
             var pRowsOffset_p = new NpgsqlParameter("@p_rows_offset", SqlNullIfEmpty(pRowsOffset));
 
             // Формирование запроса
-            string queryString = @"SELECT * FROM public.web_gate_monitoring_get(@p_gate_id, @p_date_start, @p_date_end, @p_sort_id, @p_filter_id, @p_sort_direction, @p_rows_on_page, @p_rows_offset)";
+            string queryString = @"SELECT * FROM public.web_gate_monitoring_get(@p_gate_id, @p_owner_id, @p_date_start, @p_date_end, @p_sort_id, @p_filter_id, @p_sort_direction, @p_rows_on_page, @p_rows_offset)";
 
             // Выполнение запроса
-            return this.Set<WebGateMonitoringGet_Result>().FromSqlRaw(queryString, pGateId_p, pDateStart_p, pDateEnd_p, pSortId_p, pFilterId_p, pSortDirection_p, pRowsOnPage_p, pRowsOffset_p).ToList();
+            return this.Set<WebGateMonitoringGet_Result>().FromSqlRaw(queryString, pGateId_p, pOwnerId_p, pDateStart_p, pDateEnd_p, pSortId_p, pFilterId_p, pSortDirection_p, pRowsOnPage_p, pRowsOffset_p).ToList();
         }
     }
 }

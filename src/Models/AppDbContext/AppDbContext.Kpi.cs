@@ -35,7 +35,7 @@ namespace Service.Models.AppDbContext
             return this.Set<WebKpiServicesGet_Result>().FromSqlRaw(queryString, pLibraryId_p, pSearchString_p, pOwnerId_p).ToList();
         }
 
-        public int WebKpiServiceModify(int? pId, string pName, int? pTypeId, bool? pIsAuthRequired, bool? pIsDeleted, Guid? pLibraryId, ref int? pRowscount)
+        public int WebKpiServiceModify(int? pId, string pName, int? pTypeId, bool? pIsAuthRequired, bool? pIsDeleted, Guid? pLibraryId, Guid? pOwnerId, ref int? pRowscount)
         {
             // Входные параметры
             var pId_p = new NpgsqlParameter("@p_id", SqlNullIfEmpty(pId));
@@ -44,13 +44,14 @@ namespace Service.Models.AppDbContext
             var pIsAuthRequired_p = new NpgsqlParameter("@p_is_auth_required", SqlNullIfEmpty(pIsAuthRequired));
             var pIsDeleted_p = new NpgsqlParameter("@p_is_deleted", SqlNullIfEmpty(pIsDeleted));
             var pLibraryId_p = new NpgsqlParameter("@p_library_id", SqlNullIfEmpty(pLibraryId));
+            var pOwnerId_p = new NpgsqlParameter("@p_owner_id", SqlNullIfEmpty(pOwnerId));
             var pRowscount_p = new NpgsqlParameter { ParameterName = "@p_rowscount", Direction = ParameterDirection.InputOutput, Value = SqlNullIfEmpty(pRowscount) };
 
             // Формирование запроса
-            string queryString = @"SELECT * FROM public.web_kpi_service_modify(@p_id, @p_name, @p_type_id, @p_is_auth_required, @p_is_deleted, @p_library_id, @p_rowscount)";
+            string queryString = @"SELECT * FROM public.web_kpi_service_modify(@p_id, @p_name, @p_type_id, @p_is_auth_required, @p_is_deleted, @p_library_id, @p_owner_id, @p_rowscount)";
 
             // Выполнение запроса
-            var result = Database.ExecuteSqlRaw(queryString, pId_p, pName_p, pTypeId_p, pIsAuthRequired_p, pIsDeleted_p, pLibraryId_p, pRowscount_p);
+            var result = Database.ExecuteSqlRaw(queryString, pId_p, pName_p, pTypeId_p, pIsAuthRequired_p, pIsDeleted_p, pLibraryId_p, pOwnerId_p, pRowscount_p);
 
             // Получение результата
             SqlRefResult(pRowscount_p, ref pRowscount);

@@ -11,16 +11,17 @@ namespace Service.Models.AppDbContext
     /// </summary>
     public partial class AppDbContext : DbContext
     {
-        public List<WebLoginAccessGet_Result> WebLoginAccessGet(int? pLoginId)
+        public List<WebLoginAccessGet_Result> WebLoginAccessGet(int? pLoginId, Guid? pOwnerId)
         {
             // Входные параметры
             var pLoginId_p = new NpgsqlParameter("@p_login_id", SqlNullIfEmpty(pLoginId));
+            var pOwnerId_p = new NpgsqlParameter("@p_owner_id", SqlNullIfEmpty(pOwnerId));
 
             // Формирование запроса
-            string queryString = @"SELECT * FROM public.web_login_access_get(@p_login_id)";
+            string queryString = @"SELECT * FROM public.web_login_access_get(@p_login_id, @p_owner_id)";
 
             // Выполнение запроса
-            return this.Set<WebLoginAccessGet_Result>().FromSqlRaw(queryString, pLoginId_p).ToList();
+            return this.Set<WebLoginAccessGet_Result>().FromSqlRaw(queryString, pLoginId_p, pOwnerId_p).ToList();
         }
 
         public List<WebLoginInfoGet_Result> WebLoginInfoGet(int? pLoginId, Guid? pOwnerId)
@@ -129,10 +130,11 @@ namespace Service.Models.AppDbContext
             return this.Set<WebRoleTypesGet_Result>().FromSqlRaw(queryString).ToList();
         }
 
-        public int WebLoginAccessModify(int? pLoginId, bool? pIsViewMonitoring, bool? pIsViewEas, bool? pIsViewSafeKeepers, bool? pIsViewStations, bool? pIsViewSmartShelves, bool? pIsViewDesktopReaders, bool? pIsViewAcs, bool? pIsViewLibrarian, bool? pIsViewBookKeeping, bool? pIsViewReports, bool? pIsViewKpiAnalytic, bool? pIsViewFaceDetect, bool? pIsViewUsers, bool? pIsViewSettings)
+        public int WebLoginAccessModify(int? pLoginId, Guid? pOwnerId, bool? pIsViewMonitoring, bool? pIsViewEas, bool? pIsViewSafeKeepers, bool? pIsViewStations, bool? pIsViewSmartShelves, bool? pIsViewDesktopReaders, bool? pIsViewAcs, bool? pIsViewLibrarian, bool? pIsViewBookKeeping, bool? pIsViewReports, bool? pIsViewKpiAnalytic, bool? pIsViewFaceDetect, bool? pIsViewUsers, bool? pIsViewSettings)
         {
             // Входные параметры
             var pLoginId_p = new NpgsqlParameter("@p_login_id", SqlNullIfEmpty(pLoginId));
+            var pOwnerId_p = new NpgsqlParameter("@p_owner_id", SqlNullIfEmpty(pOwnerId));
             var pIsViewMonitoring_p = new NpgsqlParameter("@p_is_view_monitoring", SqlNullIfEmpty(pIsViewMonitoring));
             var pIsViewEas_p = new NpgsqlParameter("@p_is_view_eas", SqlNullIfEmpty(pIsViewEas));
             var pIsViewSafeKeepers_p = new NpgsqlParameter("@p_is_view_safe_keepers", SqlNullIfEmpty(pIsViewSafeKeepers));
@@ -149,10 +151,10 @@ namespace Service.Models.AppDbContext
             var pIsViewSettings_p = new NpgsqlParameter("@p_is_view_settings", SqlNullIfEmpty(pIsViewSettings));
 
             // Формирование запроса
-            string queryString = @"SELECT * FROM public.web_login_access_modify(@p_login_id, @p_is_view_monitoring, @p_is_view_eas, @p_is_view_safe_keepers, @p_is_view_stations, @p_is_view_smart_shelves, @p_is_view_desktop_readers, @p_is_view_acs, @p_is_view_librarian, @p_is_view_book_keeping, @p_is_view_reports, @p_is_view_kpi_analytic, @p_is_view_face_detect, @p_is_view_users, @p_is_view_settings)";
+            string queryString = @"SELECT * FROM public.web_login_access_modify(@p_login_id, @p_owner_id, @p_is_view_monitoring, @p_is_view_eas, @p_is_view_safe_keepers, @p_is_view_stations, @p_is_view_smart_shelves, @p_is_view_desktop_readers, @p_is_view_acs, @p_is_view_librarian, @p_is_view_book_keeping, @p_is_view_reports, @p_is_view_kpi_analytic, @p_is_view_face_detect, @p_is_view_users, @p_is_view_settings)";
 
             // Выполнение запроса
-            return Database.ExecuteSqlRaw(queryString, pLoginId_p, pIsViewMonitoring_p, pIsViewEas_p, pIsViewSafeKeepers_p, pIsViewStations_p, pIsViewSmartShelves_p, pIsViewDesktopReaders_p, pIsViewAcs_p, pIsViewLibrarian_p, pIsViewBookKeeping_p, pIsViewReports_p, pIsViewKpiAnalytic_p, pIsViewFaceDetect_p, pIsViewUsers_p, pIsViewSettings_p);
+            return Database.ExecuteSqlRaw(queryString, pLoginId_p, pOwnerId_p, pIsViewMonitoring_p, pIsViewEas_p, pIsViewSafeKeepers_p, pIsViewStations_p, pIsViewSmartShelves_p, pIsViewDesktopReaders_p, pIsViewAcs_p, pIsViewLibrarian_p, pIsViewBookKeeping_p, pIsViewReports_p, pIsViewKpiAnalytic_p, pIsViewFaceDetect_p, pIsViewUsers_p, pIsViewSettings_p);
         }
 
         public int PropAisModify(int? pLoginId, Guid? pOwnerId, string pServerAddress, int? pServerPort, string pServerLogin, string pServerPassword, int? pDaysToReturnCount, string pBooksDb, string pLocationCode, string pInstitutionId, bool? pIsAgeControlEnabled, bool? pIsOnlyOneProlong, bool? pIsCheckDebts, bool? pIsAllowTakeIfDebts, bool? pIsAllowReturnIfDebts, bool? pIsAuthRequired, bool? pIsUseFileLog, bool? pIsUseSip2)

@@ -83,19 +83,20 @@ namespace Service.Models.AppDbContext
             return this.Set<WebAcsAdvancedEventsGet_Result>().FromSqlRaw(queryString, pLevel_p, pLevelId_p, pOwnerId_p, pDateStart_p, pDateEnd_p, pSortId_p, pSortDirection_p, pRowsOnPage_p, pRowsOffset_p).ToList();
         }
 
-        public int WebAcsEntranceModify(int? pId, string pName, Guid? pLibraryId, ref int? pEntranceId)
+        public int WebAcsEntranceModify(int? pId, string pName, Guid? pLibraryId, Guid? pOwnerId, ref int? pEntranceId)
         {
             // Входные параметры
             var pId_p = new NpgsqlParameter("@p_id", SqlNullIfEmpty(pId));
             var pName_p = new NpgsqlParameter("@p_name", SqlNullIfEmpty(pName));
             var pLibraryId_p = new NpgsqlParameter("@p_library_id", SqlNullIfEmpty(pLibraryId));
+            var pOwnerId_p = new NpgsqlParameter("@p_owner_id", SqlNullIfEmpty(pOwnerId));
             var pEntranceId_p = new NpgsqlParameter { ParameterName = "@p_entrance_id", Direction = ParameterDirection.InputOutput, Value = SqlNullIfEmpty(pEntranceId) };
 
             // Формирование запроса
-            string queryString = @"SELECT * FROM public.web_acs_entrance_modify(@p_id, @p_name, @p_library_id, @p_entrance_id)";
+            string queryString = @"SELECT * FROM public.web_acs_entrance_modify(@p_id, @p_name, @p_library_id, @p_owner_id, @p_entrance_id)";
 
             // Выполнение запроса
-            var result = Database.ExecuteSqlRaw(queryString, pId_p, pName_p, pLibraryId_p, pEntranceId_p);
+            var result = Database.ExecuteSqlRaw(queryString, pId_p, pName_p, pLibraryId_p, pOwnerId_p, pEntranceId_p);
 
             // Получение результата
             SqlRefResult(pEntranceId_p, ref pEntranceId);

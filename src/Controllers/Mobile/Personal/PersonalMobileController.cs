@@ -58,7 +58,7 @@ public class PersonalMobileController : ApiController
     public bool PatronComment_Post(
         [FromBody] MobileKpiPatronCommentDTO dto)
     {
-        AppDbContext.MobKpiPatronCommentModify(dto.PatronID, dto.Comment);
+        AppDbContext.MobKpiPatronCommentModify(UserContext.OwnerID, dto.PatronID, dto.Comment);
         return true;
     }
 
@@ -67,7 +67,7 @@ public class PersonalMobileController : ApiController
     [SwaggerOperation(Summary = "Получить историю по читателю")]
     public List<MobKpiPatronHistoryGet_Result> PatronHistory_Get(int? patronID, DateTime? dateStart, DateTime? dateEnd)
     {
-        return AppDbContext.MobKpiPatronHistoryGet(patronID, dateStart, dateEnd).ToList();
+        return AppDbContext.MobKpiPatronHistoryGet(UserContext.OwnerID, patronID, dateStart, dateEnd).ToList();
     }
 
     [HttpGet]

@@ -69,12 +69,14 @@ namespace Service.Controllers.Web.DesktopReaders
         public Guid? DesktopDevice_Delete([FromBody] WorkplaceDTO wp)
         {
             Guid? deviceID = Guid.Empty;
-            if (wp.Workplace.DesktopReaderMaster != null)
+            if (wp.Workplace?.DesktopReaderMaster != null)
             {
                 var CFG = EasyBookConfigWorker.FromStructToString(wp.Workplace.DesktopReaderMaster, wp.Workplace.DesktopReaderSlave);
                 var CFG2 = EasyBookConfigWorker.FromEASStructToString(wp.Workplace.DesktopReaderMaster.AFI, wp.Workplace.DesktopReaderMaster.AFIOFF, wp.Workplace.DesktopReaderMaster.AFION);
                 AppDbContext.WebDesktopDeviceModify(0, wp.DeviceID, wp.Name, wp.TypeID, CFG, CFG2, wp.LibraryID, ref deviceID);
             }
+            else
+                AppDbContext.WebDesktopDeviceModify(0, wp.DeviceID, wp.Name, wp.TypeID, null, null, wp.LibraryID, ref deviceID);
             return deviceID;
         }
 
@@ -111,7 +113,7 @@ namespace Service.Controllers.Web.DesktopReaders
             Workplace wp = new();
 
             AppDbContext.WebDesktopDevicesGet_Result desktopDevice = new AppDbContext.WebDesktopDevicesGet_Result 
-            { ID = id.Value, Name = name, IsOnline = isOnline, TypeCFGID = typeCFGID, TypeCFGName = typeCFGName, TypeID = typeID, TypeName = typeName, CFG = cfg, CFG2 = cfg2, LibraryID = libraryID.Value };
+            { ID = id, Name = name, IsOnline = isOnline, TypeCFGID = typeCFGID, TypeCFGName = typeCFGName, TypeID = typeID, TypeName = typeName, CFG = cfg, CFG2 = cfg2, LibraryID = libraryID };
             wp = EasyBookConfigWorker.FromStringToClass(desktopDevice.CFG!, desktopDevice.CFG2);
             if (wp == null) 
                 return new List<Workplace>(); //не сформирован cfg3-файл

@@ -61,7 +61,7 @@ namespace Service.Controllers.Web.Gates
         [SwaggerOperation(Summary = "Получить количество тревог противокражных ворот для отрисовки графика")]
         public List<AppDbContext.WebGateAlarmsGet_Result> Alarms_Get(Guid? gateID, DateTime? dateStart, DateTime? dateEnd)
         {
-            return AppDbContext.WebGateAlarmsGet(gateID, dateStart, dateEnd).ToList();
+            return AppDbContext.WebGateAlarmsGet(gateID, UserContext.OwnerID, dateStart, dateEnd).ToList();
         }
 
         [HttpGet]
@@ -69,7 +69,7 @@ namespace Service.Controllers.Web.Gates
         [SwaggerOperation(Summary = "Получить статистику счётчика посетителей противокражных ворот для отрисовки графика")]
         public List<AppDbContext.WebGateCountersGet_Result> Counters_Get(Guid? gateID, DateTime? dateStart, DateTime? dateEnd)
         {
-            return AppDbContext.WebGateCountersGet(gateID, dateStart, dateEnd).ToList();
+            return AppDbContext.WebGateCountersGet(gateID, UserContext.OwnerID, dateStart, dateEnd).ToList();
         }
 
         [HttpGet("Report/Excel")]
@@ -77,8 +77,8 @@ namespace Service.Controllers.Web.Gates
         [Produces("application/vnd.openxmlformats-officedocument.spreadsheetml.sheet")]
         public FileContentResult GatesChart_Excel_Get(Guid? gateID, DateTime? dateStart, DateTime? dateEnd)
         {
-            var alarms = AppDbContext.WebGateAlarmsGet(gateID, dateStart, dateEnd).ToList();
-            var counters = AppDbContext.WebGateCountersGet(gateID, dateStart, dateEnd).ToList();
+            var alarms = AppDbContext.WebGateAlarmsGet(gateID, UserContext.OwnerID, dateStart, dateEnd).ToList();
+            var counters = AppDbContext.WebGateCountersGet(gateID, UserContext.OwnerID, dateStart, dateEnd).ToList();
 
             var dataSets = new Dictionary<string, (Type, System.Collections.IList, Dictionary<string, string>)>
             {
@@ -96,7 +96,7 @@ namespace Service.Controllers.Web.Gates
         [SwaggerOperation(Summary = "Получить список тревог противокражных ворот")]
         public List<AppDbContext.WebGateHistoryGet_Result> History_Get(Guid? gateID, DateTime? dateStart, DateTime? dateEnd, string searchString, int? sortID, int? sortDirection, int? rowsOnPage, int? rowsOffset)
         {
-            return AppDbContext.WebGateHistoryGet(gateID, dateStart, dateEnd, searchString, sortID, sortDirection, rowsOnPage, rowsOffset).ToList();
+            return AppDbContext.WebGateHistoryGet(gateID, UserContext.OwnerID, dateStart, dateEnd, searchString, sortID, sortDirection, rowsOnPage, rowsOffset).ToList();
         }
 
         [HttpGet("History/Excel")]
@@ -104,7 +104,7 @@ namespace Service.Controllers.Web.Gates
         [Produces("application/vnd.openxmlformats-officedocument.spreadsheetml.sheet")]
         public FileContentResult History_Excel_Get(Guid? gateID, DateTime? dateStart, DateTime? dateEnd, string searchString, int? sortID, int? sortDirection, int? rowsOnPage, int? rowsOffset)
         {
-            var data = AppDbContext.WebGateHistoryGet(gateID, dateStart, dateEnd, searchString, sortID, sortDirection, null, null).ToList();
+            var data = AppDbContext.WebGateHistoryGet(gateID, UserContext.OwnerID, dateStart, dateEnd, searchString, sortID, sortDirection, null, null).ToList();
 
             var fileBytes = _excel.GenerateExcelFromList(data, "История тревог", GateHistoryColumnHeaders.Mapping);
             
@@ -116,7 +116,7 @@ namespace Service.Controllers.Web.Gates
         [SwaggerOperation(Summary = "Получить список мониторинга по противокражным воротам")]
         public List<AppDbContext.WebGateMonitoringGet_Result> Monitoring_Get(Guid? gateID, DateTime? dateStart, DateTime? dateEnd, int? sortID, int? filterID, int? sortDirection, int? rowsOnPage, int? rowsOffset)
         {
-            return AppDbContext.WebGateMonitoringGet(gateID, dateStart, dateEnd, sortID, filterID, sortDirection, rowsOnPage, rowsOffset).ToList();
+            return AppDbContext.WebGateMonitoringGet(gateID, UserContext.OwnerID, dateStart, dateEnd, sortID, filterID, sortDirection, rowsOnPage, rowsOffset).ToList();
         }
     }
 }

@@ -73,7 +73,7 @@ namespace Service.Controllers.Web.Personal
         public int? Services_Post([FromBody] KpiServiceDTO s)
         {
             int? rowscount = -1;
-            AppDbContext.WebKpiServiceModify(s.ID, s.Name, s.TypeID, s.IsAuthRequired, s.IsDeleted, s.LibraryID, ref rowscount);
+            AppDbContext.WebKpiServiceModify(s.ID, s.Name, s.TypeID, s.IsAuthRequired, s.IsDeleted, s.LibraryID, UserContext.OwnerID, ref rowscount);
             return rowscount;
         }
 
@@ -82,7 +82,7 @@ namespace Service.Controllers.Web.Personal
         public int? Services_Put([FromBody] KpiServiceDTO s)
         {
             int? rowscount = -1;
-            AppDbContext.WebKpiServiceModify(s.ID, s.Name, s.TypeID, s.IsAuthRequired, s.IsDeleted, s.LibraryID, ref rowscount);
+            AppDbContext.WebKpiServiceModify(s.ID, s.Name, s.TypeID, s.IsAuthRequired, s.IsDeleted, s.LibraryID, UserContext.OwnerID, ref rowscount);
             return rowscount;
         }
 

@@ -105,7 +105,7 @@ namespace Service.Controllers.Web.SKUD
         public int? Entrance_Post([FromBody] EntranceDTO e)
         {
             int? entranceID = -1;
-            AppDbContext.WebAcsEntranceModify(null, e.Name, e.LibraryID, ref entranceID);
+            AppDbContext.WebAcsEntranceModify(null, e.Name, e.LibraryID, UserContext.OwnerID, ref entranceID);
             return entranceID;
         }
 
@@ -123,7 +123,7 @@ namespace Service.Controllers.Web.SKUD
         public int? Entrance_Put([FromBody] EntranceDTO e)
         {
             int? entranceID = -1;
-            AppDbContext.WebAcsEntranceModify(e.ID, e.Name, e.LibraryID, ref entranceID);
+            AppDbContext.WebAcsEntranceModify(e.ID, e.Name, e.LibraryID, UserContext.OwnerID, ref entranceID);
             return entranceID;
         }
 

@@ -20,7 +20,7 @@ namespace Service.Controllers.Web.Users
         [SwaggerOperation(Summary = "Получить доступ к модулям для пользователя")]
         public List<AppDbContext.WebLoginAccessGet_Result> ModulesAccessGet(int? loginID)
         {
-            return AppDbContext.WebLoginAccessGet(loginID).ToList();
+            return AppDbContext.WebLoginAccessGet(loginID, UserContext.OwnerID).ToList();
         }
 
         [HttpGet]
@@ -41,10 +41,11 @@ namespace Service.Controllers.Web.Users
 
         [HttpPost]
         [Route("Access")]
+        [Permission(Role.Администратор)]
         [SwaggerOperation(Summary = "Добавить права пользователя на доступ к модулям")]
         public bool Access_Post([FromBody] LoginAccessDTO access)
         {   
-            AppDbContext.WebLoginAccessModify(access.LoginID, access.IsViewMonitoring, access.IsViewEAS, access.IsViewSafeKeepers,
+            AppDbContext.WebLoginAccessModify(access.LoginID, UserContext.OwnerID, access.IsViewMonitoring, access.IsViewEAS, access.IsViewSafeKeepers,
                                access.IsViewStations, access.IsViewSmartShelves, access.IsViewDesktopReaders,
                                access.IsViewACS, access.IsViewLibrarian, access.IsViewBookKeeping,
                                access.IsViewReports, access.IsViewKPIAnalytic, access.isViewFaceDetect, access.IsViewUsers, access.IsViewSettings);
@@ -53,10 +54,11 @@ namespace Service.Controllers.Web.Users
 
         [HttpPut]
         [Route("Access")]
+        [Permission(Role.Администратор)]
         [SwaggerOperation(Summary = "Редактировать права пользователя на доступ к модулям")]
         public bool Access_Put([FromBody] LoginAccessDTO access)
         {
-            AppDbContext.WebLoginAccessModify(access.LoginID, access.IsViewMonitoring, access.IsViewEAS, access.IsViewSafeKeepers,
+            AppDbContext.WebLoginAccessModify(access.LoginID, UserContext.OwnerID, access.IsViewMonitoring, access.IsViewEAS, access.IsViewSafeKeepers,
                                access.IsViewStations, access.IsViewSmartShelves, access.IsViewDesktopReaders,
                                access.IsViewACS, access.IsViewLibrarian, access.IsViewBookKeeping,
                                access.IsViewReports, access.IsViewKPIAnalytic, access.isViewFaceDetect, access.IsViewUsers, access.IsViewSettings);

@@ -61,12 +61,15 @@ BEGIN
 END
 $$;
 
--- Alarms of the gate per day.
-CREATE OR REPLACE FUNCTION public.web_gate_alarms_get(p_gate_id uuid, p_date_start timestamp, p_date_end timestamp)
+-- Alarms of the gate (of owner p_owner_id) per day.
+CREATE OR REPLACE FUNCTION public.web_gate_alarms_get(p_gate_id uuid, p_owner_id uuid, p_date_start timestamp,
+                                                      p_date_end timestamp)
 RETURNS TABLE (date timestamp, alarms_count integer)
 LANGUAGE sql STABLE AS $$
     SELECT date_trunc('day', e.date_value), count(*)::integer
     FROM public.mon_gates_eas e
+    JOIN public.mon_gates g ON g.id = e.gate_id
+    JOIN public.lib_libraries l ON l.id = g.library_id AND l.owner_id = p_owner_id
     WHERE e.gate_id = p_gate_id
       AND (p_date_start IS NULL OR e.date_value::date >= p_date_start::date)
       AND (p_date_end IS NULL OR e.date_value::date <= p_date_end::date)
@@ -74,12 +77,15 @@ LANGUAGE sql STABLE AS $$
     ORDER BY 1;
 $$;
 
--- Visitors in and out of the gate per day.
-CREATE OR REPLACE FUNCTION public.web_gate_counters_get(p_gate_id uuid, p_date_start timestamp, p_date_end timestamp)
+-- Visitors in and out of the gate (of owner p_owner_id) per day.
+CREATE OR REPLACE FUNCTION public.web_gate_counters_get(p_gate_id uuid, p_owner_id uuid, p_date_start timestamp,
+                                                        p_date_end timestamp)
 RETURNS TABLE (date timestamp, value_in integer, value_out integer)
 LANGUAGE sql STABLE AS $$
     SELECT date_trunc('day', c.date_value), coalesce(sum(c.value_in), 0)::integer, coalesce(sum(c.value_out), 0)::integer
     FROM public.mon_gates_counters c
+    JOIN public.mon_gates g ON g.id = c.gate_id
+    JOIN public.lib_libraries l ON l.id = g.library_id AND l.owner_id = p_owner_id
     WHERE c.gate_id = p_gate_id
       AND (p_date_start IS NULL OR c.date_value::date >= p_date_start::date)
       AND (p_date_end IS NULL OR c.date_value::date <= p_date_end::date)
@@ -87,10 +93,10 @@ LANGUAGE sql STABLE AS $$
     ORDER BY 1;
 $$;
 
--- The alarms of the gate one by one, with the catalogue book whose code the alarm's tag carries
--- (in the gate's library), searched in tag and book, sorted by result column and paged.
-CREATE OR REPLACE FUNCTION public.web_gate_history_get(p_gate_id uuid, p_date_start timestamp, p_date_end timestamp,
-                                                       p_search_string text, p_sort_id integer,
+-- The alarms of the gate (of owner p_owner_id) one by one, with the catalogue book whose code the
+-- alarm's tag carries (in the gate's library), searched in tag and book, sorted by result column and paged.
+CREATE OR REPLACE FUNCTION public.web_gate_history_get(p_gate_id uuid, p_owner_id uuid, p_date_start timestamp,
+                                                       p_date_end timestamp, p_search_string text, p_sort_id integer,
                                                        p_sort_direction integer, p_rows_on_page integer,
                                                        p_rows_offset integer)
 RETURNS TABLE (id bigint, gate_id uuid, date_value timestamp, uid text, book_name text, book_code text,
@@ -101,6 +107,7 @@ LANGUAGE sql STABLE AS $$
                  coalesce(b.is_book, 0) AS is_book
           FROM public.mon_gates_eas e
           JOIN public.mon_gates g ON g.id = e.gate_id
+          JOIN public.lib_libraries l ON l.id = g.library_id AND l.owner_id = p_owner_id
           LEFT JOIN LATERAL (SELECT x.book_name, x.book_code, x.is_book FROM public.lib_books x
                              WHERE x.library_id = g.library_id AND x.book_code = e.uid
                              ORDER BY x.id LIMIT 1) b ON true
@@ -121,9 +128,9 @@ LANGUAGE sql STABLE AS $$
     LIMIT p_rows_on_page OFFSET p_rows_offset;
 $$;
 
--- The events of the gate, narrowed to an event type by p_filter_id, sorted by result column and
--- paged.
-CREATE OR REPLACE FUNCTION public.web_gate_monitoring_get(p_gate_id uuid, p_date_start timestamp,
+-- The events of the gate (of owner p_owner_id), narrowed to an event type by p_filter_id, sorted by
+-- result column and paged.
+CREATE OR REPLACE FUNCTION public.web_gate_monitoring_get(p_gate_id uuid, p_owner_id uuid, p_date_start timestamp,
                                                           p_date_end timestamp, p_sort_id integer, p_filter_id integer,
                                                           p_sort_direction integer, p_rows_on_page integer,
                                                           p_rows_offset integer)
@@ -134,6 +141,8 @@ LANGUAGE sql STABLE AS $$
     FROM (SELECT h.id, h.gate_id, h.date_value AS date_event, h.event_id, e.name AS event_name,
                  e.event_type_id, t.name AS event_type_name, h.count
           FROM public.mon_gates_event_histories h
+          JOIN public.mon_gates g ON g.id = h.gate_id
+          JOIN public.lib_libraries l ON l.id = g.library_id AND l.owner_id = p_owner_id
           LEFT JOIN public.mon_events e ON e.id = h.event_id
           LEFT JOIN public.mon_event_types t ON t.id = e.event_type_id
           WHERE h.gate_id = p_gate_id

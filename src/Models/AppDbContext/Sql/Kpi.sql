@@ -41,21 +41,24 @@ LANGUAGE sql STABLE AS $$
 $$;
 
 -- p_id null adds a service, else edits service p_id (a null argument keeps its value; p_is_deleted
--- true marks it deleted); p_rowscount returns the number of services written.
+-- true marks it deleted), in the libraries of owner p_owner_id only; p_rowscount returns the number
+-- of services written.
 CREATE OR REPLACE FUNCTION public.web_kpi_service_modify(p_id integer, p_name text, p_type_id integer,
                                                          p_is_auth_required boolean, p_is_deleted boolean,
-                                                         p_library_id uuid, INOUT p_rowscount integer)
+                                                         p_library_id uuid, p_owner_id uuid, INOUT p_rowscount integer)
 LANGUAGE plpgsql AS $$
 BEGIN
     IF p_id IS NULL THEN
         INSERT INTO public.kpi_services (name, type_id, is_auth_required, is_deleted, library_id)
-        VALUES (p_name, p_type_id, coalesce(p_is_auth_required, false), coalesce(p_is_deleted, false), p_library_id);
+        SELECT p_name, p_type_id, coalesce(p_is_auth_required, false), coalesce(p_is_deleted, false), l.id
+        FROM public.lib_libraries l WHERE l.id = p_library_id AND l.owner_id = p_owner_id;
     ELSE
         UPDATE public.kpi_services
         SET name = coalesce(p_name, name), type_id = coalesce(p_type_id, type_id),
             is_auth_required = coalesce(p_is_auth_required, is_auth_required),
             is_deleted = coalesce(p_is_deleted, is_deleted), library_id = coalesce(p_library_id, library_id)
-        WHERE id = p_id;
+        WHERE id = p_id AND library_id IN (SELECT l.id FROM public.lib_libraries l WHERE l.owner_id = p_owner_id)
+          AND (p_library_id IS NULL OR p_library_id IN (SELECT l.id FROM public.lib_libraries l WHERE l.owner_id = p_owner_id));
     END IF;
     GET DIAGNOSTICS p_rowscount = ROW_COUNT;
 END
@@ -185,14 +188,15 @@ LANGUAGE sql STABLE AS $$
     LIMIT p_rows_on_page OFFSET p_rows_offset;
 $$;
 
--- The services given to patron p_patron_id in the period.
-CREATE OR REPLACE FUNCTION public.mob_kpi_patron_history_get(p_patron_id integer, p_date_start timestamp,
+-- The services given to patron p_patron_id of owner p_owner_id in the period.
+CREATE OR REPLACE FUNCTION public.mob_kpi_patron_history_get(p_owner_id uuid, p_patron_id integer, p_date_start timestamp,
                                                              p_date_end timestamp)
 RETURNS TABLE (id integer, date_created timestamp, service_id integer, service_name text, login_id integer,
                login text, employee_name text)
 LANGUAGE sql STABLE AS $$
     SELECT h.id, h.date_created, h.service_id, h.service_name, h.login_id, h.login, h.employee_name
     FROM public.kpi_service_histories_get(NULL, p_patron_id, NULL, p_date_start, p_date_end) h
+    JOIN public.rdr_readers r ON r.id = h.patron_id AND r.owner_id = p_owner_id
     ORDER BY h.date_created DESC, h.id DESC;
 $$;
 
@@ -223,10 +227,11 @@ LANGUAGE sql STABLE AS $$
     SELECT c.id, c.name FROM public.fd_device_cameras_get(p_library_id) c;
 $$;
 
-CREATE OR REPLACE FUNCTION public.mob_kpi_patron_comment_modify(p_patron_id integer, p_comment text)
+-- The comment of patron p_patron_id of owner p_owner_id.
+CREATE OR REPLACE FUNCTION public.mob_kpi_patron_comment_modify(p_owner_id uuid, p_patron_id integer, p_comment text)
 RETURNS void
 LANGUAGE sql AS $$
-    UPDATE public.rdr_readers SET comment = p_comment WHERE id = p_patron_id;
+    UPDATE public.rdr_readers SET comment = p_comment WHERE id = p_patron_id AND owner_id = p_owner_id;
 $$;
 
 -- Adds a patron of the owner (through the librarian's patron add) with its comment; p_new_id returns
@@ -239,7 +244,7 @@ BEGIN
         RETURN;
     END IF;
     p_new_id := currval(pg_get_serial_sequence('public.rdr_readers', 'id'))::integer;
-    PERFORM public.mob_kpi_patron_comment_modify(p_new_id, p_comment);
+    PERFORM public.mob_kpi_patron_comment_modify(p_owner_id, p_new_id, p_comment);
 END
 $$;
 

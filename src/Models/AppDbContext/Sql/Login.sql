@@ -1,6 +1,6 @@
 -- Sign-in, accounts and settings.
 
-CREATE OR REPLACE FUNCTION public.web_login_access_get(p_login_id integer)
+CREATE OR REPLACE FUNCTION public.web_login_access_get(p_login_id integer, p_owner_id uuid)
 RETURNS TABLE (login_id integer, is_view_monitoring boolean, is_view_eas boolean, is_view_safe_keepers boolean,
                is_view_stations boolean, is_view_smart_shelves boolean, is_view_desktop_readers boolean,
                is_view_acs boolean, is_view_librarian boolean, is_view_book_keeping boolean, is_view_reports boolean,
@@ -15,7 +15,7 @@ LANGUAGE sql STABLE AS $$
            coalesce(e.is_view_face_detect, false), coalesce(e.is_view_users, false), coalesce(e.is_view_settings, false)
     FROM public.auth_logins l
     LEFT JOIN public.auth_login_roles_exts e ON e.login_id = l.id
-    WHERE l.id = p_login_id;
+    WHERE l.id = p_login_id AND l.owner_id = p_owner_id;
 $$;
 
 CREATE OR REPLACE FUNCTION public.web_login_info_get(p_login_id integer, p_owner_id uuid)
@@ -125,7 +125,7 @@ LANGUAGE sql STABLE AS $$
     SELECT t.id, t.name FROM public.auth_role_types t ORDER BY t.id;
 $$;
 
-CREATE OR REPLACE FUNCTION public.web_login_access_modify(p_login_id integer, p_is_view_monitoring boolean,
+CREATE OR REPLACE FUNCTION public.web_login_access_modify(p_login_id integer, p_owner_id uuid, p_is_view_monitoring boolean,
     p_is_view_eas boolean, p_is_view_safe_keepers boolean, p_is_view_stations boolean, p_is_view_smart_shelves boolean,
     p_is_view_desktop_readers boolean, p_is_view_acs boolean, p_is_view_librarian boolean,
     p_is_view_book_keeping boolean, p_is_view_reports boolean, p_is_view_kpi_analytic boolean,
@@ -141,7 +141,7 @@ LANGUAGE sql AS $$
            coalesce(p_is_view_acs, false), coalesce(p_is_view_librarian, false), coalesce(p_is_view_book_keeping, false),
            coalesce(p_is_view_reports, false), coalesce(p_is_view_kpi_analytic, false),
            coalesce(p_is_view_face_detect, false), coalesce(p_is_view_users, false), coalesce(p_is_view_settings, false)
-    FROM public.auth_logins l WHERE l.id = p_login_id
+    FROM public.auth_logins l WHERE l.id = p_login_id AND l.owner_id = p_owner_id
     ON CONFLICT (login_id) DO UPDATE SET
         is_view_monitoring = EXCLUDED.is_view_monitoring, is_view_eas = EXCLUDED.is_view_eas,
         is_view_safe_keepers = EXCLUDED.is_view_safe_keepers, is_view_stations = EXCLUDED.is_view_stations,

@@ -40,16 +40,20 @@ LANGUAGE sql STABLE AS $$
     ORDER BY l.name, e.name, e.id, z.id, r.id, a.id;
 $$;
 
--- p_id null adds an entrance, else edits it; p_entrance_id returns its id (null when none was found).
+-- p_id null adds an entrance, else edits it, in the libraries of owner p_owner_id only; p_entrance_id
+-- returns its id (null when none was found).
 CREATE OR REPLACE FUNCTION public.web_acs_entrance_modify(p_id integer, p_name text, p_library_id uuid,
-                                                          INOUT p_entrance_id integer)
+                                                          p_owner_id uuid, INOUT p_entrance_id integer)
 LANGUAGE plpgsql AS $$
 BEGIN
     IF p_id IS NULL THEN
-        INSERT INTO public.acs_entrances (name, library_id) VALUES (p_name, p_library_id)
+        INSERT INTO public.acs_entrances (name, library_id)
+        SELECT p_name, l.id FROM public.lib_libraries l WHERE l.id = p_library_id AND l.owner_id = p_owner_id
         RETURNING id INTO p_entrance_id;
     ELSE
-        UPDATE public.acs_entrances SET name = p_name, library_id = p_library_id WHERE id = p_id
+        UPDATE public.acs_entrances SET name = p_name, library_id = p_library_id
+        WHERE id = p_id AND library_id IN (SELECT l.id FROM public.lib_libraries l WHERE l.owner_id = p_owner_id)
+          AND p_library_id IN (SELECT l.id FROM public.lib_libraries l WHERE l.owner_id = p_owner_id)
         RETURNING id INTO p_entrance_id;
     END IF;
 END
