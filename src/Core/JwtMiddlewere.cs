@@ -40,8 +40,10 @@ public class JwtMiddleware
         
         context.Items["BufferedRequestBody"] = body;
         
-        // Takes the last space-separated part, so both "Bearer x" and a bare token work.
-        var token = context.Request.Headers["Authorization"].FirstOrDefault()?.Split(" ").Last();
+        // Takes the last space-separated part, so both "Bearer x" and a bare token work; a WebSocket,
+        // which a browser opens without headers, may bring its token as access_token.
+        var token = context.Request.Headers["Authorization"].FirstOrDefault()?.Split(" ").Last()
+            ?? (context.WebSockets.IsWebSocketRequest ? context.Request.Query["access_token"].FirstOrDefault() : null);
 
         // Tokens of 10 chars or fewer are skipped and the request goes on without a user.
         if (token != null && token.Length > 10)

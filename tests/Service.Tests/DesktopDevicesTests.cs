@@ -84,6 +84,12 @@ public class DesktopDevicesTests(ServiceFixture service)
         Assert.Equal((3, "5", true), (slave.GetProperty("typeCFGID").GetInt32(), slave.GetProperty("port").GetString(), slave.GetProperty("is15693DM").GetBoolean()));
 
         Assert.Equal(0, (await Json(await sa.GetAsync($"api/DesktopDevices/Info?{fields}"))).GetArrayLength());
+
+        // A slave of type 7 keeps its own BSA connector.
+        (_, library, device) = await Workplace("Radel desk", new { typeCFGID = 7, port = "5", portAdditional = "9" });
+        row = (await Json(await sa.GetAsync($"api/DesktopDevices/List?libraryID={library}")))[0];
+        wp = (await Json(await sa.GetAsync($"api/DesktopDevices/Info?id={device}&typeID=1401&libraryID={library}&cfg={row.GetProperty("cfg").GetString()}&cfg2={row.GetProperty("cfG2").GetString()}")))[0];
+        Assert.Equal("9", wp.GetProperty("desktopReaderSlave").GetProperty("portAdditional").GetString());
     }
 
     [Fact]

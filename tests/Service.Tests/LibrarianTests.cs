@@ -67,12 +67,15 @@ public class LibrarianTests(ServiceFixture service)
     }
 
     /// <summary>
-    /// The progress messages of an import, read over its WebSocket until the service closes it.
+    /// The progress messages of an import, read over its WebSocket (with the token as a browser
+    /// sends it) until the service closes it.
     /// </summary>
-    async Task<List<JsonElement>> Progress(string taskId)
+    async Task<List<JsonElement>> Progress(string taskId, HttpClient client) => await Progress(taskId, client.DefaultRequestHeaders.Authorization.Parameter);
+
+    async Task<List<JsonElement>> Progress(string taskId, string token)
     {
         using var socket = new ClientWebSocket();
-        await socket.ConnectAsync(new Uri(service.CreateClient().BaseAddress.ToString().Replace("http", "ws") + $"ws/import/{taskId}"), CancellationToken.None);
+        await socket.ConnectAsync(new Uri(service.CreateClient().BaseAddress.ToString().Replace("http", "ws") + $"ws/import/{taskId}?access_token={token}"), CancellationToken.None);
         var messages = new List<JsonElement>();
         var buffer = new byte[4096];
         while (true)
@@ -94,7 +97,11 @@ public class LibrarianTests(ServiceFixture service)
         var library = await service.NewLibrary();
 
         var csv = Encoding.UTF8.GetBytes("Пушкин;Евгений Онегин;B1;Полка 1\nТолстой;Война и мир;B2;Полка 2\n");
-        var done = (await Progress(await StartImport(sa, library, "books.csv", csv, false))).Last();
+        var taskId = await StartImport(sa, library, "books.csv", csv, false);
+        // Only the signed-in login's token opens the socket.
+        foreach (var token in new[] { "", "not.a.token" })
+            await Assert.ThrowsAsync<WebSocketException>(() => Progress(taskId, token));
+        var done = (await Progress(taskId, sa)).Last();
         Assert.True(done.GetProperty("Completed").GetBoolean());
         Assert.Equal(2, done.GetProperty("Added").GetInt32());
 
@@ -104,7 +111,7 @@ public class LibrarianTests(ServiceFixture service)
         sheet.Cell(2, 1).Value = "Gogol"; sheet.Cell(2, 2).Value = "Dead Souls"; sheet.Cell(2, 3).Value = "B3"; sheet.Cell(2, 4).Value = "Shelf 3";
         using var xlsx = new MemoryStream();
         workbook.SaveAs(xlsx);
-        done = (await Progress(await StartImport(sa, library, "books.xlsx", xlsx.ToArray(), true))).Last();
+        done = (await Progress(await StartImport(sa, library, "books.xlsx", xlsx.ToArray(), true), sa)).Last();
         Assert.Equal((1, 1), (done.GetProperty("Added").GetInt32(), done.GetProperty("Updated").GetInt32()));
 
         var books = await Books(sa, library);
@@ -129,7 +136,7 @@ public class LibrarianTests(ServiceFixture service)
 
         var taskId = await StartImport(sa, library, "many.csv", csv, false);
         Assert.True(await (await sa.PostAsync($"api/Patrons/Books/CancelImport/{taskId}", null)).Content.ReadFromJsonAsync<bool>());
-        Assert.True((await Progress(taskId)).Last().GetProperty("IsCancelled").GetBoolean());
+        Assert.True((await Progress(taskId, sa)).Last().GetProperty("IsCancelled").GetBoolean());
         Assert.True((await Books(sa, library)).Count < 30000);
 
         Assert.False(await (await sa.PostAsync($"api/Patrons/Books/CancelImport/{Guid.NewGuid()}", null)).Content.ReadFromJsonAsync<bool>());

@@ -159,9 +159,11 @@ public class HttpCallLogger : IHttpCallLogger
 
     private async Task EnsureTableCreatedAsync(string controllerName, CancellationToken ct)
     {
-        // The key here comes from the raw name, while the factory strips a "Controller" suffix, so
-        // "OrdersController" checks log_orderscontroller but the context maps to log_orders.
-        var tableKey = controllerName.ToLowerInvariant();
+        // A "Controller" suffix is stripped as the factory strips it, so "OrdersController" checks
+        // log_orders, the table the context maps to.
+        var tableKey = (controllerName.EndsWith("Controller", StringComparison.OrdinalIgnoreCase)
+            ? controllerName[..^"Controller".Length]
+            : controllerName).ToLowerInvariant();
 
         if (_createdTables.ContainsKey(tableKey))
         {
@@ -227,11 +229,11 @@ public class HttpCallLogger : IHttpCallLogger
             _logger.LogError(ex, "Failed to ensure table for {Controller}", controllerName);
 
             // 42P07 (duplicate table) or 23505 (unique violation) means another request created
-            // the table first, so it is treated as existing.
-            if (ex.InnerException is Npgsql.PostgresException { SqlState: "42P07" or "23505" })
+            // the table first, so it is treated as existing; the raw SQL throws it unwrapped.
+            if ((ex as Npgsql.PostgresException ?? ex.InnerException) is Npgsql.PostgresException { SqlState: "42P07" or "23505" } pgEx)
             {
                 _logger.LogDebug("Table already exists (error {SqlState}), marking as created",
-                    ((Npgsql.PostgresException)ex.InnerException).SqlState);
+                    pgEx.SqlState);
                 _createdTables[tableKey] = true;
             }
         }

@@ -49,8 +49,16 @@ public class DevelopmentHttpCallLoggingMiddleware
             cancellationToken: context.RequestAborted
         );
 
-        // Continue with request
-        await _next(context);
+        // Continue with request; a failing request ends its call too, before the error goes on
+        try
+        {
+            await _next(context);
+        }
+        catch
+        {
+            await logger.EndHttpCallAsync(logId, null, CancellationToken.None);
+            throw;
+        }
 
         // Log the response asynchronously to avoid blocking the response
         _ = Task.Run(async () =>

@@ -170,7 +170,7 @@ public class HttpLoggingMiddleware
         {
             try
             {
-                var controllerPrefix = path.StartsWith("/api.svc/") ? "/api.svc/" : "/api/";
+                var controllerPrefix = path.StartsWith("/api.svc/", StringComparison.OrdinalIgnoreCase) ? "/api.svc/" : "/api/";
                 var pathWithoutApi = path.Substring(controllerPrefix.Length);
                 var parts = pathWithoutApi.Split('/', StringSplitOptions.RemoveEmptyEntries);
 

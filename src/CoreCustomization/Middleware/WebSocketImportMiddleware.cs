@@ -8,6 +8,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using Microsoft.AspNetCore.Http;
 using Microsoft.Extensions.Logging;
+using Service.Core.Storage;
 
 namespace Service.CoreCustomization.Middleware;
 
@@ -132,9 +133,9 @@ public class WebSocketImportMiddleware
                 return false;
             }
 
-            // Skip validation for testing/development
-            _logger.LogInformation("Token validation bypassed for testing");
-            return true;
+            // JwtMiddleware, which runs first, attached the user only for a valid token (the header's,
+            // or a socket's access_token).
+            return UserService.UserContextRead(context) != null;
         }
         catch (Exception ex)
         {
@@ -148,6 +149,9 @@ public class WebSocketImportMiddleware
         var buffer = new byte[1024 * 4];
         int lastProgress = -1;
         DateTime lastActivity = DateTime.UtcNow;
+        // A receive stays pending between polls, so a client that only listens still gets every
+        // update.
+        Task<WebSocketReceiveResult> receive = null;
 
         // Track last activity for this task
         _lastActivity[taskId] = lastActivity;
@@ -162,7 +166,7 @@ public class WebSocketImportMiddleware
                     _lastActivity[taskId] = DateTime.UtcNow;
                     var dto = Service.Controllers.Web.Librarian.Models.ImportProgressStore.Get(taskId);
 
-                    if (dto != null && dto.Progress != lastProgress)
+                    if (dto != null && (dto.Progress != lastProgress || dto.Completed))
                     {
                         var percentComplete = dto.Total > 0 ? (int)((double)dto.Progress / dto.Total * 100) : 0;
                         var response = new
@@ -192,8 +196,11 @@ public class WebSocketImportMiddleware
                     // Check if we should continue listening
                     if (webSocket.State == WebSocketState.Open)
                     {
-                        var result = await webSocket.ReceiveAsync(new ArraySegment<byte>(buffer), CancellationToken.None);
-                        if (result.MessageType == WebSocketMessageType.Close)
+                        receive ??= webSocket.ReceiveAsync(new ArraySegment<byte>(buffer), CancellationToken.None);
+                        var result = receive.IsCompleted ? await receive : null;
+                        if (result != null)
+                            receive = null;
+                        if (result?.MessageType == WebSocketMessageType.Close)
                         {
                             _logger.LogInformation("Client closed connection for task {TaskId}", taskId);
                             await webSocket.CloseAsync(WebSocketCloseStatus.NormalClosure, "Client closed", CancellationToken.None);

@@ -195,8 +195,9 @@ namespace Service.Models.AppDbContext
                 var pReaderfio_p = new NpgsqlParameter("@p_readerfio", SqlNullIfEmpty(pReaderfio));
                 var pDateopen_p = new NpgsqlParameter("@p_dateopen", SqlNullIfEmpty(pDateopen));
                 // InputOutput sends the caller's newId in and lets the function write it back.
-                // Value is set directly, without SqlNullIfEmpty, unlike the other arguments.
-                var newId_p = new NpgsqlParameter { ParameterName = "@new_id", Direction = ParameterDirection.InputOutput, Value = newId, Size = Int32.MaxValue };
+                // Value goes through SqlNullIfEmpty like the other arguments: Npgsql refuses a
+                // plain null.
+                var newId_p = new NpgsqlParameter { ParameterName = "@new_id", Direction = ParameterDirection.InputOutput, Value = SqlNullIfEmpty(newId), Size = Int32.MaxValue };
 
             // Формирование запроса
             string queryString = @"SELECT * FROM public.it_storage_put_things(@p_sn, @p_cellno, @p_readerrfid, @p_readerfio, @p_dateopen, @new_id)";
@@ -284,7 +285,7 @@ namespace Service.Models.AppDbContext
                 var pMasterid_p = new NpgsqlParameter("@p_masterid", SqlNullIfEmpty(pMasterid));
                 // Size is set to Int32.MaxValue on an integer output, the same as the other output
                 // parameters in this file. Keep it consistent if this is changed.
-                var newId_p = new NpgsqlParameter { ParameterName = "@new_id", Direction = ParameterDirection.InputOutput, Value = newId, Size = Int32.MaxValue };
+                var newId_p = new NpgsqlParameter { ParameterName = "@new_id", Direction = ParameterDirection.InputOutput, Value = SqlNullIfEmpty(newId), Size = Int32.MaxValue };
 
             // Формирование запроса
             string queryString = @"SELECT * FROM public.it_vending_put_book(@p_sn, @p_cellno, @p_bookcode, @p_bookname, @p_masterid, @new_id)";
@@ -519,7 +520,7 @@ namespace Service.Models.AppDbContext
                 var pComment_p = new NpgsqlParameter("@p_comment", SqlNullIfEmpty(pComment));
                 // The caller's pNewId is sent in as the initial value and replaced after the call
                 // by SqlRefResult.
-                var pNewId_p = new NpgsqlParameter { ParameterName = "@p_new_id", Direction = ParameterDirection.InputOutput, Value = pNewId, Size = Int32.MaxValue };
+                var pNewId_p = new NpgsqlParameter { ParameterName = "@p_new_id", Direction = ParameterDirection.InputOutput, Value = SqlNullIfEmpty(pNewId), Size = Int32.MaxValue };
 
             // Формирование запроса
             string queryString = @"SELECT * FROM public.mob_kpi_patron_add(@p_owner_id, @p_name, @p_abis_code, @p_comment, @p_new_id)";

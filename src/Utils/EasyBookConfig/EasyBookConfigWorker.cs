@@ -20,10 +20,6 @@ namespace Service.Utils.EasyBookConfig
     {
         //публичное поле типа EasyBookConfig, которое отображает структуру
         public static EasyBookConfig config = new EasyBookConfig();
-        /// <summary>
-        /// Shared static state: FromStructToString writes into the static config, so concurrent
-        /// calls race.
-        /// </summary>
         public static EasyBookEASConfig EASConfig = new EasyBookEASConfig();
 
         /// <summary>
@@ -38,7 +34,8 @@ namespace Service.Utils.EasyBookConfig
             // callers must check for null.
             try
             {
-                config = new EasyBookConfig();
+                // A config of this call's own, so concurrent calls do not write into one another's.
+                var config = new EasyBookConfig();
                 // задаем первый байт config данным о станции
                 config.Main_ReaderPrim_TypeID = Convert.ToByte(devsMain.TypeCFGID - 1);
 
@@ -84,10 +81,10 @@ namespace Service.Utils.EasyBookConfig
                     // Convert.ToUInt32 throws on a non-numeric or negative port, and the method
                     // then returns null.
                     config.Main_ReaderSec_Connect = Convert.ToUInt32(devsSec.Port);
-                    // Type 7 gets a BSA connector value as with the primary reader; the value
-                    // comes from devsMain.
-                    if (devsSec.TypeCFGID == 7)
-                        config.Radel_BSA_Value = Convert.ToByte(devsMain.PortAdditional);
+                    // Type 7 gets a BSA connector value as with the primary reader, from its own
+                    // PortAdditional; the block holds one, so a primary of type 7 keeps its value.
+                    if (devsSec.TypeCFGID == 7 && devsMain.TypeCFGID != 7)
+                        config.Radel_BSA_Value = Convert.ToByte(devsSec.PortAdditional);
                 }
 
                 // производим хитрые преобразования представления Структуры в строку
@@ -518,10 +515,10 @@ namespace Service.Utils.EasyBookConfig
         /// </summary>
         /// <param name="cfg"></param>
         /// <param name="cfg2"></param>
-        public static async void AddFilesToZip(string cfg, string cfg2)
+        public static async Task<bool> AddFilesToZip(string cfg, string cfg2)
         {
-            // async void: callers cannot await completion or see errors, and all exceptions are
-            // swallowed here.
+            // Returns false on any failure, so a caller that awaits it knows whether the archive
+            // was written.
             try
             {
                 // cfg is hex text; a null cfg throws and no archive is written.
@@ -562,9 +559,11 @@ namespace Service.Utils.EasyBookConfig
                         }
                     }
                 }
+                return true;
             }
             catch (Exception)
             {
+                return false;
             }
         }
 

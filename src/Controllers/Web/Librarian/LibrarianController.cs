@@ -2,7 +2,6 @@ using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
-using System.IdentityModel.Tokens.Jwt;
 using System.Linq;
 using System.Net.WebSockets;
 using System.Text;
@@ -147,7 +146,8 @@ public class LibrarianController : ApiController
                     Total = 0,
                     Added = 0,
                     Updated = 0,
-                    Completed = true
+                    Completed = true,
+                    IsFailed = true
                 });
             }
         }, cts.Token);
@@ -194,30 +194,11 @@ public class LibrarianController : ApiController
     {
         if (HttpContext.WebSockets.IsWebSocketRequest)
         {
-            var token = HttpContext.Request.Query["access_token"].FirstOrDefault();
-            if (string.IsNullOrEmpty(token))
+            // JwtMiddleware attached the user only for a valid token of the Authorization header or
+            // of access_token.
+            if (UserContext == null)
             {
-                token = HttpContext.Request.Headers.Authorization.FirstOrDefault()?.Replace("Bearer ", "");
-            }
-
-            if (!string.IsNullOrEmpty(token))
-            {
-                try
-                {
-                    if (token.Contains('.'))
-                    {
-                        var handler = new JwtSecurityTokenHandler();
-                        var jwtToken = handler.ReadJwtToken(token);
-
-                        if (jwtToken.ValidTo < DateTime.UtcNow)
-                        {
-                            return Unauthorized("Token expired");
-                        }
-                    }
-                }
-                catch
-                {
-                }
+                return Unauthorized();
             }
 
             using var webSocket = await HttpContext.WebSockets.AcceptWebSocketAsync();
@@ -234,6 +215,8 @@ public class LibrarianController : ApiController
     {
         var lastProgress = -1;
         var sendCompletedMessage = false;
+        // A receive stays pending while the loop polls, so a close from the client ends the loop.
+        _ = webSocket.ReceiveAsync(new ArraySegment<byte>(new byte[1024]), CancellationToken.None);
 
         try
         {
@@ -355,7 +338,8 @@ public class LibrarianController : ApiController
                     processed += batch.Length;
                     Console.WriteLine($"Batch error ({errorCount}): {ex.Message}");
 
-                    if (errorCount > 10 && (double)errorCount / processed > 0.1)
+                    // Failed batches against the batches of 100 records processed so far.
+                    if (errorCount > 10 && (double)errorCount / Math.Ceiling(processed / 100.0) > 0.1)
                     {
                         throw new Exception($"Too many errors: {errorCount} out of {processed}");
                     }
@@ -405,7 +389,8 @@ public class LibrarianController : ApiController
                 Total = 0,
                 Added = 0,
                 Updated = 0,
-                Completed = true
+                Completed = true,
+                IsFailed = true
             });
             throw;
         }

@@ -13,4 +13,5 @@ public class ImportProgressDTO
     public int Percent => Total > 0 ? (int)Math.Round(Progress / (double)Total * 100) : 0;
     public bool Completed { get; set; }
     public bool IsCancelled { get; set; }
+    public bool IsFailed { get; set; }
 }
