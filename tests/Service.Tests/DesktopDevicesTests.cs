@@ -128,7 +128,7 @@ public class DesktopDevicesTests(ServiceFixture service)
     [Fact]
     public async Task Another_Owners_Workplace_Is_Neither_Listed_Nor_Shown()
     {
-        var (sa, _, device) = await Workplace("Foreign desk");
+        var (sa, foreign, device) = await Workplace("Foreign desk");
         var owner = Guid.NewGuid();
         await service.Scalar<object>("INSERT INTO owners (id, name, date_created, version, internal_id, is_use_ekp) SELECT $1, 'Desk other owner', now(), 0, internal_id, false FROM owners LIMIT 1", owner);
         await service.Scalar<object>("UPDATE lib_libraries SET owner_id = $1 WHERE id = (SELECT library_id FROM mon_devices WHERE id = $2)", owner, device);
@@ -138,5 +138,14 @@ public class DesktopDevicesTests(ServiceFixture service)
         Assert.DoesNotContain((await Json(await sa.GetAsync("api/DesktopDevices/History"))).EnumerateArray(), d => d.GetProperty("deviceID").GetGuid() == device);
         Assert.Equal(0, (await Json(await sa.GetAsync($"api/DesktopDevices/Current?deviceID={device}"))).GetArrayLength());
         Assert.Equal(0, (await Json(await sa.GetAsync($"api/DesktopDevices/Monitoring?deviceID={device}&selectedDate=2026-12-01"))).GetArrayLength());
+
+        // Nor is it edited or deleted, and no workplace is added to or moved into its library.
+        var (_, own, mine) = await Workplace("Own desk");
+        var master = new { desktopReaderMaster = Master };
+        await sa.PutAsJsonAsync("api/DesktopDevices", new { deviceID = device, name = "Taken", typeID = 1401, libraryID = own, workplace = master });
+        await sa.SendAsync(new HttpRequestMessage(HttpMethod.Delete, "api/DesktopDevices") { Content = JsonContent.Create(new { deviceID = device }) });
+        await sa.PostAsJsonAsync("api/DesktopDevices", new { name = "Sent", typeID = 1401, libraryID = foreign, workplace = master });
+        await sa.PutAsJsonAsync("api/DesktopDevices", new { deviceID = mine, name = "Own desk", typeID = 1401, libraryID = foreign, workplace = master });
+        Assert.Equal("Foreign desk", await service.Scalar<string>("SELECT string_agg(name, ',') FROM mon_devices WHERE library_id = $1", foreign));
     }
 }

@@ -41,6 +41,15 @@ public class GatesTests(ServiceFixture service)
         Assert.Equal(("10.0.0.9", "Double", "Counter B", 4003), (edited.GetProperty("ipAddress").GetString(), edited.GetProperty("configTypeName").GetString(),
             edited.GetProperty("counterName").GetString(), edited.GetProperty("counterIpPort").GetInt32()));
         Assert.Equal(JsonValueKind.Null, gates["Back door"].GetProperty("counterName").ValueKind);
+
+        // Another owner's gate is not edited, and no gate is added to or moved into another owner's library.
+        var (_, foreign, foreignGate) = await Gate("Foreign");
+        await service.Scalar<object>(@"WITH o AS (INSERT INTO owners (id, name, date_created, version, internal_id, is_use_ekp) SELECT gen_random_uuid(), 'Gates foreign', now(), 0, id, false FROM internals LIMIT 1 RETURNING id)
+            UPDATE lib_libraries SET owner_id = (SELECT id FROM o) WHERE id = $1", foreign);
+        await sa.PutAsJsonAsync("api/Gates", new { id = foreignGate, name = "Taken", ipAddress = "10.0.0.8", typeID = 2, configTypeID = 1, libraryID = library });
+        await sa.PostAsJsonAsync("api/Gates", new { name = "Sent", ipAddress = "10.0.0.8", typeID = 2, configTypeID = 1, libraryID = foreign });
+        await sa.PutAsJsonAsync("api/Gates", new { id = gate, name = "Entrance A", ipAddress = "10.0.0.9", typeID = 2, configTypeID = 2, libraryID = foreign });
+        Assert.Equal("Foreign", await service.Scalar<string>("SELECT string_agg(name, ',') FROM mon_gates WHERE library_id = $1", foreign));
     }
 
     [Fact]

@@ -75,6 +75,17 @@ public class KpiTests(ServiceFixture service)
         Assert.Equal("regular", await service.Scalar<string>("SELECT comment FROM rdr_readers WHERE id = $1", patron));
         Assert.Empty((await Json(await staff.GetAsync($"api/Mobile/Personal/Patron/History?patronID={patron}"))).EnumerateArray());
         Assert.Equal(0, await (await staff.PutAsJsonAsync("api/Personal/Service", new { id = consult, isDeleted = true })).Content.ReadFromJsonAsync<int?>());
+        Assert.Empty((await Json(await staff.GetAsync($"api/Personal/Service/Report?serviceID={consult}"))).EnumerateArray());
+        Assert.Empty((await Json(await staff.GetAsync($"api/Personal/Service/History?serviceID={consult}"))).EnumerateArray());
+        var (_, own, _) = await Services(staff, "KpiMobOwn");
+        await staff.PostAsJsonAsync("api/Mobile/Personal/Services", new { serviceID = tour });
+        await staff.PostAsJsonAsync("api/Mobile/Personal/Services", new { serviceID = own, patronID = patron });
+        Assert.Equal(2L, await service.Scalar<long>("SELECT count(*) FROM kpi_service_histories WHERE login_id = $1", staffId));
+        // Once the staff login is another owner's too, sa sees none of its work.
+        await service.Scalar<object>("UPDATE auth_logins SET owner_id = (SELECT owner_id FROM lib_libraries WHERE id = $2) WHERE id = $1", staffId, library);
+        var sa = await service.Client("sa", SaPassword);
+        Assert.Empty((await Json(await sa.GetAsync($"api/Personal/Employee/Dashboard?loginID={staffId}"))).EnumerateArray());
+        Assert.Empty((await Json(await sa.GetAsync($"api/Personal/Employee/Report?loginID={staffId}"))).EnumerateArray());
     }
 
     [Fact]

@@ -63,7 +63,7 @@ public class SkudTests(ServiceFixture service)
     [Fact]
     public async Task A_System_Is_Built_Edited_And_Listed_For_A_Library_Or_All_Of_The_Owners()
     {
-        var (sa, library, entrance, _, _) = await Build();
+        var (sa, library, entrance, zone, _) = await Build();
         Assert.Equal(entrance, await Send(sa, HttpMethod.Put, "Entrance", new { id = entrance, name = "Main door", libraryID = library }));
         var idle = await Send(sa, HttpMethod.Post, "Reader", new { name = "Idle", readerTypeID = 1201, entranceID = entrance });
         Assert.Equal(idle, await Send(sa, HttpMethod.Put, "Reader", new { id = idle, name = "Idle", ipAddress = "10.2.0.9", readerTypeID = 1201, entranceID = entrance }));
@@ -73,6 +73,15 @@ public class SkudTests(ServiceFixture service)
         await ForeignSystem();
         var foreign = await service.Scalar<int>("SELECT max(id) FROM acs_entrances WHERE name = 'Foreign'");
         Assert.Null(await Send(sa, HttpMethod.Put, "Entrance", new { id = foreign, name = "Taken", libraryID = library }));
+        var fz = await service.Scalar<int>("SELECT max(id) FROM acs_zones WHERE name = 'FZ'");
+        var fr = await service.Scalar<int>("SELECT max(id) FROM acs_readers WHERE name = 'FR'");
+        var fa = await service.Scalar<int>("SELECT max(id) FROM acs_reader_antennas WHERE name = 'FA'");
+        Assert.Null(await Send(sa, HttpMethod.Put, "Zone", new { id = fz, name = "Taken", entranceID = entrance, directionTypeID = 1 }));
+        Assert.Null(await Send(sa, HttpMethod.Put, "Reader", new { id = fr, name = "Taken", readerTypeID = 1201, entranceID = entrance }));
+        Assert.Null(await Send(sa, HttpMethod.Put, "Antenna", new { id = fa, name = "Taken", readerPortNumber = 3, zoneID = zone, readerID = idle }));
+        Assert.Null(await Send(sa, HttpMethod.Post, "Zone", new { name = "Sent", entranceID = foreign, directionTypeID = 1 }));
+        Assert.Null(await Send(sa, HttpMethod.Post, "Reader", new { name = "Sent", readerTypeID = 1201, entranceID = foreign }));
+        Assert.Null(await Send(sa, HttpMethod.Post, "Antenna", new { name = "Sent", readerPortNumber = 3, zoneID = fz, readerID = fr }));
 
         var rows = (await Json(await sa.GetAsync($"api/Skud?libraryID={library}"))).EnumerateArray().ToList();
         Assert.All(rows, r => Assert.Equal("Main door", r.GetProperty("entranceName").GetString()));

@@ -34,7 +34,7 @@ namespace Service.Models.AppDbContext
             return this.Set<WebDesktopDevicesGet_Result>().FromSqlRaw(queryString, pLibraryId_p, pOwnerId_p).ToList();
         }
 
-        public int WebDesktopDeviceModify(int? pOperation, Guid? pId, string pName, int? pTypeId, string pCfg, string pCfg2, Guid? pLibraryId, ref Guid? pDeviceId)
+        public int WebDesktopDeviceModify(int? pOperation, Guid? pId, string pName, int? pTypeId, string pCfg, string pCfg2, Guid? pLibraryId, Guid? pOwnerId, ref Guid? pDeviceId)
         {
             // Входные параметры
             var pOperation_p = new NpgsqlParameter("@p_operation", SqlNullIfEmpty(pOperation));
@@ -44,13 +44,14 @@ namespace Service.Models.AppDbContext
             var pCfg_p = new NpgsqlParameter("@p_cfg", SqlNullIfEmpty(pCfg));
             var pCfg2_p = new NpgsqlParameter("@p_cfg2", SqlNullIfEmpty(pCfg2));
             var pLibraryId_p = new NpgsqlParameter("@p_library_id", SqlNullIfEmpty(pLibraryId));
+            var pOwnerId_p = new NpgsqlParameter("@p_owner_id", SqlNullIfEmpty(pOwnerId));
             var pDeviceId_p = new NpgsqlParameter { ParameterName = "@p_device_id", Direction = ParameterDirection.InputOutput, Value = SqlNullIfEmpty(pDeviceId) };
 
             // Формирование запроса
-            string queryString = @"SELECT * FROM public.web_desktop_device_modify(@p_operation, @p_id, @p_name, @p_type_id, @p_cfg, @p_cfg2, @p_library_id, @p_device_id)";
+            string queryString = @"SELECT * FROM public.web_desktop_device_modify(@p_operation, @p_id, @p_name, @p_type_id, @p_cfg, @p_cfg2, @p_library_id, @p_owner_id, @p_device_id)";
 
             // Выполнение запроса
-            var result = Database.ExecuteSqlRaw(queryString, pOperation_p, pId_p, pName_p, pTypeId_p, pCfg_p, pCfg2_p, pLibraryId_p, pDeviceId_p);
+            var result = Database.ExecuteSqlRaw(queryString, pOperation_p, pId_p, pName_p, pTypeId_p, pCfg_p, pCfg2_p, pLibraryId_p, pOwnerId_p, pDeviceId_p);
 
             // Получение результата
             SqlRefResult(pDeviceId_p, ref pDeviceId);

@@ -33,7 +33,7 @@ namespace Service.Models.AppDbContext
             return this.Set<WebGatesGet_Result>().FromSqlRaw(queryString, pLibraryId_p, pOwnerId_p).ToList();
         }
 
-        public int WebGateModify(Guid? pId, string pName, string pIpAddress, int? pIpPort, int? pTypeId, int? pConfigTypeId, Guid? pLibraryId, string pCounterName, string pCounterIpAddress, int? pCounterIpPort)
+        public int WebGateModify(Guid? pId, string pName, string pIpAddress, int? pIpPort, int? pTypeId, int? pConfigTypeId, Guid? pLibraryId, Guid? pOwnerId, string pCounterName, string pCounterIpAddress, int? pCounterIpPort)
         {
             // Входные параметры
             var pId_p = new NpgsqlParameter("@p_id", SqlNullIfEmpty(pId));
@@ -43,15 +43,16 @@ namespace Service.Models.AppDbContext
             var pTypeId_p = new NpgsqlParameter("@p_type_id", SqlNullIfEmpty(pTypeId));
             var pConfigTypeId_p = new NpgsqlParameter("@p_config_type_id", SqlNullIfEmpty(pConfigTypeId));
             var pLibraryId_p = new NpgsqlParameter("@p_library_id", SqlNullIfEmpty(pLibraryId));
+            var pOwnerId_p = new NpgsqlParameter("@p_owner_id", SqlNullIfEmpty(pOwnerId));
             var pCounterName_p = new NpgsqlParameter("@p_counter_name", SqlNullIfEmpty(pCounterName));
             var pCounterIpAddress_p = new NpgsqlParameter("@p_counter_ip_address", SqlNullIfEmpty(pCounterIpAddress));
             var pCounterIpPort_p = new NpgsqlParameter("@p_counter_ip_port", SqlNullIfEmpty(pCounterIpPort));
 
             // Формирование запроса
-            string queryString = @"SELECT * FROM public.web_gate_modify(@p_id, @p_name, @p_ip_address, @p_ip_port, @p_type_id, @p_config_type_id, @p_library_id, @p_counter_name, @p_counter_ip_address, @p_counter_ip_port)";
+            string queryString = @"SELECT * FROM public.web_gate_modify(@p_id, @p_name, @p_ip_address, @p_ip_port, @p_type_id, @p_config_type_id, @p_library_id, @p_owner_id, @p_counter_name, @p_counter_ip_address, @p_counter_ip_port)";
 
             // Выполнение запроса
-            return Database.ExecuteSqlRaw(queryString, pId_p, pName_p, pIpAddress_p, pIpPort_p, pTypeId_p, pConfigTypeId_p, pLibraryId_p, pCounterName_p, pCounterIpAddress_p, pCounterIpPort_p);
+            return Database.ExecuteSqlRaw(queryString, pId_p, pName_p, pIpAddress_p, pIpPort_p, pTypeId_p, pConfigTypeId_p, pLibraryId_p, pOwnerId_p, pCounterName_p, pCounterIpAddress_p, pCounterIpPort_p);
         }
 
         public List<WebGateAlarmsGet_Result> WebGateAlarmsGet(Guid? pGateId, Guid? pOwnerId, DateTime? pDateStart, DateTime? pDateEnd)

@@ -72,30 +72,32 @@ namespace Service.Models.AppDbContext
             return this.Set<WebKpiEployeesGet_Result>().FromSqlRaw(queryString, pLibraryId_p, pOwnerId_p, pSearchString_p).ToList();
         }
 
-        public List<WebKpiServicesCountByEmployeeGet_Result> WebKpiServicesCountByEmployeeGet(int? pLoginId)
+        public List<WebKpiServicesCountByEmployeeGet_Result> WebKpiServicesCountByEmployeeGet(int? pLoginId, Guid? pOwnerId)
         {
             // Входные параметры
             var pLoginId_p = new NpgsqlParameter("@p_login_id", SqlNullIfEmpty(pLoginId));
+            var pOwnerId_p = new NpgsqlParameter("@p_owner_id", SqlNullIfEmpty(pOwnerId));
 
             // Формирование запроса
-            string queryString = @"SELECT * FROM public.web_kpi_services_count_by_employee_get(@p_login_id)";
+            string queryString = @"SELECT * FROM public.web_kpi_services_count_by_employee_get(@p_login_id, @p_owner_id)";
 
             // Выполнение запроса
-            return this.Set<WebKpiServicesCountByEmployeeGet_Result>().FromSqlRaw(queryString, pLoginId_p).ToList();
+            return this.Set<WebKpiServicesCountByEmployeeGet_Result>().FromSqlRaw(queryString, pLoginId_p, pOwnerId_p).ToList();
         }
 
-        public List<WebKpiReportByEmployeeGet_Result> WebKpiReportByEmployeeGet(int? pLoginId, DateTime? pDateStart, DateTime? pDateEnd)
+        public List<WebKpiReportByEmployeeGet_Result> WebKpiReportByEmployeeGet(int? pLoginId, Guid? pOwnerId, DateTime? pDateStart, DateTime? pDateEnd)
         {
             // Входные параметры
             var pLoginId_p = new NpgsqlParameter("@p_login_id", SqlNullIfEmpty(pLoginId));
+            var pOwnerId_p = new NpgsqlParameter("@p_owner_id", SqlNullIfEmpty(pOwnerId));
             var pDateStart_p = new NpgsqlParameter("@p_date_start", SqlNullIfEmpty(pDateStart));
             var pDateEnd_p = new NpgsqlParameter("@p_date_end", SqlNullIfEmpty(pDateEnd));
 
             // Формирование запроса
-            string queryString = @"SELECT * FROM public.web_kpi_report_by_employee_get(@p_login_id, @p_date_start, @p_date_end)";
+            string queryString = @"SELECT * FROM public.web_kpi_report_by_employee_get(@p_login_id, @p_owner_id, @p_date_start, @p_date_end)";
 
             // Выполнение запроса
-            return this.Set<WebKpiReportByEmployeeGet_Result>().FromSqlRaw(queryString, pLoginId_p, pDateStart_p, pDateEnd_p).ToList();
+            return this.Set<WebKpiReportByEmployeeGet_Result>().FromSqlRaw(queryString, pLoginId_p, pOwnerId_p, pDateStart_p, pDateEnd_p).ToList();
         }
 
         public List<WebKpiReportServicesGet_Result> WebKpiReportServicesGet(Guid? pLibraryId, Guid? pOwnerId, DateTime? pDateStart, DateTime? pDateEnd, string pSearchString, int? pSortId, int? pSortDirection)
@@ -116,24 +118,26 @@ namespace Service.Models.AppDbContext
             return this.Set<WebKpiReportServicesGet_Result>().FromSqlRaw(queryString, pLibraryId_p, pOwnerId_p, pDateStart_p, pDateEnd_p, pSearchString_p, pSortId_p, pSortDirection_p).ToList();
         }
 
-        public List<WebKpiReportByServiceGet_Result> WebKpiReportByServiceGet(int? pServiceId, DateTime? pDateStart, DateTime? pDateEnd)
+        public List<WebKpiReportByServiceGet_Result> WebKpiReportByServiceGet(int? pServiceId, Guid? pOwnerId, DateTime? pDateStart, DateTime? pDateEnd)
         {
             // Входные параметры
             var pServiceId_p = new NpgsqlParameter("@p_service_id", SqlNullIfEmpty(pServiceId));
+            var pOwnerId_p = new NpgsqlParameter("@p_owner_id", SqlNullIfEmpty(pOwnerId));
             var pDateStart_p = new NpgsqlParameter("@p_date_start", SqlNullIfEmpty(pDateStart));
             var pDateEnd_p = new NpgsqlParameter("@p_date_end", SqlNullIfEmpty(pDateEnd));
 
             // Формирование запроса
-            string queryString = @"SELECT * FROM public.web_kpi_report_by_service_get(@p_service_id, @p_date_start, @p_date_end)";
+            string queryString = @"SELECT * FROM public.web_kpi_report_by_service_get(@p_service_id, @p_owner_id, @p_date_start, @p_date_end)";
 
             // Выполнение запроса
-            return this.Set<WebKpiReportByServiceGet_Result>().FromSqlRaw(queryString, pServiceId_p, pDateStart_p, pDateEnd_p).ToList();
+            return this.Set<WebKpiReportByServiceGet_Result>().FromSqlRaw(queryString, pServiceId_p, pOwnerId_p, pDateStart_p, pDateEnd_p).ToList();
         }
 
-        public List<WebKpiHistoryByServiceGet_Result> WebKpiHistoryByServiceGet(int? pServiceId, DateTime? pDateStart, DateTime? pDateEnd, int? pSortId, int pSortDirection, int? pRowsOnPage, int? pRowsOffset)
+        public List<WebKpiHistoryByServiceGet_Result> WebKpiHistoryByServiceGet(int? pServiceId, Guid? pOwnerId, DateTime? pDateStart, DateTime? pDateEnd, int? pSortId, int pSortDirection, int? pRowsOnPage, int? pRowsOffset)
         {
             // Входные параметры
             var pServiceId_p = new NpgsqlParameter("@p_service_id", SqlNullIfEmpty(pServiceId));
+            var pOwnerId_p = new NpgsqlParameter("@p_owner_id", SqlNullIfEmpty(pOwnerId));
             var pDateStart_p = new NpgsqlParameter("@p_date_start", SqlNullIfEmpty(pDateStart));
             var pDateEnd_p = new NpgsqlParameter("@p_date_end", SqlNullIfEmpty(pDateEnd));
             var pSortId_p = new NpgsqlParameter("@p_sort_id", SqlNullIfEmpty(pSortId));
@@ -142,10 +146,10 @@ namespace Service.Models.AppDbContext
             var pRowsOffset_p = new NpgsqlParameter("@p_rows_offset", SqlNullIfEmpty(pRowsOffset));
 
             // Формирование запроса
-            string queryString = @"SELECT * FROM public.web_kpi_history_by_service_get(@p_service_id, @p_date_start, @p_date_end, @p_sort_id, @p_sort_direction, @p_rows_on_page, @p_rows_offset)";
+            string queryString = @"SELECT * FROM public.web_kpi_history_by_service_get(@p_service_id, @p_owner_id, @p_date_start, @p_date_end, @p_sort_id, @p_sort_direction, @p_rows_on_page, @p_rows_offset)";
 
             // Выполнение запроса
-            return this.Set<WebKpiHistoryByServiceGet_Result>().FromSqlRaw(queryString, pServiceId_p, pDateStart_p, pDateEnd_p, pSortId_p, pSortDirection_p, pRowsOnPage_p, pRowsOffset_p).ToList();
+            return this.Set<WebKpiHistoryByServiceGet_Result>().FromSqlRaw(queryString, pServiceId_p, pOwnerId_p, pDateStart_p, pDateEnd_p, pSortId_p, pSortDirection_p, pRowsOnPage_p, pRowsOffset_p).ToList();
         }
     }
 }

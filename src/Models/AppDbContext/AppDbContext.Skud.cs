@@ -103,27 +103,28 @@ namespace Service.Models.AppDbContext
             return result;
         }
 
-        public int WebAcsZoneModify(int? pId, string pName, int? pEntranceId, int? pDirectionTypeId, ref int? pZoneId)
+        public int WebAcsZoneModify(int? pId, string pName, int? pEntranceId, int? pDirectionTypeId, Guid? pOwnerId, ref int? pZoneId)
         {
             // Входные параметры
             var pId_p = new NpgsqlParameter("@p_id", SqlNullIfEmpty(pId));
             var pName_p = new NpgsqlParameter("@p_name", SqlNullIfEmpty(pName));
             var pEntranceId_p = new NpgsqlParameter("@p_entrance_id", SqlNullIfEmpty(pEntranceId));
             var pDirectionTypeId_p = new NpgsqlParameter("@p_direction_type_id", SqlNullIfEmpty(pDirectionTypeId));
+            var pOwnerId_p = new NpgsqlParameter("@p_owner_id", SqlNullIfEmpty(pOwnerId));
             var pZoneId_p = new NpgsqlParameter { ParameterName = "@p_zone_id", Direction = ParameterDirection.InputOutput, Value = SqlNullIfEmpty(pZoneId) };
 
             // Формирование запроса
-            string queryString = @"SELECT * FROM public.web_acs_zone_modify(@p_id, @p_name, @p_entrance_id, @p_direction_type_id, @p_zone_id)";
+            string queryString = @"SELECT * FROM public.web_acs_zone_modify(@p_id, @p_name, @p_entrance_id, @p_direction_type_id, @p_owner_id, @p_zone_id)";
 
             // Выполнение запроса
-            var result = Database.ExecuteSqlRaw(queryString, pId_p, pName_p, pEntranceId_p, pDirectionTypeId_p, pZoneId_p);
+            var result = Database.ExecuteSqlRaw(queryString, pId_p, pName_p, pEntranceId_p, pDirectionTypeId_p, pOwnerId_p, pZoneId_p);
 
             // Получение результата
             SqlRefResult(pZoneId_p, ref pZoneId);
             return result;
         }
 
-        public int WebAcsReaderModify(int? pId, string pName, string pIpAddress, int? pIpPort, int? pReaderTypeId, int? pEntranceId, ref int? pReaderId)
+        public int WebAcsReaderModify(int? pId, string pName, string pIpAddress, int? pIpPort, int? pReaderTypeId, int? pEntranceId, Guid? pOwnerId, ref int? pReaderId)
         {
             // Входные параметры
             var pId_p = new NpgsqlParameter("@p_id", SqlNullIfEmpty(pId));
@@ -132,20 +133,21 @@ namespace Service.Models.AppDbContext
             var pIpPort_p = new NpgsqlParameter("@p_ip_port", SqlNullIfEmpty(pIpPort));
             var pReaderTypeId_p = new NpgsqlParameter("@p_reader_type_id", SqlNullIfEmpty(pReaderTypeId));
             var pEntranceId_p = new NpgsqlParameter("@p_entrance_id", SqlNullIfEmpty(pEntranceId));
+            var pOwnerId_p = new NpgsqlParameter("@p_owner_id", SqlNullIfEmpty(pOwnerId));
             var pReaderId_p = new NpgsqlParameter { ParameterName = "@p_reader_id", Direction = ParameterDirection.InputOutput, Value = SqlNullIfEmpty(pReaderId) };
 
             // Формирование запроса
-            string queryString = @"SELECT * FROM public.web_acs_reader_modify(@p_id, @p_name, @p_ip_address, @p_ip_port, @p_reader_type_id, @p_entrance_id, @p_reader_id)";
+            string queryString = @"SELECT * FROM public.web_acs_reader_modify(@p_id, @p_name, @p_ip_address, @p_ip_port, @p_reader_type_id, @p_entrance_id, @p_owner_id, @p_reader_id)";
 
             // Выполнение запроса
-            var result = Database.ExecuteSqlRaw(queryString, pId_p, pName_p, pIpAddress_p, pIpPort_p, pReaderTypeId_p, pEntranceId_p, pReaderId_p);
+            var result = Database.ExecuteSqlRaw(queryString, pId_p, pName_p, pIpAddress_p, pIpPort_p, pReaderTypeId_p, pEntranceId_p, pOwnerId_p, pReaderId_p);
 
             // Получение результата
             SqlRefResult(pReaderId_p, ref pReaderId);
             return result;
         }
 
-        public int WebAcsAntennaModify(int? pId, string pName, int? pReaderPortNumber, int? pZoneId, int? pReaderId, ref int? pAntennaId)
+        public int WebAcsAntennaModify(int? pId, string pName, int? pReaderPortNumber, int? pZoneId, int? pReaderId, Guid? pOwnerId, ref int? pAntennaId)
         {
             // Входные параметры
             var pId_p = new NpgsqlParameter("@p_id", SqlNullIfEmpty(pId));
@@ -153,13 +155,14 @@ namespace Service.Models.AppDbContext
             var pReaderPortNumber_p = new NpgsqlParameter("@p_reader_port_number", SqlNullIfEmpty(pReaderPortNumber));
             var pZoneId_p = new NpgsqlParameter("@p_zone_id", SqlNullIfEmpty(pZoneId));
             var pReaderId_p = new NpgsqlParameter("@p_reader_id", SqlNullIfEmpty(pReaderId));
+            var pOwnerId_p = new NpgsqlParameter("@p_owner_id", SqlNullIfEmpty(pOwnerId));
             var pAntennaId_p = new NpgsqlParameter { ParameterName = "@p_antenna_id", Direction = ParameterDirection.InputOutput, Value = SqlNullIfEmpty(pAntennaId) };
 
             // Формирование запроса
-            string queryString = @"SELECT * FROM public.web_acs_antenna_modify(@p_id, @p_name, @p_reader_port_number, @p_zone_id, @p_reader_id, @p_antenna_id)";
+            string queryString = @"SELECT * FROM public.web_acs_antenna_modify(@p_id, @p_name, @p_reader_port_number, @p_zone_id, @p_reader_id, @p_owner_id, @p_antenna_id)";
 
             // Выполнение запроса
-            var result = Database.ExecuteSqlRaw(queryString, pId_p, pName_p, pReaderPortNumber_p, pZoneId_p, pReaderId_p, pAntennaId_p);
+            var result = Database.ExecuteSqlRaw(queryString, pId_p, pName_p, pReaderPortNumber_p, pZoneId_p, pReaderId_p, pOwnerId_p, pAntennaId_p);
 
             // Получение результата
             SqlRefResult(pAntennaId_p, ref pAntennaId);

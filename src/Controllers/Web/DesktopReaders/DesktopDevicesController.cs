@@ -45,7 +45,7 @@ namespace Service.Controllers.Web.DesktopReaders
             {
                 var CFG = EasyBookConfigWorker.FromStructToString(wp.Workplace.DesktopReaderMaster, wp.Workplace.DesktopReaderSlave);
                 var CFG2 = EasyBookConfigWorker.FromEASStructToString(wp.Workplace.DesktopReaderMaster.AFI, wp.Workplace.DesktopReaderMaster.AFIOFF, wp.Workplace.DesktopReaderMaster.AFION);
-                AppDbContext.WebDesktopDeviceModify(1, null, wp.Name, wp.TypeID, CFG, CFG2, wp.LibraryID, ref deviceID);
+                AppDbContext.WebDesktopDeviceModify(1, null, wp.Name, wp.TypeID, CFG, CFG2, wp.LibraryID, UserContext.OwnerID, ref deviceID);
             }
             return deviceID;
         }
@@ -59,7 +59,7 @@ namespace Service.Controllers.Web.DesktopReaders
             {
                 var CFG = EasyBookConfigWorker.FromStructToString(wp.Workplace.DesktopReaderMaster, wp.Workplace.DesktopReaderSlave);
                 var CFG2 = EasyBookConfigWorker.FromEASStructToString(wp.Workplace.DesktopReaderMaster.AFI, wp.Workplace.DesktopReaderMaster.AFIOFF, wp.Workplace.DesktopReaderMaster.AFION);
-                AppDbContext.WebDesktopDeviceModify(2, wp.DeviceID, wp.Name, wp.TypeID, CFG, CFG2, wp.LibraryID, ref deviceID);
+                AppDbContext.WebDesktopDeviceModify(2, wp.DeviceID, wp.Name, wp.TypeID, CFG, CFG2, wp.LibraryID, UserContext.OwnerID, ref deviceID);
             }
             return deviceID;
         }
@@ -73,10 +73,10 @@ namespace Service.Controllers.Web.DesktopReaders
             {
                 var CFG = EasyBookConfigWorker.FromStructToString(wp.Workplace.DesktopReaderMaster, wp.Workplace.DesktopReaderSlave);
                 var CFG2 = EasyBookConfigWorker.FromEASStructToString(wp.Workplace.DesktopReaderMaster.AFI, wp.Workplace.DesktopReaderMaster.AFIOFF, wp.Workplace.DesktopReaderMaster.AFION);
-                AppDbContext.WebDesktopDeviceModify(0, wp.DeviceID, wp.Name, wp.TypeID, CFG, CFG2, wp.LibraryID, ref deviceID);
+                AppDbContext.WebDesktopDeviceModify(0, wp.DeviceID, wp.Name, wp.TypeID, CFG, CFG2, wp.LibraryID, UserContext.OwnerID, ref deviceID);
             }
             else
-                AppDbContext.WebDesktopDeviceModify(0, wp.DeviceID, wp.Name, wp.TypeID, null, null, wp.LibraryID, ref deviceID);
+                AppDbContext.WebDesktopDeviceModify(0, wp.DeviceID, wp.Name, wp.TypeID, null, null, wp.LibraryID, UserContext.OwnerID, ref deviceID);
             return deviceID;
         }
 

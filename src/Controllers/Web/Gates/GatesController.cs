@@ -42,7 +42,7 @@ namespace Service.Controllers.Web.Gates
         [SwaggerOperation(Summary = "Добавить противокражные ворота")]
         public bool Gate_Post([FromBody] GateDTO g)
         {
-            AppDbContext.WebGateModify(null, g.Name, g.IpAddress, g.IpPort, g.TypeID, g.ConfigTypeID, g.LibraryID, g.CounterName, g.CounterIpAddress, g.CounterIpPort);
+            AppDbContext.WebGateModify(null, g.Name, g.IpAddress, g.IpPort, g.TypeID, g.ConfigTypeID, g.LibraryID, UserContext.OwnerID, g.CounterName, g.CounterIpAddress, g.CounterIpPort);
 
             return true;
         }
@@ -51,7 +51,7 @@ namespace Service.Controllers.Web.Gates
         [SwaggerOperation(Summary = "Редактировать карточку противокражных ворот")]
         public bool Gate_Put([FromBody] GateDTO g)
         {
-            AppDbContext.WebGateModify(g.ID, g.Name, g.IpAddress, g.IpPort, g.TypeID, g.ConfigTypeID, g.LibraryID, g.CounterName, g.CounterIpAddress, g.CounterIpPort);
+            AppDbContext.WebGateModify(g.ID, g.Name, g.IpAddress, g.IpPort, g.TypeID, g.ConfigTypeID, g.LibraryID, UserContext.OwnerID, g.CounterName, g.CounterIpAddress, g.CounterIpPort);
 
             return true;
         }

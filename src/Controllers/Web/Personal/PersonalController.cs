@@ -44,7 +44,7 @@ namespace Service.Controllers.Web.Personal
         [SwaggerOperation(Summary = "Получить дашборд по сотруднику")]
         public List<AppDbContext.WebKpiServicesCountByEmployeeGet_Result> EmployeeDashboard_Get(int? loginID)
         {
-            var res = AppDbContext.WebKpiServicesCountByEmployeeGet(loginID);
+            var res = AppDbContext.WebKpiServicesCountByEmployeeGet(loginID, UserContext.OwnerID);
             return res.ToList();
         }
 
@@ -52,7 +52,7 @@ namespace Service.Controllers.Web.Personal
         [SwaggerOperation(Summary = "Получить отчёт по сотруднику для отрисовки графика")]
         public List<AppDbContext.WebKpiReportByEmployeeGet_Result> EmployeeReport_Get(int? loginID, DateTime? dateStart, DateTime? dateEnd)
         {
-            var res = AppDbContext.WebKpiReportByEmployeeGet(loginID, dateStart, dateEnd);
+            var res = AppDbContext.WebKpiReportByEmployeeGet(loginID, UserContext.OwnerID, dateStart, dateEnd);
             return res.ToList();
         }
 
@@ -97,7 +97,7 @@ namespace Service.Controllers.Web.Personal
         [SwaggerOperation(Summary = "Получить отчёт по отдельной услуге")]
         public List<AppDbContext.WebKpiReportByServiceGet_Result> ServiceReport_Get(int? serviceID, DateTime? dateStart, DateTime? dateEnd)
         {
-            var res = AppDbContext.WebKpiReportByServiceGet(serviceID, dateStart, dateEnd);
+            var res = AppDbContext.WebKpiReportByServiceGet(serviceID, UserContext.OwnerID, dateStart, dateEnd);
             return res.ToList();
         }
 
@@ -105,7 +105,7 @@ namespace Service.Controllers.Web.Personal
         [SwaggerOperation(Summary = "Получить историю по отдельной услуге")]
         public List<AppDbContext.WebKpiHistoryByServiceGet_Result> ServiceHistory_Get(int? serviceID, DateTime? dateStart, DateTime? dateEnd, int? sortID, int sortDirection, int? rowsOnPage, int? rowsOffset)
         {
-            var res = AppDbContext.WebKpiHistoryByServiceGet(serviceID, dateStart, dateEnd, sortID, sortDirection, rowsOnPage, rowsOffset);
+            var res = AppDbContext.WebKpiHistoryByServiceGet(serviceID, UserContext.OwnerID, dateStart, dateEnd, sortID, sortDirection, rowsOnPage, rowsOffset);
             return res.ToList();
         }
         #endregion Услуги

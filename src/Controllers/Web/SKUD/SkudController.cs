@@ -141,7 +141,7 @@ namespace Service.Controllers.Web.SKUD
         public int? Zone_Post([FromBody] ZoneDTO z)
         {
             int? zoneID = -1;
-            AppDbContext.WebAcsZoneModify(null, z.Name, z.EntranceID, z.DirectionTypeID, ref zoneID);
+            AppDbContext.WebAcsZoneModify(null, z.Name, z.EntranceID, z.DirectionTypeID, UserContext.OwnerID, ref zoneID);
             return zoneID;
         }
 
@@ -159,7 +159,7 @@ namespace Service.Controllers.Web.SKUD
         public int? Zone_Put([FromBody] ZoneDTO z)
         {
             int? zoneID = -1;
-            AppDbContext.WebAcsZoneModify(z.ID, z.Name, z.EntranceID, z.DirectionTypeID, ref zoneID);
+            AppDbContext.WebAcsZoneModify(z.ID, z.Name, z.EntranceID, z.DirectionTypeID, UserContext.OwnerID, ref zoneID);
             return zoneID;
         }
 
@@ -177,7 +177,7 @@ namespace Service.Controllers.Web.SKUD
         public int? Reader_Post([FromBody] RfidReaderDTO r)
         {
             int? readerID = -1;
-            AppDbContext.WebAcsReaderModify(null, r.Name, r.IpAddress, r.IpPort, r.ReaderTypeID, r.EntranceID, ref readerID);
+            AppDbContext.WebAcsReaderModify(null, r.Name, r.IpAddress, r.IpPort, r.ReaderTypeID, r.EntranceID, UserContext.OwnerID, ref readerID);
             return readerID;
         }
 
@@ -196,7 +196,7 @@ namespace Service.Controllers.Web.SKUD
         public int? Reader_Put([FromBody] RfidReaderDTO r)
         {
             int? readerID = -1;
-            AppDbContext.WebAcsReaderModify(r.ID, r.Name, r.IpAddress, r.IpPort, r.ReaderTypeID, r.EntranceID, ref readerID);
+            AppDbContext.WebAcsReaderModify(r.ID, r.Name, r.IpAddress, r.IpPort, r.ReaderTypeID, r.EntranceID, UserContext.OwnerID, ref readerID);
             return readerID;
         }
 
@@ -214,7 +214,7 @@ namespace Service.Controllers.Web.SKUD
         public int? Antenna_Post([FromBody] RfidReaderAntennaDTO a)
         {
             int? antennaID = -1;
-            AppDbContext.WebAcsAntennaModify(null, a.Name, a.ReaderPortNumber, a.ZoneID, a.ReaderID, ref antennaID);
+            AppDbContext.WebAcsAntennaModify(null, a.Name, a.ReaderPortNumber, a.ZoneID, a.ReaderID, UserContext.OwnerID, ref antennaID);
             return antennaID;
         }
 
@@ -232,7 +232,7 @@ namespace Service.Controllers.Web.SKUD
         public int? Antenna_Put([FromBody] RfidReaderAntennaDTO a)
         {
             int? antennaID = -1;
-            AppDbContext.WebAcsAntennaModify(a.ID, a.Name, a.ReaderPortNumber, a.ZoneID, a.ReaderID, ref antennaID);
+            AppDbContext.WebAcsAntennaModify(a.ID, a.Name, a.ReaderPortNumber, a.ZoneID, a.ReaderID, UserContext.OwnerID, ref antennaID);
             return antennaID;
         }
 

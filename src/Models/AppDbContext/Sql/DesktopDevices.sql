@@ -30,25 +30,30 @@ LANGUAGE sql STABLE AS $$
     ORDER BY d.name, d.id;
 $$;
 
--- p_operation 1 adds a workplace, 2 edits and 0 deletes (with its data) the workplace p_id;
--- p_device_id returns the row's id, null when none was written.
+-- p_operation 1 adds a workplace, 2 edits and 0 deletes (with its data) the workplace p_id, in the
+-- libraries of owner p_owner_id only; p_device_id returns the row's id, null when none was written.
 CREATE OR REPLACE FUNCTION public.web_desktop_device_modify(p_operation integer, p_id uuid, p_name text,
                                                             p_type_id integer, p_cfg text, p_cfg2 text,
-                                                            p_library_id uuid, INOUT p_device_id uuid)
+                                                            p_library_id uuid, p_owner_id uuid,
+                                                            INOUT p_device_id uuid)
 LANGUAGE plpgsql AS $$
 BEGIN
     p_device_id := NULL;
     IF p_operation = 1 THEN
         INSERT INTO public.mon_devices (id, date_created, name, type_id, cfg, cfg2, library_id)
-        VALUES (gen_random_uuid(), localtimestamp, p_name, p_type_id, p_cfg, p_cfg2, p_library_id)
+        SELECT gen_random_uuid(), localtimestamp, p_name, p_type_id, p_cfg, p_cfg2, l.id
+        FROM public.lib_libraries l WHERE l.id = p_library_id AND l.owner_id = p_owner_id
         RETURNING id INTO p_device_id;
     ELSIF p_operation = 2 THEN
         UPDATE public.mon_devices
         SET name = p_name, type_id = p_type_id, cfg = p_cfg, cfg2 = p_cfg2, library_id = p_library_id
-        WHERE id = p_id
+        WHERE id = p_id AND library_id IN (SELECT l.id FROM public.lib_libraries l WHERE l.owner_id = p_owner_id)
+          AND p_library_id IN (SELECT l.id FROM public.lib_libraries l WHERE l.owner_id = p_owner_id)
         RETURNING id INTO p_device_id;
     ELSIF p_operation = 0 THEN
-        DELETE FROM public.mon_devices WHERE id = p_id RETURNING id INTO p_device_id;
+        DELETE FROM public.mon_devices
+        WHERE id = p_id AND library_id IN (SELECT l.id FROM public.lib_libraries l WHERE l.owner_id = p_owner_id)
+        RETURNING id INTO p_device_id;
     END IF;
 END
 $$;

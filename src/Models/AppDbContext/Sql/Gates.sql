@@ -29,10 +29,11 @@ LANGUAGE sql STABLE AS $$
     ORDER BY g.name, g.id;
 $$;
 
--- p_id null adds a gate, else edits it; the visitor counter of the gate is written with it.
+-- p_id null adds a gate, else edits it, in the libraries of owner p_owner_id only; the visitor counter
+-- of the gate is written with it.
 CREATE OR REPLACE FUNCTION public.web_gate_modify(p_id uuid, p_name text, p_ip_address text, p_ip_port integer,
                                                   p_type_id integer, p_config_type_id integer, p_library_id uuid,
-                                                  p_counter_name text, p_counter_ip_address text,
+                                                  p_owner_id uuid, p_counter_name text, p_counter_ip_address text,
                                                   p_counter_ip_port integer)
 RETURNS void
 LANGUAGE plpgsql AS $$
@@ -42,12 +43,15 @@ BEGIN
     IF v_id IS NULL THEN
         v_id := gen_random_uuid();
         INSERT INTO public.mon_gates (id, name, ip, port, type_id, cfg_type_id, library_id, date_created)
-        VALUES (v_id, p_name, p_ip_address, p_ip_port, p_type_id, p_config_type_id, p_library_id, now());
+        SELECT v_id, p_name, p_ip_address, p_ip_port, p_type_id, p_config_type_id, l.id, now()
+        FROM public.lib_libraries l WHERE l.id = p_library_id AND l.owner_id = p_owner_id;
+        IF NOT FOUND THEN RETURN; END IF;
     ELSE
         UPDATE public.mon_gates
         SET name = p_name, ip = p_ip_address, port = p_ip_port, type_id = p_type_id, cfg_type_id = p_config_type_id,
             library_id = p_library_id
-        WHERE id = v_id;
+        WHERE id = v_id AND library_id IN (SELECT l.id FROM public.lib_libraries l WHERE l.owner_id = p_owner_id)
+          AND p_library_id IN (SELECT l.id FROM public.lib_libraries l WHERE l.owner_id = p_owner_id);
         IF NOT FOUND THEN RETURN; END IF;
     END IF;
 

@@ -99,7 +99,8 @@ LANGUAGE sql STABLE AS $$
 $$;
 
 -- A login's dashboard: per service it gave, how many times in all, today, this week, this month and
--- this year. The web's employee dashboard (web_kpi_services_count_by_employee_get) is this one.
+-- this year. The web's employee dashboard (web_kpi_services_count_by_employee_get) is this one, for a
+-- login of the caller's owner only.
 CREATE OR REPLACE FUNCTION public.mob_kpi_dashboard_get(p_login_id integer)
 RETURNS TABLE (service_id integer, service_name text, count integer, count_today integer, count_week integer,
                count_month integer, count_year integer)
@@ -114,20 +115,22 @@ LANGUAGE sql STABLE AS $$
     ORDER BY h.service_name, h.service_id;
 $$;
 
-CREATE OR REPLACE FUNCTION public.web_kpi_services_count_by_employee_get(p_login_id integer)
+CREATE OR REPLACE FUNCTION public.web_kpi_services_count_by_employee_get(p_login_id integer, p_owner_id uuid)
 RETURNS TABLE (service_id integer, service_name text, count integer, count_today integer, count_week integer,
                count_month integer, count_year integer)
 LANGUAGE sql STABLE AS $$
-    SELECT * FROM public.mob_kpi_dashboard_get(p_login_id);
+    SELECT d.* FROM public.auth_logins a CROSS JOIN LATERAL public.mob_kpi_dashboard_get(a.id) d
+    WHERE a.id = p_login_id AND a.owner_id = p_owner_id;
 $$;
 
--- Per service, how many times login p_login_id gave it in the period.
-CREATE OR REPLACE FUNCTION public.web_kpi_report_by_employee_get(p_login_id integer, p_date_start timestamp,
-                                                                 p_date_end timestamp)
+-- Per service, how many times login p_login_id of owner p_owner_id gave it in the period.
+CREATE OR REPLACE FUNCTION public.web_kpi_report_by_employee_get(p_login_id integer, p_owner_id uuid,
+                                                                 p_date_start timestamp, p_date_end timestamp)
 RETURNS TABLE (service_id integer, service_name text, count integer)
 LANGUAGE sql STABLE AS $$
     SELECT h.service_id, h.service_name, count(*)::integer
     FROM public.kpi_service_histories_get(NULL, NULL, p_login_id, p_date_start, p_date_end) h
+    JOIN public.auth_logins a ON a.id = h.login_id AND a.owner_id = p_owner_id
     GROUP BY h.service_id, h.service_name
     ORDER BY h.service_name, h.service_id;
 $$;
@@ -154,28 +157,33 @@ LANGUAGE sql STABLE AS $$
              r.service_id;
 $$;
 
--- Service p_service_id per day of the period on which it was given.
-CREATE OR REPLACE FUNCTION public.web_kpi_report_by_service_get(p_service_id integer, p_date_start timestamp,
-                                                                p_date_end timestamp)
+-- Service p_service_id (of owner p_owner_id) per day of the period on which it was given.
+CREATE OR REPLACE FUNCTION public.web_kpi_report_by_service_get(p_service_id integer, p_owner_id uuid,
+                                                                p_date_start timestamp, p_date_end timestamp)
 RETURNS TABLE (date timestamp, count integer)
 LANGUAGE sql STABLE AS $$
     SELECT date_trunc('day', h.date_created), count(*)::integer
     FROM public.kpi_service_histories_get(p_service_id, NULL, NULL, p_date_start, p_date_end) h
+    JOIN public.kpi_services s ON s.id = h.service_id
+    JOIN public.lib_libraries l ON l.id = s.library_id AND l.owner_id = p_owner_id
     GROUP BY 1
     ORDER BY 1;
 $$;
 
--- Each time service p_service_id was given in the period, sorted by result column and paged.
-CREATE OR REPLACE FUNCTION public.web_kpi_history_by_service_get(p_service_id integer, p_date_start timestamp,
-                                                                 p_date_end timestamp, p_sort_id integer,
-                                                                 p_sort_direction integer, p_rows_on_page integer,
-                                                                 p_rows_offset integer)
+-- Each time service p_service_id (of owner p_owner_id) was given in the period, sorted by result
+-- column and paged.
+CREATE OR REPLACE FUNCTION public.web_kpi_history_by_service_get(p_service_id integer, p_owner_id uuid,
+                                                                 p_date_start timestamp, p_date_end timestamp,
+                                                                 p_sort_id integer, p_sort_direction integer,
+                                                                 p_rows_on_page integer, p_rows_offset integer)
 RETURNS TABLE (id integer, date_created timestamp, login_id integer, login text, employee_name text,
                patron_id integer, patron_name text, rows_count integer)
 LANGUAGE sql STABLE AS $$
     SELECT h.id, h.date_created, h.login_id, h.login, h.employee_name, h.patron_id, h.patron_name,
            (count(*) OVER ())::integer
     FROM public.kpi_service_histories_get(p_service_id, NULL, NULL, p_date_start, p_date_end) h
+    JOIN public.kpi_services s ON s.id = h.service_id
+    JOIN public.lib_libraries l ON l.id = s.library_id AND l.owner_id = p_owner_id
     ORDER BY (CASE coalesce(p_sort_id, 1)
                   WHEN 2 THEN rank() OVER (ORDER BY h.date_created)
                   WHEN 3 THEN rank() OVER (ORDER BY h.login_id)
@@ -201,14 +209,18 @@ LANGUAGE sql STABLE AS $$
 $$;
 
 -- Login p_login_id gave service p_service_id (not deleted) to patron p_patron_id (or to someone
--- unknown, where the service does not require the patron to be identified).
+-- unknown, where the service does not require the patron to be identified); the service and the
+-- patron are the login's owner's.
 CREATE OR REPLACE FUNCTION public.mob_kpi_service_apply(p_login_id integer, p_service_id integer, p_patron_id integer)
 RETURNS void
 LANGUAGE sql AS $$
     INSERT INTO public.kpi_service_histories (date_created, login_id, reader_id, service_id)
     SELECT localtimestamp, p_login_id, p_patron_id, s.id
     FROM public.kpi_services s
-    WHERE s.id = p_service_id AND NOT s.is_deleted AND (p_patron_id IS NOT NULL OR NOT s.is_auth_required);
+    JOIN public.lib_libraries l ON l.id = s.library_id
+    JOIN public.auth_logins a ON a.id = p_login_id AND a.owner_id = l.owner_id
+    WHERE s.id = p_service_id AND NOT s.is_deleted AND (p_patron_id IS NOT NULL OR NOT s.is_auth_required)
+      AND (p_patron_id IS NULL OR p_patron_id IN (SELECT r.id FROM public.rdr_readers r WHERE r.owner_id = a.owner_id));
 $$;
 
 -- The owner's libraries (as the terminals list them).
