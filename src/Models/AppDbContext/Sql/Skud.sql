@@ -59,6 +59,14 @@ BEGIN
 END
 $$;
 
+-- Whether entrance p_entrance_id is in a library of owner p_owner_id.
+CREATE OR REPLACE FUNCTION public.acs_entrance_owned(p_entrance_id integer, p_owner_id uuid)
+RETURNS boolean
+LANGUAGE sql STABLE AS $$
+    SELECT EXISTS (SELECT 1 FROM public.acs_entrances e JOIN public.lib_libraries l ON l.id = e.library_id
+                   WHERE e.id = p_entrance_id AND l.owner_id = p_owner_id);
+$$;
+
 -- p_id null adds a zone, else edits it, at the entrances of owner p_owner_id only; p_zone_id returns
 -- its id (null when none was found).
 CREATE OR REPLACE FUNCTION public.web_acs_zone_modify(p_id integer, p_name text, p_entrance_id integer,
@@ -68,17 +76,12 @@ LANGUAGE plpgsql AS $$
 BEGIN
     IF p_id IS NULL THEN
         INSERT INTO public.acs_zones (name, entrance_id, direction_type_id)
-        SELECT p_name, e.id, p_direction_type_id
-        FROM public.acs_entrances e JOIN public.lib_libraries l ON l.id = e.library_id
-        WHERE e.id = p_entrance_id AND l.owner_id = p_owner_id
+        SELECT p_name, p_entrance_id, p_direction_type_id WHERE public.acs_entrance_owned(p_entrance_id, p_owner_id)
         RETURNING id INTO p_zone_id;
     ELSE
         UPDATE public.acs_zones SET name = p_name, entrance_id = p_entrance_id, direction_type_id = p_direction_type_id
         WHERE id = p_id
-          AND entrance_id IN (SELECT e.id FROM public.acs_entrances e
-                              JOIN public.lib_libraries l ON l.id = e.library_id WHERE l.owner_id = p_owner_id)
-          AND p_entrance_id IN (SELECT e.id FROM public.acs_entrances e
-                                JOIN public.lib_libraries l ON l.id = e.library_id WHERE l.owner_id = p_owner_id)
+          AND public.acs_entrance_owned(entrance_id, p_owner_id) AND public.acs_entrance_owned(p_entrance_id, p_owner_id)
         RETURNING id INTO p_zone_id;
     END IF;
 END
@@ -94,19 +97,15 @@ LANGUAGE plpgsql AS $$
 BEGIN
     IF p_id IS NULL THEN
         INSERT INTO public.acs_readers (name, ip_address, port, reader_type_id, entrance_id)
-        SELECT p_name, p_ip_address, p_ip_port, p_reader_type_id, e.id
-        FROM public.acs_entrances e JOIN public.lib_libraries l ON l.id = e.library_id
-        WHERE e.id = p_entrance_id AND l.owner_id = p_owner_id
+        SELECT p_name, p_ip_address, p_ip_port, p_reader_type_id, p_entrance_id
+        WHERE public.acs_entrance_owned(p_entrance_id, p_owner_id)
         RETURNING id INTO p_reader_id;
     ELSE
         UPDATE public.acs_readers
         SET name = p_name, ip_address = p_ip_address, port = p_ip_port, reader_type_id = p_reader_type_id,
             entrance_id = p_entrance_id
         WHERE id = p_id
-          AND entrance_id IN (SELECT e.id FROM public.acs_entrances e
-                              JOIN public.lib_libraries l ON l.id = e.library_id WHERE l.owner_id = p_owner_id)
-          AND p_entrance_id IN (SELECT e.id FROM public.acs_entrances e
-                                JOIN public.lib_libraries l ON l.id = e.library_id WHERE l.owner_id = p_owner_id)
+          AND public.acs_entrance_owned(entrance_id, p_owner_id) AND public.acs_entrance_owned(p_entrance_id, p_owner_id)
         RETURNING id INTO p_reader_id;
     END IF;
 END
@@ -122,21 +121,16 @@ BEGIN
     IF p_id IS NULL THEN
         INSERT INTO public.acs_reader_antennas (name, reader_port_number, zone_id, reader_id)
         SELECT p_name, p_reader_port_number, p_zone_id, p_reader_id
-        WHERE p_zone_id IN (SELECT z.id FROM public.acs_zones z JOIN public.acs_entrances e ON e.id = z.entrance_id
-                            JOIN public.lib_libraries l ON l.id = e.library_id WHERE l.owner_id = p_owner_id)
-          AND p_reader_id IN (SELECT r.id FROM public.acs_readers r JOIN public.acs_entrances e ON e.id = r.entrance_id
-                              JOIN public.lib_libraries l ON l.id = e.library_id WHERE l.owner_id = p_owner_id)
+        WHERE p_zone_id IN (SELECT z.id FROM public.acs_zones z WHERE public.acs_entrance_owned(z.entrance_id, p_owner_id))
+          AND p_reader_id IN (SELECT r.id FROM public.acs_readers r WHERE public.acs_entrance_owned(r.entrance_id, p_owner_id))
         RETURNING id INTO p_antenna_id;
     ELSE
         UPDATE public.acs_reader_antennas
         SET name = p_name, reader_port_number = p_reader_port_number, zone_id = p_zone_id, reader_id = p_reader_id
         WHERE id = p_id
-          AND zone_id IN (SELECT z.id FROM public.acs_zones z JOIN public.acs_entrances e ON e.id = z.entrance_id
-                          JOIN public.lib_libraries l ON l.id = e.library_id WHERE l.owner_id = p_owner_id)
-          AND p_zone_id IN (SELECT z.id FROM public.acs_zones z JOIN public.acs_entrances e ON e.id = z.entrance_id
-                            JOIN public.lib_libraries l ON l.id = e.library_id WHERE l.owner_id = p_owner_id)
-          AND p_reader_id IN (SELECT r.id FROM public.acs_readers r JOIN public.acs_entrances e ON e.id = r.entrance_id
-                              JOIN public.lib_libraries l ON l.id = e.library_id WHERE l.owner_id = p_owner_id)
+          AND zone_id IN (SELECT z.id FROM public.acs_zones z WHERE public.acs_entrance_owned(z.entrance_id, p_owner_id))
+          AND p_zone_id IN (SELECT z.id FROM public.acs_zones z WHERE public.acs_entrance_owned(z.entrance_id, p_owner_id))
+          AND p_reader_id IN (SELECT r.id FROM public.acs_readers r WHERE public.acs_entrance_owned(r.entrance_id, p_owner_id))
         RETURNING id INTO p_antenna_id;
     END IF;
 END
