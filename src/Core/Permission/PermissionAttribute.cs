@@ -131,7 +131,7 @@ namespace Service.Core.Permission
 
         static void Throw(AuthorizationFilterContext context, bool isRole)
         {
-            context.Result = new JsonResult(new n<string>("Unauthorized"))
+            context.Result = new JsonResult(new ValuePack<string>("Unauthorized"))
             {
                 StatusCode = isRole ? (int)HttpStatusCode.Forbidden : (int)HttpStatusCode.Unauthorized
             };

@@ -3,11 +3,11 @@ namespace Service.Core;
 /// <summary>
 /// A single value sent as a JSON object, e.g. {"value":"Unauthorized"}.
 /// </summary>
-public class n<T>
+public class ValuePack<T>
 {
     public T Value { get; set; }
 
-    public n(T value)
+    public ValuePack(T value)
     {
         Value = value;
     }
