@@ -164,7 +164,7 @@ public class ReportsTests(ServiceFixture service)
 
         foreach (var (kind, title, mapping, rows) in new[] {
             ("Gates", "Противокражные системы", GatesAdvancedReportColumnHeaders.Mapping, 2), ("Stations", "Станции самообслуживания", StationsAdvancedReportColumnHeaders.Mapping, 2),
-            ("DesktopReaders", "Настольные считыватели", DesktopReadersAdvansedReportColumnHeaders.Mapping, 2), ("SafeKeepers", "Камеры хранения и бронирования", SafeKeepersAdvancedReportColumnHeaders.Mapping, 3),
+            ("DesktopReaders", "Настольные считыватели", DesktopReadersAdvancedReportColumnHeaders.Mapping, 2), ("SafeKeepers", "Камеры хранения и бронирования", SafeKeepersAdvancedReportColumnHeaders.Mapping, 3),
             ("SmartShelves", "Умные полки", SmartShelvesAdvancedReportColumnHeaders.Mapping, 2), ("SKUD", "СКУД", SkudAdvancedReportColumnHeaders.Mapping, 2) })
         {
             using var workbook = await Workbook($"{kind}/Advanced/Excel?libraryID={library}");

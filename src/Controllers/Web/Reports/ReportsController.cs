@@ -347,12 +347,10 @@ namespace Service.Controllers.Web.Reports
         {
             var data = AppDbContext.WebReportDesktopReadersAdvancedGet(libraryID, ownerID, UserContext.LoginID).ToList();
 
-            // The mapping class name is spelled differently from the others. Use it exactly as
-            // written, since that is the name under which it is declared.
             var fileBytes = _reportService.GenerateExcelFromList(
                 data,
                 "Настольные считыватели",
-                DesktopReadersAdvansedReportColumnHeaders.Mapping); 
+                DesktopReadersAdvancedReportColumnHeaders.Mapping); 
 
             return File(
                 fileBytes,

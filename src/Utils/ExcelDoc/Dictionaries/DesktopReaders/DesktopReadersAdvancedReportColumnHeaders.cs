@@ -5,7 +5,7 @@ namespace Service.Utils.ExcelDoc.Dictionaries.DesktopReaders
     /// <summary>
     /// Maps property names of the per-device desktop reader advanced report to Russian headers.
     /// </summary>
-    public static class DesktopReadersAdvansedReportColumnHeaders
+    public static class DesktopReadersAdvancedReportColumnHeaders
     {
         /// <summary>
         /// A duplicate key throws when the static field is initialized.
