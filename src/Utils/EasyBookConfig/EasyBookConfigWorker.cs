@@ -44,7 +44,7 @@ namespace Service.Utils.EasyBookConfig
                 BitArray bitarr = new BitArray(8);              
                 // устанавливаем значение БА из данных формы
                 bitarr[0] = devsMain.Is15693SN;
-                // Bit 1 holds the 15693DM flag, which the decoder reads back as a[1].
+                // Bit 1 holds the 15693DM flag, which the decoder reads back as masterReadTypeBits[1].
                 bitarr[1] = devsMain.Is15693DM;
                 // Bit 2 holds the 14443SN flag.
                 bitarr[2] = devsMain.Is14443SN;
@@ -91,30 +91,28 @@ namespace Service.Utils.EasyBookConfig
                 byte[] bytearr20 = new byte[20];
                 // The struct is copied to unmanaged memory to get its 20-byte native layout, with
                 // the offsets the decoder expects: 0, 1, 2, 6, 7, 8 and 18.
-                IntPtr lv2 = Marshal.AllocHGlobal(20);
+                IntPtr structPtr = Marshal.AllocHGlobal(20);
                 // With fDeleteOld true the memory is treated as an existing struct and released
                 // before writing; the memory is uninitialized here.
-                Marshal.StructureToPtr(config, lv2, true);
-                Marshal.Copy(lv2, bytearr20, 0, 20);
+                Marshal.StructureToPtr(config, structPtr, true);
+                Marshal.Copy(structPtr, bytearr20, 0, 20);
                 // Freed right after copying; an exception thrown between the allocation and here
                 // leaks the block.
-                Marshal.FreeHGlobal(lv2);
+                Marshal.FreeHGlobal(structPtr);
                 char[] chararr20 = new char[20];
                 for (int j = 0; j < bytearr20.Length; j++)
                 {
                     // Each byte is XORed with its position plus 34; for example, byte 0 with 34
                     // and byte 19 with 53. The decoders apply the same XOR to invert it.
-                    chararr20[j] = (char)((byte)bytearr20[j] ^ (j + 34));
+                    chararr20[j] = (char)(bytearr20[j] ^ (j + 34));
                 }
                 // ASCII turns chars above 127 into '?', so a byte that is 128 or more after the
                 // XOR does not survive.
                 byte[] arr2 = Encoding.ASCII.GetBytes(chararr20);
 
                 // Two uppercase hex digits per byte, 40 characters for the 20-byte block.
-                string hs = BitConverter.ToString(arr2).Replace("-", "");
-
                 // возвращаем строку файла конфигурации преобразованной структуры-модели
-                return hs;
+                return BitConverter.ToString(arr2).Replace("-", "");
             }
             catch (Exception)
             {
@@ -167,36 +165,34 @@ namespace Service.Utils.EasyBookConfig
 
                 // The password chars are expected to be hex digits; FromEASStringToStruct reads
                 // each pair as one byte.
-                char[] t0 = Password.ToArray();
+                char[] passwordChars = Password.ToArray();
 
                 // A null AFI-off becomes two '\0' chars, which give non-hex chars after the
                 // decoder's XOR.
-                char[] t1 = AFIoff == null ? new char[2] : AFIoff.ToArray();
+                char[] afiOffChars = AFIoff == null ? new char[2] : AFIoff.ToArray();
 
-                char[] t2 = AFIon == null ? new char[2] : AFIon.ToArray();
+                char[] afiOnChars = AFIon == null ? new char[2] : AFIon.ToArray();
                 
                 // Order is password, then AFI-off, then AFI-on; the decoder reads raw[4] as
                 // AFI-off and raw[5] as AFI-on.
-                char[] t5 = t0.Concat(t1.Concat(t2)).ToArray();
+                char[] easChars = passwordChars.Concat(afiOffChars.Concat(afiOnChars)).ToArray();
 
                 // Normally 12 chars: 8 for the password and 2 for each AFI value.
-                char[] fin = new char[t5.Length];
+                char[] xoredChars = new char[easChars.Length];
 
-                for (var k = 0; k < t5.Length; k++)
+                for (var k = 0; k < easChars.Length; k++)
                 {
                     // Same position-plus-34 XOR as the station block, applied to text chars rather
                     // than struct bytes.
-                    fin[k] = (char)((byte)t5[k] ^ (k + 34));
+                    xoredChars[k] = (char)((byte)easChars[k] ^ (k + 34));
                 }
                 // Encoding.Default on .NET 8 is UTF-8, so a char above 127 becomes several bytes
                 // and changes the hex length.
-                byte[] arr2 = Encoding.Default.GetBytes(fin);
+                byte[] arr2 = Encoding.Default.GetBytes(xoredChars);
 
                 // The result is twice the byte count in hex digits; 24 for the usual 12 chars.
-                string fi2 = BitConverter.ToString(arr2).Replace("-", "");
-
                 // This is the text stored as the EAS part of the configuration.
-                return fi2;
+                return BitConverter.ToString(arr2).Replace("-", "");
             }
             catch (Exception)
             {
@@ -304,11 +300,9 @@ namespace Service.Utils.EasyBookConfig
                 config2.Radel_BSA_Value = bytearr20[18];
 
                 //очищенная эп
-                EasyBookEASConfig parseEASConfig = new EasyBookEASConfig();
-
                 // On a bad EAS string this returns a zeroed struct, which reads as EAS mode with
                 // AFI values "00".
-                parseEASConfig = EasyBookConfigWorker.FromEASStringToStruct(strEASConfig);
+                EasyBookEASConfig parseEASConfig = EasyBookConfigWorker.FromEASStringToStruct(strEASConfig);
 
                 Workplace workplace = new Workplace();
  
@@ -320,12 +314,11 @@ namespace Service.Utils.EasyBookConfig
 
                 // The bitmask is split back into the three read-mode flags in the same bit order
                 // as encoding.
-                byte[] b = new byte[] { config2.Main_ReaderPrim_ReadTypeID}; 
-                BitArray a = new BitArray(b);
+                BitArray masterReadTypeBits = new BitArray(new byte[] { config2.Main_ReaderPrim_ReadTypeID });
 
-                controlM.Is15693SN = a[0];
-                controlM.Is15693DM = a[1];
-                controlM.Is14443SN = a[2];
+                controlM.Is15693SN = masterReadTypeBits[0];
+                controlM.Is15693DM = masterReadTypeBits[1];
+                controlM.Is14443SN = masterReadTypeBits[2];
                 // An AFI-on value of 0 means EAS mode; any other value means AFI mode.
                 controlM.IsEAS = parseEASConfig.Value_AFI_ON == 0;
                 controlM.IsAFI = parseEASConfig.Value_AFI_ON != 0;
@@ -351,11 +344,11 @@ namespace Service.Utils.EasyBookConfig
                     };
 
                     // Same bit layout as the master's read-mode byte.
-                    BitArray b1 = new BitArray(new byte[] { config2.Main_ReaderSec_ReadTypeID });
+                    BitArray slaveReadTypeBits = new BitArray(new byte[] { config2.Main_ReaderSec_ReadTypeID });
 
-                    controlS.Is15693SN = b1[0];
-                    controlS.Is15693DM = b1[1];
-                    controlS.Is14443SN = b1[2];
+                    controlS.Is15693SN = slaveReadTypeBits[0];
+                    controlS.Is15693DM = slaveReadTypeBits[1];
+                    controlS.Is14443SN = slaveReadTypeBits[2];
                     // As with the master, port 0 maps to null.
                     controlS.Port = Convert.ToInt32(config2.Main_ReaderSec_Connect) == 0 ? null : Convert.ToInt32(config2.Main_ReaderSec_Connect).ToString();
                     // Master and slave share the single BSA value in the block.
@@ -393,16 +386,16 @@ namespace Service.Utils.EasyBookConfig
                 // ASCII maps bytes above 127 to '?', so XORed chars outside ASCII do not
                 // round-trip.
                 strConfig = Encoding.ASCII.GetString(StringToByteArray(strConfig));
-                char[] chararr20 = strConfig.ToCharArray();
-                char[] bytearr20 = new char[chararr20.Length];
+                char[] encodedChars = strConfig.ToCharArray();
+                char[] hexChars = new char[encodedChars.Length];
 
                 // After the XOR the chars should be the hex text written by FromEASStructToString.
-                for (int j = 0; j < chararr20.Length; j++)
+                for (int j = 0; j < encodedChars.Length; j++)
                 {
-                    bytearr20[j] = Convert.ToChar(chararr20[j] ^ (j + 34));
+                    hexChars[j] = Convert.ToChar(encodedChars[j] ^ (j + 34));
                 }
 
-                string hex = new string(bytearr20);
+                string hex = new string(hexChars);
 
                 // Takes each char pair as one hex byte; for example, 12 chars "12AB00000107" give
                 // 6 bytes. An odd length makes the last Substring throw.
@@ -412,11 +405,11 @@ namespace Service.Utils.EasyBookConfig
                      .ToArray();
 
                 // The first 4 bytes are the 8-digit password.
-                byte[] t0 = raw.Take(4).ToArray();
+                byte[] passwordBytes = raw.Take(4).ToArray();
 
                 // Stored as dash-separated hex, for example "12-AB-00-00"; FromStringToClass
                 // removes the dashes.
-                config2.EASorAFIPassword = BitConverter.ToString(t0, 0);
+                config2.EASorAFIPassword = BitConverter.ToString(passwordBytes, 0);
                 // Fewer than 6 bytes throws IndexOutOfRangeException, which gives the zeroed
                 // result.
                 config2.Value_AFI_OFF = raw[4];
@@ -452,14 +445,12 @@ namespace Service.Utils.EasyBookConfig
                 string asciiString = Encoding.ASCII.GetString(byteArray).Replace("-", "");
                 string ascii2String = Encoding.ASCII.GetString(byteArray2).Replace("-", "");
 
-                DesktopDeviceConfig test = new DesktopDeviceConfig()
+                // Both strings are set only if both decode.
+                return new DesktopDeviceConfig()
                 {
                     CFG = asciiString,
                     CFG2 = ascii2String,
                 };
-
-                // Both strings are set only if both decode.
-                return test;
             }
             catch (Exception)
             {
@@ -489,12 +480,10 @@ namespace Service.Utils.EasyBookConfig
                 FileInfo fileInfo = new FileInfo("Configurations\\easybook_rfid.cfg3");
                 INIManager manager = new INIManager(fileInfo.FullName);
 
-                string sub = connectionString;
-
                 // A null DeviceID writes an empty value, since ToString on an empty Nullable
                 // returns "".
                 manager.WritePrivateString("Main", "DeviceID", DeviceID.ToString().ToUpper());
-                manager.WritePrivateString("Main", "ServiceURL", sub);
+                manager.WritePrivateString("Main", "ServiceURL", connectionString);
                 // A fixed 5000 read timeout; the same value is written by CreateConfigData.
                 manager.WritePrivateString("Main", "ReadTimeout", "5000");
                 manager.WritePrivateString("Main", "UseWebLog", "0");
@@ -540,8 +529,8 @@ namespace Service.Utils.EasyBookConfig
                     // Update mode needs a seekable, readable stream, which FileStream provides.
                     using (ZipArchive archive = new ZipArchive(zipToOpen, ZipArchiveMode.Update))
                     {
-                        ZipArchiveEntry config = archive.CreateEntry("easybook_rfid.cfg");
-                        using (StreamWriter writer = new StreamWriter(config.Open()))
+                        ZipArchiveEntry entry = archive.CreateEntry("easybook_rfid.cfg");
+                        using (StreamWriter writer = new StreamWriter(entry.Open()))
                         {
                             // StreamWriter writes UTF-8 without a BOM, so ASCII text is stored
                             // byte for byte.
@@ -551,8 +540,8 @@ namespace Service.Utils.EasyBookConfig
                         // The second entry is added only when cfg2 decoded to non-empty text.
                         if (!string.IsNullOrEmpty(cfg2))
                         {
-                            config = archive.CreateEntry("easybook_rfid.cfg2");
-                            using (StreamWriter writer = new StreamWriter(config.Open()))
+                            entry = archive.CreateEntry("easybook_rfid.cfg2");
+                            using (StreamWriter writer = new StreamWriter(entry.Open()))
                             {
                                 await writer.WriteAsync(cfg2);
                             }
