@@ -21,7 +21,7 @@ namespace Service.Controllers
         public double Handshake([FromBody]TimeZoneReadType clientTzOffset)
         {
             UserContext.TimeZoneOffset = clientTzOffset;
-            return UserContext.ServiceTimzoneOffset;
+            return UserContext.ServiceTimezoneOffset;
         }
     }
 }

@@ -16,25 +16,25 @@ public class AuthWindowsUser : IEquatable<AuthWindowsUser>
     public string Email { get; set; }
     public Guid? UserGuid { get; set; }
 
-    public AuthWindowsUser(bool? enabled, DateTime? lastLogon, string displayName, string givenName, string middleName, string surname, string accountname, string principalNamename, string email, Guid? userGuid)
+    public AuthWindowsUser(bool? enabled, DateTime? lastLogon, string displayName, string givenName, string middleName, string surname, string samAccountName, string userPrincipalName, string email, Guid? userGuid)
     {
         IsSelected = false;
         Enabled = enabled;
         LastLogon = lastLogon;
-        DisplayName = IsNullOrString(displayName);
-        GivenName = IsNullOrString(givenName);
-        MiddleName = IsNullOrString(middleName);
-        Surname = IsNullOrString(surname);
-        SamAccountName = IsNullOrString(accountname);
-        UserPrincipalName = IsNullOrString(principalNamename);
-        Email = IsNullOrString(email);
+        DisplayName = EmptyIfNull(displayName);
+        GivenName = EmptyIfNull(givenName);
+        MiddleName = EmptyIfNull(middleName);
+        Surname = EmptyIfNull(surname);
+        SamAccountName = EmptyIfNull(samAccountName);
+        UserPrincipalName = EmptyIfNull(userPrincipalName);
+        Email = EmptyIfNull(email);
         UserGuid = userGuid;
     }
 
     /// <summary>
     /// Turns null into an empty string so equality compares text, not nulls.
     /// </summary>
-    string IsNullOrString(string s)
+    string EmptyIfNull(string s)
     {
         if (s is null) return "";
         return s;

@@ -116,24 +116,24 @@ namespace Service.Core.Permission
             if (allowAnonymous) return;
 
             //Проверка прав
-            bool isRoleCkeckFailed = false;
+            bool isRoleCheckFailed = false;
             var user = UserService.UserContextRead(context.HttpContext);
             if (user != null)
             {
                 bool rolesSucceed = CheckRoles(user);
                 bool subRolesSucceed = await CheckSubRoles(user, context.HttpContext);
                 if (rolesSucceed && subRolesSucceed) return;
-                isRoleCkeckFailed = true;
+                isRoleCheckFailed = true;
             }
 
-            Throw(context, isRoleCkeckFailed);
+            Deny(context, isRoleCheckFailed);
         }
 
-        static void Throw(AuthorizationFilterContext context, bool isRole)
+        static void Deny(AuthorizationFilterContext context, bool isForbidden)
         {
             context.Result = new JsonResult(new ValuePack<string>("Unauthorized"))
             {
-                StatusCode = isRole ? (int)HttpStatusCode.Forbidden : (int)HttpStatusCode.Unauthorized
+                StatusCode = isForbidden ? (int)HttpStatusCode.Forbidden : (int)HttpStatusCode.Unauthorized
             };
         }
     }

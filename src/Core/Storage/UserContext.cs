@@ -26,7 +26,7 @@ public class UserContext
         LoginID = User.Id;
     }
 
-    static public double ServiceTimzoneOffset = TimeZoneInfo.Local.GetUtcOffset(DateTime.UtcNow).TotalMinutes;
+    static public double ServiceTimezoneOffset = TimeZoneInfo.Local.GetUtcOffset(DateTime.UtcNow).TotalMinutes;
     public int TimeZoneOffset;
 
     private void InitializeUser(int loginId, UserService userService)
@@ -52,7 +52,7 @@ public class UserContext
 
     public UserContext(JwtSecurityToken jwtToken, UserService userService)
     {
-        int loginId = int.Parse(jwtToken.Claims.First(x => x.Type == "login_id").Value);
+        int loginId = int.Parse(jwtToken.Claims.First(x => x.Type == JwtClaimTypeCustom.LoginId).Value);
 
         InitializeUser(loginId, userService);
         ReloadRoles();
@@ -80,7 +80,7 @@ public class UserContext
             Roles = AppDbContext.AuthLoginRoles.Where(x => x.LoginId == LoginId && x.RoleType.HasSubRole == false).Select(x => x.RoleTypeId).ToHashSet();
             if (HasSuperAdminInRoles())
             {
-                GetAllRoles();
+                GrantAllRoles();
             }
             else
             {
@@ -119,9 +119,9 @@ public class UserContext
     }
     bool HasSuperAdminInRoles()
     {
-        return Roles.Contains(-1);
+        return Roles.Contains((int)Role.SA);
     }
-    void GetAllRoles()
+    void GrantAllRoles()
     {
         SubRoles = [];
         foreach (int itemRoleType in Enum.GetValues(typeof(Role)))

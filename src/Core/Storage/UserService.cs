@@ -57,7 +57,7 @@ namespace Service.Core.Storage
 
         public UserContext GetUserContext(JwtSecurityToken jwtToken)
         {
-            var loginId = Int32.Parse(jwtToken.Claims.First(x => x.Type == "login_id").Value);
+            var loginId = Int32.Parse(jwtToken.Claims.First(x => x.Type == JwtClaimTypeCustom.LoginId).Value);
 
             lock (UserContexts)
             {
@@ -239,15 +239,15 @@ namespace Service.Core.Storage
                 ctxAuth.SaveChanges();
             }
 
-            var userInModel = userContext.UserJwt;
+            var jwtUser = userContext.UserJwt;
 
             // Create token-time
             var tokenHandler = new JwtSecurityTokenHandler();
             var key = Encoding.ASCII.GetBytes(AppSettings.SecurityTokenSecret);
             var claims = new List<Claim>
             {
-                new Claim("login_id", userInModel.Id.ToString()),
-                new Claim("login", userInModel.Login),
+                new Claim(JwtClaimTypeCustom.LoginId, jwtUser.Id.ToString()),
+                new Claim(JwtClaimTypeCustom.Login, jwtUser.Login),
             };
 
             // Validity minutes for services 
@@ -262,8 +262,6 @@ namespace Service.Core.Storage
                 Expires = DateTime.UtcNow.AddMinutes(securityTokenExpirationTimeMinutes),
                 SigningCredentials = new SigningCredentials(new SymmetricSecurityKey(key), SecurityAlgorithms.HmacSha256Signature)
             };
-
-            var rolesClaims = tokenDescriptor.Subject.Claims.Where(c => c.Type == "http://schemas.microsoft.com/ws/2008/06/identity/claims/role").ToList();
 
             // Generate jwt
             var token = tokenHandler.CreateToken(tokenDescriptor);
@@ -290,8 +288,7 @@ namespace Service.Core.Storage
 
         static string GetPwdSalted(string password, string salt)
         {
-            var passwordSalted = GetMD5(salt + password);
-            return passwordSalted;
+            return GetMD5(salt + password);
         }
 
         public static string GetMD5(string str)
@@ -307,9 +304,9 @@ namespace Service.Core.Storage
         /// Set salt and pass for user will be required for new credentials
         /// </summary>
         /// <returns> -1 when the login is not found, 1 on success </returns>
-        public int ChangeLoginPass(int loginID, string NewPass)
+        public int ChangeLoginPass(int loginID, string newPass)
         {
-            return ChangeLoginPass(loginID, NewPass, GetAppDbContext());
+            return ChangeLoginPass(loginID, newPass, GetAppDbContext());
         }
 
         public int ChangeLoginPass(int loginID, string newPass, AppDbContext appDbContext)
@@ -361,7 +358,7 @@ namespace Service.Core.Storage
         }
         #endregion
 
-        string LoginSummaryHasGet(string login, ClientMetaData clientInfo)
+        string LoginSummaryHashGet(string login, ClientMetaData clientInfo)
         {
             return GetMD5(login + clientInfo.IP + clientInfo.UserAgent + clientInfo.Fingerprint);
         }
@@ -390,7 +387,7 @@ namespace Service.Core.Storage
                 IsSuccess = isSuccess,
                 UserAgent = clientInfo.UserAgent,
                 LoginFromUrl = clientInfo.Host,
-                SummaryHash = LoginSummaryHasGet(login, clientInfo)
+                SummaryHash = LoginSummaryHashGet(login, clientInfo)
             });
 
             ctx.SaveChanges();
@@ -401,13 +398,13 @@ namespace Service.Core.Storage
             if (AppSettings.LoginLogLevel == LoginLogLevel.None || AppSettings.LoginInvalidCredentialsTimeoutMinutes == 0)
                 return true;
 
-            var hash = LoginSummaryHasGet(login, clientInfo);
+            var hash = LoginSummaryHashGet(login, clientInfo);
             var dateLimit = DateTime.Now.AddMinutes(-AppSettings.LoginInvalidCredentialsTimeoutMinutes);
 
             // Check warning, becasue too many wrong atemptes
             var isBanByHash = AppSettings.LoginInvalidCredentialsBlockByHashEnabled;
-            var isBannedWarning = ctx.AuthLoginLogWarnings.Where(x => (isBanByHash && hash == x.SummaryHash || x.Login == login) && x.DateCreated > dateLimit).OrderByDescending(x => x.Id).LastOrDefault();
-            if (isBannedWarning != null)
+            var bannedWarning = ctx.AuthLoginLogWarnings.Where(x => (isBanByHash && hash == x.SummaryHash || x.Login == login) && x.DateCreated > dateLimit).OrderByDescending(x => x.Id).LastOrDefault();
+            if (bannedWarning != null)
             {
                 return false;
             }
@@ -447,10 +444,10 @@ namespace Service.Core.Storage
 
             // Log
             var dateLimit = DateTime.Now.AddHours(-lastHoursLimit);
-            var hash = LoginSummaryHasGet(login, clientInfo);
+            var hash = LoginSummaryHashGet(login, clientInfo);
 
-            var isSuccessForLastXHours = ctx.AuthLoginLogs.Where(x => x.Login == login && x.IsSuccess == true && x.DateCreated >= dateLimit && x.SummaryHash == hash).OrderByDescending(x => x.Id).LastOrDefault();
-            return isSuccessForLastXHours != null;
+            var lastSuccessLog = ctx.AuthLoginLogs.Where(x => x.Login == login && x.IsSuccess == true && x.DateCreated >= dateLimit && x.SummaryHash == hash).OrderByDescending(x => x.Id).LastOrDefault();
+            return lastSuccessLog != null;
         }
 
         public AuthPack AuthByApiKey(Guid apiKey, ClientMetaData clientInfo)
@@ -476,7 +473,6 @@ namespace Service.Core.Storage
             var loginArr = username.Split("\\");
             if (loginArr.Length < 2) return null;
             var domainName = loginArr[0];
-            var login = loginArr[1];
 
             var windowsUser = AuthWindowsHelper.GetUser(username, password, domainName);
 
