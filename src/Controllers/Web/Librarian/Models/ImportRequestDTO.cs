@@ -3,7 +3,7 @@ using Microsoft.AspNetCore.Http;
 
 namespace Service.Controllers.Web.Librarian.Models;
 
-public class ImportRequestDto
+public class ImportRequestDTO
 {
     public Guid LibraryId { get; set; }
     public bool IsAuthorsName { get; set; }
