@@ -8,8 +8,6 @@ using Microsoft.AspNetCore.Mvc;
 using Microsoft.IdentityModel.Tokens;
 using Swashbuckle.AspNetCore.Annotations;
 using WebUserDTO = Service.Controllers.Web.Users.Models.LoginInfoDTO;
-using authRole = Service.Models.AppDbContext.AuthLoginRole;
-using authLogin = Service.Models.AppDbContext.AuthLogin;
 using Service.Utils.StampGenerator;
 using Service.Controllers.Web.Base.Models;
 using Service.Core.Permission;
@@ -49,8 +47,7 @@ namespace Service.Controllers
             var faceDetect  = (AppDbContext.PropFaceDetectGet(UserContext.LoginID, UserContext.OwnerID))        .FirstOrDefault() ?? new ();
             var proxy       = (AppDbContext.PropProxyGet(UserContext.LoginID, UserContext.OwnerID))             .FirstOrDefault() ?? new ();
 
-            var settings    = new SettingsDTO() { AIS = ais, Common = common, Email = email, FaceDetect = faceDetect, Proxy = proxy };
-            return settings;
+            return new SettingsDTO() { AIS = ais, Common = common, Email = email, FaceDetect = faceDetect, Proxy = proxy };
         }
         //----------------------------------------------
         [HttpPost]
@@ -70,11 +67,11 @@ namespace Service.Controllers
 
                                     
             var stamp = StampGenerator.NextStamp(AppDbContext);
-            var newLogin = new authLogin() { OwnerId = UserContext.OwnerID, Login = login.Login.Trim().ToLower(),PassMd5 = passHash,  PassSalt = passSalt, FirstName = firstName, SecondName = secondName, LastName = lastName, DateCreated = now, Expired = now.AddYears(10), IsDeleted = false, Stamp = stamp };
+            var newLogin = new AuthLogin() { OwnerId = UserContext.OwnerID, Login = login.Login.Trim().ToLower(),PassMd5 = passHash,  PassSalt = passSalt, FirstName = firstName, SecondName = secondName, LastName = lastName, DateCreated = now, Expired = now.AddYears(10), IsDeleted = false, Stamp = stamp };
             AppDbContext.AuthLogins.Add( newLogin);
             AppDbContext.SaveChanges();
 
-            AppDbContext.AuthLoginRoles.Add(new authRole() { LoginId = newLogin.Id, RoleTypeId = login.RoleTypeID.Value });
+            AppDbContext.AuthLoginRoles.Add(new AuthLoginRole() { LoginId = newLogin.Id, RoleTypeId = login.RoleTypeID.Value });
             AppDbContext.SaveChanges();
 
             return newLogin.Id;
@@ -141,7 +138,6 @@ namespace Service.Controllers
         public int ChangePass([FromBody] string newPass)
         {
             var (passHash, passSalt) = UserService.GetPassAndSalt(newPass);
-            var context = AppDbContext;
             var login = AppDbContext.AuthLogins.FirstOrDefault(x => x.Id == UserContext.LoginId);
             if (login == null) return -1;
             login.PassSalt = passSalt;

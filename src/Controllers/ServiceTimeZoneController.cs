@@ -6,7 +6,6 @@ namespace Service.Controllers
     using Service.Core.Permission;
     using Service.Core.Storage;
     using System.Net.WebSockets;
-    using TimeZoneReadType = Int32;
 
     [Permission(Role.Any)]
     public class ServiceTimeZoneController : ApiController
@@ -18,7 +17,7 @@ namespace Service.Controllers
         }
 
         [HttpPost]
-        public double Handshake([FromBody]TimeZoneReadType clientTzOffset)
+        public double Handshake([FromBody]int clientTzOffset)
         {
             UserContext.TimeZoneOffset = clientTzOffset;
             return UserContext.ServiceTimezoneOffset;

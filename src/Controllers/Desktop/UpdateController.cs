@@ -42,8 +42,7 @@ namespace Service.Controllers.Desktop
         {
             try
             {
-                var stationTypeResult = AppDbContext.ItStationTypeGet(request.SerialNumber);
-                var stationType = stationTypeResult.FirstOrDefault();
+                var stationType = AppDbContext.ItStationTypeGet(request.SerialNumber).FirstOrDefault();
 
                 if (stationType == null)
                     return false;
@@ -81,8 +80,7 @@ namespace Service.Controllers.Desktop
         {
             try
             {
-                var stationTypeResult = AppDbContext.ItStationTypeGet(request.SerialNumber);
-                var stationType = stationTypeResult.FirstOrDefault();
+                var stationType = AppDbContext.ItStationTypeGet(request.SerialNumber).FirstOrDefault();
                 if (stationType == null)
                     return NoContent();
 
@@ -125,7 +123,7 @@ namespace Service.Controllers.Desktop
         {
             try
             {
-                string path = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, $"Update");
+                string path = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Update");
                 var memoryStream = Updater.Update(path, versions);
 
                 if (memoryStream == null)
@@ -149,8 +147,7 @@ namespace Service.Controllers.Desktop
                 string logPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Update", "update_log.txt");
                 if (!System.IO.File.Exists(logPath))
                     return null;
-                string[] text = System.IO.File.ReadAllText(logPath, Encoding.GetEncoding(1251)).Split("\n");
-                return text;
+                return System.IO.File.ReadAllText(logPath, Encoding.GetEncoding(1251)).Split("\n");
             }
             catch
             {

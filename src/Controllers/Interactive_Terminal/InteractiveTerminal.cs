@@ -4,6 +4,7 @@ using Microsoft.AspNetCore.Mvc;
 using Newtonsoft.Json;
 using Service.Controllers.Services.FaceDetectService.Models;
 using Service.Controllers.Interactive_Terminal.Models;
+using Service.Core;
 using Service.Core.Models;
 using Service.Core.Storage;
 using Service.Models;
@@ -37,7 +38,7 @@ public class InteractiveTerminal(UserService userService, IIpAddressService ipAd
         }
         var jwtHandler = new JwtSecurityTokenHandler();
         var token = jwtHandler.ReadJwtToken(authPack.AccessToken);
-        int loginId = int.Parse(token.Claims.First(c => c.Type == "login_id").Value);
+        int loginId = int.Parse(token.Claims.First(c => c.Type == JwtClaimTypeCustom.LoginId).Value);
         var userContext = UserServiceInstance.GetUserContext(loginId);
 
         if (userContext is null)

@@ -87,7 +87,7 @@ namespace Service.Controllers.EasyBook_RFid.dll
         [SwaggerOperation(Summary = "Добавить/редактировать карточку читателя")]
         public int? ReaderModify([FromBody] EasyBookDllReaderDTO e)
         {
-            var pOutPatronID = (int?)-1;
+            int? patronID = -1;
             AppDbContext.EasybookdllReaderModify
                 (
                     e.OpID,
@@ -98,9 +98,9 @@ namespace Service.Controllers.EasyBook_RFid.dll
                     e.SerialNumber,
                     e.Email,
                     e.DeviceID,
-                    ref pOutPatronID
+                    ref patronID
                 );
-            return pOutPatronID ?? -1;
+            return patronID ?? -1;
         }
 
         [HttpPost]

@@ -122,7 +122,7 @@ public class PersonalMobileController : ApiController
         }
 
         // Конвертируем массив в varbinary для передачи в хранимую процедуру
-        var cameraIdsVarbinary = CameraIdsConverter.ConvertToVarbinary(cameraIdsArray.Select(id => (int?)id).Cast<int?>().ToArray());
+        var cameraIdsVarbinary = CameraIdsConverter.ConvertToVarbinary(cameraIdsArray.Select(id => (int?)id).ToArray());
 
         // Вызываем хранимую процедуру
         var result = AppDbContext.MobKpiVisitorsGet(cameraIdsVarbinary, lastRecordID).ToList();

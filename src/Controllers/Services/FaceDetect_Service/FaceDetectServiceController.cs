@@ -135,7 +135,7 @@ namespace Service.Controllers.Services.FaceDetect_Service
             {
                 for (int i = 0; i < 1000; i++)
                 {
-                    photo[i] = (byte)(Convert.ToInt32(photo[i]) ^ 123);
+                    photo[i] = (byte)(photo[i] ^ 123);
                 }
             }
             

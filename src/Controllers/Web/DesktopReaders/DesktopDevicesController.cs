@@ -110,7 +110,7 @@ namespace Service.Controllers.Web.DesktopReaders
         public List<Workplace> Info_Get(Guid? id, string name, int isOnline, int typeCFGID, string typeCFGName, int typeID, string typeName, string cfg, string cfg2, Guid? libraryID)
         {
             EasyBookConfig config;
-            Workplace wp = new();
+            Workplace wp;
 
             AppDbContext.WebDesktopDevicesGet_Result desktopDevice = new AppDbContext.WebDesktopDevicesGet_Result 
             { ID = id, Name = name, IsOnline = isOnline, TypeCFGID = typeCFGID, TypeCFGName = typeCFGName, TypeID = typeID, TypeName = typeName, CFG = cfg, CFG2 = cfg2, LibraryID = libraryID };
@@ -119,7 +119,6 @@ namespace Service.Controllers.Web.DesktopReaders
                 return new List<Workplace>(); //не сформирован cfg3-файл
             if (wp.DesktopReaderMaster == null)    
                 return new List<Workplace>(); //не сформирован cfg3-файл
-            config = new EasyBookConfig();
             config = EasyBookConfigWorker.FromStringToStruct(desktopDevice.CFG);
             wp.DesktopReaderMaster.Name = desktopDevice.Name;
             List<AppDbContext.WebDesktopDevicesTypesGet_Result> types = AppDbContext.WebDesktopDevicesTypesGet().ToList();

@@ -40,8 +40,7 @@ public class LibrarianController : ApiController
     [SwaggerOperation(Summary = "Получить список читателей")]
     public List<AppDbContext.WebLibReadersGet_Result> List_Get(string searchString, int? sortID, int? sortDirection, int? rowsOnPage, int? rowsOffset)
     {
-        var res = AppDbContext.WebLibReadersGet(UserContext.OwnerID, searchString, sortID, sortDirection, rowsOnPage, rowsOffset);
-        return res.ToList();
+        return AppDbContext.WebLibReadersGet(UserContext.OwnerID, searchString, sortID, sortDirection, rowsOnPage, rowsOffset).ToList();
     }
 
     [HttpPost, SwaggerOperation(Summary = "Добавить нового читателя")]
@@ -82,8 +81,7 @@ public class LibrarianController : ApiController
     [SwaggerOperation(Summary = "Получить дашборд по читателям")]
     public List<AppDbContext.WebReadersStatsGet_Result> Dashboard_Get()
     {
-        var res = AppDbContext.WebReadersStatsGet(UserContext.OwnerID);
-        return res.ToList();
+        return AppDbContext.WebReadersStatsGet(UserContext.OwnerID).ToList();
     }
     #endregion Patrons
 
@@ -93,8 +91,7 @@ public class LibrarianController : ApiController
     [SwaggerOperation(Summary = "Получить каталог книг")]
     public List<AppDbContext.WebLibBooksGet_Result> Books_Get(Guid? libraryID, string searchstring, int? rowsOnPage, int? rowsOffset)
     {
-        var res = AppDbContext.WebLibBooksGet(UserContext.OwnerID, libraryID, searchstring, rowsOnPage, rowsOffset);
-        return res.ToList();
+        return AppDbContext.WebLibBooksGet(UserContext.OwnerID, libraryID, searchstring, rowsOnPage, rowsOffset).ToList();
     }
 
     [HttpPost, Route("Books/StartImport")]

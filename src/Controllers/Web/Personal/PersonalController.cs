@@ -24,8 +24,7 @@ namespace Service.Controllers.Web.Personal
         [SwaggerOperation(Summary = "Получить типы услуг")]
         public List<AppDbContext.WebKpiServicesTypesGet_Result> Types_Get()
         {
-            var res = AppDbContext.WebKpiServicesTypesGet();
-            return res.ToList();
+            return AppDbContext.WebKpiServicesTypesGet().ToList();
         }
 
         #endregion
@@ -36,24 +35,21 @@ namespace Service.Controllers.Web.Personal
         [SwaggerOperation(Summary = "Получить список сотрудников")]
         public List<AppDbContext.WebKpiEployeesGet_Result> Employees_Get(Guid? libraryID, string searchString)
         {
-            var res = AppDbContext.WebKpiEployeesGet(libraryID, UserContext.OwnerID, searchString);
-            return res.ToList();
+            return AppDbContext.WebKpiEployeesGet(libraryID, UserContext.OwnerID, searchString).ToList();
         }
 
         [HttpGet, Route("Employee/Dashboard")]
         [SwaggerOperation(Summary = "Получить дашборд по сотруднику")]
         public List<AppDbContext.WebKpiServicesCountByEmployeeGet_Result> EmployeeDashboard_Get(int? loginID)
         {
-            var res = AppDbContext.WebKpiServicesCountByEmployeeGet(loginID, UserContext.OwnerID);
-            return res.ToList();
+            return AppDbContext.WebKpiServicesCountByEmployeeGet(loginID, UserContext.OwnerID).ToList();
         }
 
         [HttpGet, Route("Employee/Report")]
         [SwaggerOperation(Summary = "Получить отчёт по сотруднику для отрисовки графика")]
         public List<AppDbContext.WebKpiReportByEmployeeGet_Result> EmployeeReport_Get(int? loginID, DateTime? dateStart, DateTime? dateEnd)
         {
-            var res = AppDbContext.WebKpiReportByEmployeeGet(loginID, UserContext.OwnerID, dateStart, dateEnd);
-            return res.ToList();
+            return AppDbContext.WebKpiReportByEmployeeGet(loginID, UserContext.OwnerID, dateStart, dateEnd).ToList();
         }
 
         #endregion
@@ -64,8 +60,7 @@ namespace Service.Controllers.Web.Personal
         [SwaggerOperation(Summary = "Получить список услуг")]
         public List<AppDbContext.WebKpiServicesGet_Result> Services_Get(Guid? libraryID, string searchString)
         {
-            var res = AppDbContext.WebKpiServicesGet(libraryID, searchString, UserContext.OwnerID);
-            return res.ToList();
+            return AppDbContext.WebKpiServicesGet(libraryID, searchString, UserContext.OwnerID).ToList();
         }
 
         [HttpPost, Route("Service")]
@@ -90,23 +85,20 @@ namespace Service.Controllers.Web.Personal
         [SwaggerOperation(Summary = "Получить отчёт по оказанным услугам")]
         public List<AppDbContext.WebKpiReportServicesGet_Result> ServicesReport_Get(Guid? libraryID, DateTime? dateStart, DateTime? dateEnd, string searchString, int? sortID, int? sortDirection)
         {
-            var res = AppDbContext.WebKpiReportServicesGet(libraryID, UserContext.OwnerID, dateStart, dateEnd, searchString, sortID, sortDirection);
-            return res.ToList();
+            return AppDbContext.WebKpiReportServicesGet(libraryID, UserContext.OwnerID, dateStart, dateEnd, searchString, sortID, sortDirection).ToList();
         }
         [HttpGet, Route("Service/Report")]
         [SwaggerOperation(Summary = "Получить отчёт по отдельной услуге")]
         public List<AppDbContext.WebKpiReportByServiceGet_Result> ServiceReport_Get(int? serviceID, DateTime? dateStart, DateTime? dateEnd)
         {
-            var res = AppDbContext.WebKpiReportByServiceGet(serviceID, UserContext.OwnerID, dateStart, dateEnd);
-            return res.ToList();
+            return AppDbContext.WebKpiReportByServiceGet(serviceID, UserContext.OwnerID, dateStart, dateEnd).ToList();
         }
 
         [HttpGet, Route("Service/History")]
         [SwaggerOperation(Summary = "Получить историю по отдельной услуге")]
         public List<AppDbContext.WebKpiHistoryByServiceGet_Result> ServiceHistory_Get(int? serviceID, DateTime? dateStart, DateTime? dateEnd, int? sortID, int sortDirection, int? rowsOnPage, int? rowsOffset)
         {
-            var res = AppDbContext.WebKpiHistoryByServiceGet(serviceID, UserContext.OwnerID, dateStart, dateEnd, sortID, sortDirection, rowsOnPage, rowsOffset);
-            return res.ToList();
+            return AppDbContext.WebKpiHistoryByServiceGet(serviceID, UserContext.OwnerID, dateStart, dateEnd, sortID, sortDirection, rowsOnPage, rowsOffset).ToList();
         }
         #endregion Услуги
     }

@@ -45,8 +45,7 @@ namespace Service.Controllers.Web.Reports
             // UserContext.LoginID is passed to every report query along with the filters. A null
             // libraryID or ownerID is forwarded unchanged, so how an empty filter is treated is
             // left to the query.
-            var res = AppDbContext.WebReportDashboardGet(libraryID, ownerID, UserContext.LoginID).ToList();
-            return res;
+            return AppDbContext.WebReportDashboardGet(libraryID, ownerID, UserContext.LoginID).ToList();
         }
 
         /// <summary>
@@ -63,8 +62,7 @@ namespace Service.Controllers.Web.Reports
             // The date bounds are optional and have no default value, so a request may leave out
             // one or both of them. No check is made here that dateStart comes before dateEnd; both
             // values are passed on exactly as received.
-            var res = AppDbContext.WebReportGatesGet(dateStart, dateEnd, libraryID, ownerID, UserContext.LoginID).ToList();
-            return res;
+            return AppDbContext.WebReportGatesGet(dateStart, dateEnd, libraryID, ownerID, UserContext.LoginID).ToList();
         }
 
         /// <summary>
@@ -78,8 +76,7 @@ namespace Service.Controllers.Web.Reports
         [SwaggerOperation(Summary = "Получить расширенный отчёт по противокражным системам")]
         public List<WebReportGatesAdvancedGet_Result> GatesAdvanced_Get(Guid? libraryID = null, Guid? ownerID = null)
         {
-            var res = AppDbContext.WebReportGatesAdvancedGet(libraryID, ownerID, UserContext.LoginID).ToList();
-            return res;
+            return AppDbContext.WebReportGatesAdvancedGet(libraryID, ownerID, UserContext.LoginID).ToList();
         }
 
         /// <summary>
@@ -93,8 +90,7 @@ namespace Service.Controllers.Web.Reports
         [SwaggerOperation(Summary = "Получить отчёт по станциям самообслуживания")]
         public List<WebReportStationsGet_Result> Stations_Get(DateTime? dateStart, DateTime? dateEnd, Guid? libraryID = null, Guid? ownerID = null)
         {
-            var res = AppDbContext.WebReportStationsGet(dateStart, dateEnd, libraryID, ownerID, UserContext.LoginID).ToList();
-            return res;
+            return AppDbContext.WebReportStationsGet(dateStart, dateEnd, libraryID, ownerID, UserContext.LoginID).ToList();
         }
 
         /// <summary>
@@ -108,8 +104,7 @@ namespace Service.Controllers.Web.Reports
         [SwaggerOperation(Summary = "Получить расширенный отчёт по станциям самообслуживания")]
         public List<WebReportStationsAdvancedGet_Result> StationsAdvanced_Get(Guid? libraryID = null, Guid? ownerID = null)
         {
-            var res = AppDbContext.WebReportStationsAdvancedGet(libraryID, ownerID, UserContext.LoginID).ToList();
-            return res;
+            return AppDbContext.WebReportStationsAdvancedGet(libraryID, ownerID, UserContext.LoginID).ToList();
         }
 
         /// <summary>
@@ -123,8 +118,7 @@ namespace Service.Controllers.Web.Reports
         [SwaggerOperation(Summary = "Получить отчёт по настольным считывателям")]
         public List<WebReportDesktopReadersGet_Result> DesktopReaders_Get(DateTime? dateStart, DateTime? dateEnd, Guid? libraryID = null, Guid? ownerID = null)
         {
-            var res = AppDbContext.WebReportDesktopReadersGet(dateStart, dateEnd, libraryID, ownerID, UserContext.LoginID).ToList();
-            return res;
+            return AppDbContext.WebReportDesktopReadersGet(dateStart, dateEnd, libraryID, ownerID, UserContext.LoginID).ToList();
         }
 
         /// <summary>
@@ -138,8 +132,7 @@ namespace Service.Controllers.Web.Reports
         [SwaggerOperation(Summary = "Получить расширенный отчёт по настольным считывателям")]
         public List<WebReportDesktopReadersAdvancedGet_Result> DesktopReadersAdvanced_Get(Guid? libraryID = null, Guid? ownerID = null)
         {
-            var res = AppDbContext.WebReportDesktopReadersAdvancedGet(libraryID, ownerID, UserContext.LoginID).ToList();
-            return res;
+            return AppDbContext.WebReportDesktopReadersAdvancedGet(libraryID, ownerID, UserContext.LoginID).ToList();
         }
 
         /// <summary>
@@ -153,8 +146,7 @@ namespace Service.Controllers.Web.Reports
         [SwaggerOperation(Summary = "Получить отчёт по камерам хранения и бронирования")]
         public List<WebReportSafeKeepersGet_Result> SafeKeepers_Get(DateTime? dateStart, DateTime? dateEnd, Guid? libraryID = null, Guid? ownerID = null)
         {
-            var res = AppDbContext.WebReportSafeKeepersGet(dateStart, dateEnd, libraryID, ownerID, UserContext.LoginID).ToList();
-            return res;
+            return AppDbContext.WebReportSafeKeepersGet(dateStart, dateEnd, libraryID, ownerID, UserContext.LoginID).ToList();
         }
 
         /// <summary>
@@ -168,8 +160,7 @@ namespace Service.Controllers.Web.Reports
         [SwaggerOperation(Summary = "Получить расширенный отчёт по камерам хранения и бронирования")]
         public List<WebReportSafeKeepersAdvancedGet_Result> SafeKeepersAdvanced_Get(Guid? libraryID = null, Guid? ownerID = null)
         {
-            var res = AppDbContext.WebReportSafeKeepersAdvancedGet(libraryID, ownerID, UserContext.LoginID).ToList();
-            return res;
+            return AppDbContext.WebReportSafeKeepersAdvancedGet(libraryID, ownerID, UserContext.LoginID).ToList();
         }
 
         /// <summary>
@@ -183,8 +174,7 @@ namespace Service.Controllers.Web.Reports
         [SwaggerOperation(Summary = "Получить отчёт по умным полкам")]
         public List<WebReportSmartShelvesGet_Result> SmartShelves_Get(DateTime? dateStart, DateTime? dateEnd, Guid? libraryID = null, Guid? ownerID = null)
         {
-            var res = AppDbContext.WebReportSmartShelvesGet(dateStart, dateEnd, libraryID, ownerID, UserContext.LoginID).ToList();
-            return res;
+            return AppDbContext.WebReportSmartShelvesGet(dateStart, dateEnd, libraryID, ownerID, UserContext.LoginID).ToList();
         }
 
         /// <summary>
@@ -198,8 +188,7 @@ namespace Service.Controllers.Web.Reports
         [SwaggerOperation(Summary = "Получить расширенный отчёт по умным полкам")]
         public List<WebReportSmartShelvesAdvancedGet_Result> SmartShelvesAdvanced_Get(Guid? libraryID = null, Guid? ownerID = null)
         {
-            var res = AppDbContext.WebReportSmartShelvesAdvancedGet(libraryID, ownerID, UserContext.LoginID).ToList();
-            return res;
+            return AppDbContext.WebReportSmartShelvesAdvancedGet(libraryID, ownerID, UserContext.LoginID).ToList();
         }
 
         /// <summary>
@@ -213,8 +202,7 @@ namespace Service.Controllers.Web.Reports
         [SwaggerOperation(Summary = "Получить отчёт по СКУД")]
         public List<WebReportSkudGet_Result> SKUD_Get(DateTime? dateStart, DateTime? dateEnd, Guid? libraryID = null, Guid? ownerID = null)
         {
-            var res = AppDbContext.WebReportSkudGet(dateStart, dateEnd, libraryID, ownerID, UserContext.LoginID).ToList();
-            return res;
+            return AppDbContext.WebReportSkudGet(dateStart, dateEnd, libraryID, ownerID, UserContext.LoginID).ToList();
         }
 
         /// <summary>
@@ -290,8 +278,7 @@ namespace Service.Controllers.Web.Reports
         [SwaggerOperation(Summary = "Получить расширенный отчёт по СКУД")]
         public List<WebReportSkudAdvancedGet_Result> SKUDAdvanced_Get(Guid? libraryID = null, Guid? ownerID = null)
         {
-            var res = AppDbContext.WebReportSkudAdvancedGet(libraryID, ownerID, UserContext.LoginID).ToList();
-            return res;
+            return AppDbContext.WebReportSkudAdvancedGet(libraryID, ownerID, UserContext.LoginID).ToList();
         }
 
         [HttpGet]
