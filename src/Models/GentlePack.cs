@@ -1,4 +1,5 @@
 using Service.Core.Storage;
+using Service.CoreCustomization.Permission;
 
 namespace Service.Models;
 
@@ -14,10 +15,10 @@ public class GentlePack
 
     protected void PackAnonymousUser()
     {
-        // Anonymous users get the single role 10000 and no sub-roles.
+        // Anonymous users get the single anonymous role and no sub-roles.
         Roles = new HashSet<int>
         {
-            10000 //anonymous
+            (int)RoleVirtual.Anonymous
         };
         SubRoles = new Dictionary<int, HashSet<int>>();
     }

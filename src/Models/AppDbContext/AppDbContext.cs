@@ -16,7 +16,7 @@ public partial class AppDbContext : DbContext
     /// process. Creating a factory per context would add a provider per request and leak them,
     /// because contexts are short-lived and created often.
     /// </summary>
-    private static readonly LoggerFactory DbLogger = new LoggerFactory([new SomeLogger.LoggerProvider_PostgreSQL()]);
+    private static readonly LoggerFactory DbLogger = new LoggerFactory([new DbLogging.LoggerProvider_PostgreSQL()]);
     /// <summary>
     /// A readonly instance field fixed at construction, so callers can branch on the database kind
     /// without a cast. It has to match the provider configured in the options; nothing here checks

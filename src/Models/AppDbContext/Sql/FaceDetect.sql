@@ -192,6 +192,8 @@ LANGUAGE sql STABLE AS $$
 $$;
 
 -- Patron photos (rdr_reader_photos of the patrons, rdr_readers, of the library's owner).
+
+-- A new photo of patron p_reader_id.
 CREATE OR REPLACE FUNCTION public.fd_reader_photo_add(p_reader_id integer, p_photo bytea)
 RETURNS void
 LANGUAGE sql AS $$

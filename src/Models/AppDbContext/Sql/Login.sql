@@ -88,7 +88,7 @@ LANGUAGE sql STABLE AS $$
 $$;
 
 -- The owner's logins (not deleted), searched in login and names, narrowed to a role type, sorted
--- by the result column p_sort_id (1 descending when p_sort_direction is 1) and paged.
+-- by the result column p_sort_id (the first when null; descending when p_sort_direction is 1) and paged.
 CREATE OR REPLACE FUNCTION public.web_logins_get(p_owner_id uuid, p_search_string text, p_sort_id integer,
                                                  p_sort_direction integer, p_filter_id integer,
                                                  p_rows_on_page integer, p_rows_offset integer)

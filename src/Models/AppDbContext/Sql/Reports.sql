@@ -9,7 +9,7 @@
 -- p_date_end are inclusive, null is open.
 
 -- The devices of one kind, each with its operations, or once with a null date_event when it has none.
--- column places an operation among the report's columns (1 to 3), n is how many operations it stands
+-- column_no places an operation among the report's columns (1 to 3), n is how many operations it stands
 -- for, who the patron and book the book (for gates both are the alarm's tag).
 CREATE OR REPLACE FUNCTION public.report_events_get(p_kind integer, p_library_id uuid, p_owner_id uuid,
                                                     p_login_id integer)
@@ -67,7 +67,7 @@ CREATE OR REPLACE FUNCTION public.report_period_get(p_kind integer, p_columns in
                                                     p_date_end timestamp, p_library_id uuid, p_owner_id uuid,
                                                     p_login_id integer)
 RETURNS TABLE (per_day double precision, by_period integer, max_per_day integer, min_per_day integer,
-               who_count integer, most_active text, least_active text, last_name text, last_id text,
+               who_count integer, most_active text, least_active text, last_device_name text, last_id text,
                last_library_id uuid, last_date timestamp)
 LANGUAGE sql STABLE AS $$
     WITH d AS (SELECT * FROM public.report_events_get(p_kind, p_library_id, p_owner_id, p_login_id)),
@@ -135,7 +135,7 @@ RETURNS TABLE (alarms_per_day double precision, alarms_by_period integer, max_av
                last_alarm_date timestamp)
 LANGUAGE sql STABLE AS $$
     SELECT r.per_day, r.by_period, r.max_per_day, r.min_per_day, r.who_count, r.most_active, r.least_active,
-           r.last_name, r.last_id::uuid, r.last_library_id, r.last_date
+           r.last_device_name, r.last_id::uuid, r.last_library_id, r.last_date
     FROM public.report_period_get(1, '{1}', p_date_start, p_date_end, p_library_id, p_owner_id, p_login_id) r;
 $$;
 
@@ -158,7 +158,7 @@ RETURNS TABLE (operations_per_day double precision, operations_by_period integer
                last_operation_date timestamp)
 LANGUAGE sql STABLE AS $$
     SELECT r.per_day, r.by_period, r.max_per_day, r.min_per_day, r.who_count, r.most_active, r.least_active,
-           r.last_name, r.last_id::uuid, r.last_library_id, r.last_date
+           r.last_device_name, r.last_id::uuid, r.last_library_id, r.last_date
     FROM public.report_period_get(2, '{1,2}', p_date_start, p_date_end, p_library_id, p_owner_id, p_login_id) r;
 $$;
 
@@ -184,7 +184,7 @@ RETURNS TABLE (returns_per_day double precision, returns_by_period integer, max_
                last_return_date timestamp)
 LANGUAGE sql STABLE AS $$
     SELECT r.per_day, r.by_period, r.max_per_day, r.min_per_day, r.who_count, r.most_active, r.least_active,
-           r.last_name, r.last_id::uuid, r.last_library_id, r.last_date
+           r.last_device_name, r.last_id::uuid, r.last_library_id, r.last_date
     FROM public.report_period_get(3, '{2}', p_date_start, p_date_end, p_library_id, p_owner_id, p_login_id) r;
 $$;
 
@@ -208,7 +208,7 @@ RETURNS TABLE (put_things_per_day double precision, put_things_by_period integer
                min_avg_put_things_per_day integer, most_active_station text, least_active_station text,
                last_station text, last_station_id uuid, last_station_library_id uuid, last_put_things_date timestamp)
 LANGUAGE sql STABLE AS $$
-    SELECT r.per_day, r.by_period, r.max_per_day, r.min_per_day, r.most_active, r.least_active, r.last_name,
+    SELECT r.per_day, r.by_period, r.max_per_day, r.min_per_day, r.most_active, r.least_active, r.last_device_name,
            r.last_id::uuid, r.last_library_id, r.last_date
     FROM public.report_period_get(4, '{1}', p_date_start, p_date_end, p_library_id, p_owner_id, p_login_id) r;
 $$;
@@ -233,7 +233,7 @@ RETURNS TABLE (operations_per_day double precision, operations_by_period integer
                min_avg_operations_per_day integer, most_active_device text, least_active_device text,
                last_device text, last_device_id uuid, last_device_library_id uuid, last_operation_date timestamp)
 LANGUAGE sql STABLE AS $$
-    SELECT r.per_day, r.by_period, r.max_per_day, r.min_per_day, r.most_active, r.least_active, r.last_name,
+    SELECT r.per_day, r.by_period, r.max_per_day, r.min_per_day, r.most_active, r.least_active, r.last_device_name,
            r.last_id::uuid, r.last_library_id, r.last_date
     FROM public.report_period_get(5, '{1}', p_date_start, p_date_end, p_library_id, p_owner_id, p_login_id) r;
 $$;
@@ -256,7 +256,7 @@ RETURNS TABLE (passes_per_day double precision, passes_by_period integer, max_av
                last_entrance_library_id uuid, last_pass_date timestamp)
 LANGUAGE sql STABLE AS $$
     SELECT r.per_day, r.by_period, r.max_per_day, r.min_per_day, r.who_count, r.most_active, r.least_active,
-           r.last_name, r.last_id::integer, r.last_library_id, r.last_date
+           r.last_device_name, r.last_id::integer, r.last_library_id, r.last_date
     FROM public.report_period_get(6, '{1}', p_date_start, p_date_end, p_library_id, p_owner_id, p_login_id) r;
 $$;
 

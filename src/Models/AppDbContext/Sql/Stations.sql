@@ -59,9 +59,9 @@ LANGUAGE sql STABLE AS $$
           AND (p_date_start IS NULL OR h.date_event::date >= p_date_start::date)
           AND (p_date_end IS NULL OR h.date_event::date <= p_date_end::date)
     ), c AS (
-        SELECT (SELECT avg(extract(epoch FROM x.date_event - s.date_event))
-                FROM e x JOIN public.mon_stations_event_histories s ON s.id = x.pair_id
-                WHERE x.event_id = 2)::double precision AS avg_session,
+        SELECT (SELECT avg(extract(epoch FROM ended.date_event - started.date_event))
+                FROM e ended JOIN public.mon_stations_event_histories started ON started.id = ended.pair_id
+                WHERE ended.event_id = 2)::double precision AS avg_session,
                coalesce(sum(n) FILTER (WHERE event_id = 1), 0) AS sessions,
                count(DISTINCT user_code) FILTER (WHERE event_id = 3) AS readers,
                coalesce(sum(n) FILTER (WHERE event_id = 3), 0) AS logins,

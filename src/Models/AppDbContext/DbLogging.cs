@@ -6,7 +6,7 @@ namespace Service.Models.AppDbContext;
 /// The logger of the database contexts: EF Core's warnings and errors (a failed command with its
 /// SQL among them) go to the console.
 /// </summary>
-public static class SomeLogger
+public static class DbLogging
 {
     public class LoggerProvider_PostgreSQL : ILoggerProvider
     {
